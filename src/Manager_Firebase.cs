@@ -1,0 +1,14 @@
+using Firebase;
+using Firebase.Analytics;
+
+using UnityEngine;
+
+/// <summary>
+/// Has no behaviour of its own; its OnDestroy is empty.
+/// </summary>
+public class Manager_Firebase : MonoBehaviour 
+{
+    void OnDestroy()
+    {
+    }
+}

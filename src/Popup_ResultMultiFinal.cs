@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Adds nothing to the base, so it only offers Hide.
+/// </summary>
+public class Popup_ResultMultiFinal : Popup_ResultParent
+{
+
+}
