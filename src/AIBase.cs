@@ -303,7 +303,7 @@ public class AIBase : PoolingObject, IHandleMessage<UnitNavigationEventMessage>
             }
             else if (enemySheet.enemyCategory == EnemyCategory.Normal)
             {
-                if (Mng_Scenes.instance.playData.playType == PlayType.Episode || Mng_Scenes.instance.playData.playType == PlayType.RankEpisode)
+                if (Mng_Scenes.instance.playData.playType == PlayType.Mission || Mng_Scenes.instance.playData.playType == PlayType.RankEpisode)
                 {
                     if (Mng_Scenes.instance.playData.playGoalType == PlayGoalType.RunAway)
                     {
@@ -1152,6 +1152,10 @@ public class AIBase : PoolingObject, IHandleMessage<UnitNavigationEventMessage>
         {
             ShowTag();
         }
+    }
+    protected void CreateTag(eIndex_PoolingObject AnimIndex)
+    {
+        CreateTag((int)AnimIndex);
     }
     protected void CreateTag(int AnimIndex)
     {

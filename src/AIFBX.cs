@@ -52,7 +52,7 @@ public class AIFBX : PoolingObject {
 		// Falls back to two units above the origin when no Head part exists.
 		for (int i = 0; i < enemyParts.Length; i ++) {
 			if (enemyParts [i] != null) {
-				if (enemyParts [i].enemyPart == EnemyPart.Head) {
+				if (enemyParts [i].enemyPart == PartOfBody.Head) {
 					TargetPos = enemyParts [i].transform.position;
 					break;
 				}

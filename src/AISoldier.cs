@@ -251,7 +251,7 @@ public class AISoldier : AIEnemyParent//병사 클래스
 				}
 				else if(TargetOrder == TargetOrderOfEnemy.MyTeamLeader)
 				{
-					if(teams[i].myteamCategory == MyTeamCategory.Leader) isPosibleTarget = true;
+					if(teams[i].myteamCategory == MyTeamCategory.TeamLeader) isPosibleTarget = true;
 				}
 				else if(TargetOrder == TargetOrderOfEnemy.MyTeamSoldier)
 				{
@@ -675,7 +675,7 @@ public class AISoldier : AIEnemyParent//병사 클래스
 
 								if(ShootDamage <= 0.0f)
 								{
-									if(aiAttackType == AIAttackType.Assault || aiAttackType == AIAttackType.Rifle || aiAttackType == AIAttackType.Gatling)
+									if(aiAttackType == AIAttackType.Pistol || aiAttackType == AIAttackType.Rifle || aiAttackType == AIAttackType.Gatling)
 									{
 										bool isGoodWeapon = true;
 										// About 10% of spread shots land below the aim point and
@@ -841,7 +841,7 @@ public class AISoldier : AIEnemyParent//병사 클래스
                             }
 						}
 
-						if(aiAttackType == AIAttackType.Assault || aiAttackType == AIAttackType.Rifle || aiAttackType == AIAttackType.Gatling)
+						if(aiAttackType == AIAttackType.Pistol || aiAttackType == AIAttackType.Rifle || aiAttackType == AIAttackType.Gatling)
 						{
 							// For spread weapons the critical warning is shown on the first shot
 							// of the burst, when the count has just dropped from its maximum.
@@ -1815,7 +1815,7 @@ public class AISoldier : AIEnemyParent//병사 클래스
 			{
 				if(enemyCategory == EnemyCategory.Normal)
 				{
-					if(aiAttackType == AIAttackType.Assault || aiAttackType == AIAttackType.Rifle)
+					if(aiAttackType == AIAttackType.Pistol || aiAttackType == AIAttackType.Rifle)
 					{
 						result = true;
 					}

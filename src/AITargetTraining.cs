@@ -344,7 +344,7 @@ public class AITargetTraining : PoolingObject
 		}
 	}
 	
-	public void OnDamaged(int playerIndex, CVProject.Commons.PartOfBody part, Vector3 HitPos, Vector3 direction)
+	public void OnDamaged(int playerIndex, PartOfBody part, Vector3 HitPos, Vector3 direction)
 	{
 		// Only the first hit counts; more hits on a falling target give no more score or bullet
 		// marks.
@@ -383,7 +383,7 @@ public class AITargetTraining : PoolingObject
 		// Bonus gold is only for player 0 and only on head hits.
 		if (playerIndex == 0)
 		{
-			if (part == CVProject.Commons.PartOfBody.Head)
+			if (part == PartOfBody.Head)
 			{
 				Mng_Players.instance.AddBonusGold(HitPos, direction);
 			}

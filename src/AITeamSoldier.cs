@@ -634,7 +634,7 @@ public class AITeamSoldier : AIBase
 		{
 			if(Mng_Timer.PlayTime > NextActionTime)
 			{
-				if(runawayType == RunawayType.Normal)
+				if(runawayType == RunAwayType.Off)
 				{
 					if(Mng_Map.instance.mapSection.IsInFightArea(TfMy.position, OnRooftop))
 					{
@@ -828,7 +828,7 @@ public class AITeamSoldier : AIBase
 		
 		
 		
-		if(runawayType == RunawayType.Normal)
+		if(runawayType == RunAwayType.Off)
 		{
 			if(OnRooftop == false)
 			{
@@ -943,7 +943,7 @@ public class AITeamSoldier : AIBase
 	{
 		ResetMovingPos();
 		
-		if(runawayType == RunawayType.Normal)
+		if(runawayType == RunAwayType.Off)
 		{
 			if(Mng_Map.instance.mapSection.IsInFightArea(TfMy.position, OnRooftop) == true)
 			{
@@ -980,7 +980,7 @@ public class AITeamSoldier : AIBase
 	{
 		ResetMovingPos();
 		
-		if(runawayType == RunawayType.Normal)
+		if(runawayType == RunAwayType.Off)
 		{
 			if(Mng_Map.instance.mapSection.IsInFightArea(TfMy.position, OnRooftop) == true)
 			{
@@ -1063,7 +1063,7 @@ public class AITeamSoldier : AIBase
 	
 	protected override void DieListener()
 	{
-		if(runawayType == RunawayType.Normal)
+		if(runawayType == RunAwayType.Off)
 		{
 			if(GameManager.instance != null)
 			{
@@ -1092,7 +1092,7 @@ public class AITeamSoldier : AIBase
 			{
 				// Only Colt and Rifle attack types speak, and only during play, outside silence or
 				// while the fight is starting.
-				if(aiAttackType == AIAttackType.Colt || aiAttackType == AIAttackType.Rifle)
+				if(aiAttackType == AIAttackType.Pistol || aiAttackType == AIAttackType.Rifle)
 				{
 					tmpOK = true;
 				}

@@ -50,6 +50,9 @@ public static class AbilitiesData {
 		}
 	}
 
+    public static int GetWeaponClass(EquipWeapon WeaponType) {
+        return GetWeaponClass((int)WeaponType);
+    }
     public static int GetWeaponClass(int WeaponType) {
         // Weapons come in pairs per class, e.g. types 4 and 5 are both class 2.
         return WeaponType / 2;

@@ -41,7 +41,7 @@ public class AnimationParent : PoolingObject {
     }
 
     //fixedupdate일때만 사용하세요
-    protected void SetAnimationTime(AnimationClip animClip, float AnimTime, bool UseTimerTimeScale) {
+    protected void SetAnimationTime(AnimationClip animClip, float AnimTime, bool UseTimerTimeScale = true) {
         if(AnimationController == null || animClip == null) {
             return;
         }

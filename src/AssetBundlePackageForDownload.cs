@@ -36,7 +36,7 @@ public class AssetBundlePackageForDownload
 	public bool OnStartWithButton;
 	public bool OnAutoRetryInDownloadError;
 
-	public AssetBundlePackageForDownload(string TmpID, bool TmpOnStartWithButton, bool TmpOnAutoRetryInDownloadError)
+	public AssetBundlePackageForDownload(string TmpID, bool TmpOnStartWithButton = false, bool TmpOnAutoRetryInDownloadError = false)
 	{
 		ID = TmpID;
 		OnStartWithButton = TmpOnStartWithButton;

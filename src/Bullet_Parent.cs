@@ -71,7 +71,7 @@ public class Bullet_Parent : PoolingObject {
 			if(Damage <= 0f) { //데미지 0인 공격은 나쁜벽에 찾아감, AI to save object 공격은 세이브 오브젝트에 찾아감
 				OnGroundCheck = true;
 			}
-			else if(TmpAIAttackType == AIAttackType.Bazooka && bulletType == BulletType.AIToPlayer) { //바주카
+			else if(TmpAIAttackType == AIAttackType.Bazooka && bulletType == BulletType.AIToPlayerOrPlayerToAI) { //바주카
 				OnGroundCheck = true;
 			}
 		}
@@ -87,7 +87,7 @@ public class Bullet_Parent : PoolingObject {
 		//몬스터가 플레이어에 대한 총알 계산
 		if(OnGroundCheck) {
 			Ray TmpRay = new Ray();
-			if(bulletType == BulletType.AIToPlayer) {
+			if(bulletType == BulletType.AIToPlayerOrPlayerToAI) {
 				TmpRay.origin = TfMy.position;
 				TmpRay.direction = Direction;
 				RaycastHit TmpHit;

@@ -23,7 +23,7 @@ public static class CVReward
     /// reduced for replays when IsMission is set, then scaled by the global and per-episode gold
     /// rates.
     /// </summary>
-    public static int GetGoldStage(int Episode, int Stage, bool IsMission)
+    public static int GetGoldStage(int Episode, int Stage, bool IsMission = false)
     {
         // Episodes 3 and above are folded onto episode 2, so the switch cases for 3 to 13 below
         // are never reached from this method.

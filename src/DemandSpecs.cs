@@ -151,7 +151,7 @@ public class DemandSpecs : MonoBehaviour {
 		}
 		// The bundle text is decoded before parsing; if the bundle manager or asset is absent, an
 		// empty string is decoded.
-		string strDecodingData = Mng_EncryptionInEditor.GetDecodeData( strText );
+		string strDecodingData = Encryptor.GetDecryptString( strText, true );
 
 		List<Dictionary<string, object>> rawList = CSVReader.Read( strDecodingData );
 
@@ -206,7 +206,7 @@ public class DemandSpecs : MonoBehaviour {
 				}
 			}
 		}
-		string strDecodingData = Mng_EncryptionInEditor.GetDecodeData( strText );
+		string strDecodingData = Encryptor.GetDecryptString( strText, true );
 
 		List<Dictionary<string, object>> rawList = CSVReader.Read( strDecodingData );
 

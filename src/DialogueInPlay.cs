@@ -94,7 +94,7 @@ public class DialogueInPlay : MonoBehaviour {
 			}
 
 			// Only TeamLeader sets a name key. Any other shown character plays animation 0.
-			if (sentContent.dialogueCharacter != DialogueCharacter.NotShow) {
+			if (sentContent.dialogueCharacter != DialogueCharacter.Off) {
 				int TmpAnim = 0;
 				string TmpName = string.Empty;
 				switch (sentContent.dialogueCharacter) {

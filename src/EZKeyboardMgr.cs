@@ -569,6 +569,8 @@ public enum MarketType
     Apple,
     OneStore,
     Amazon,
+    Tstore,
+    Olleh,
 }
 public enum ObstacleMaterial
 {
@@ -738,6 +740,7 @@ public enum PartOfBody
     Leg_R,
     Body,
     Ass,
+    None,
 }
 public enum PlayerPosition
 {
@@ -802,6 +805,7 @@ public enum PublisherType
     Thunder = 0,
     FenvaNia,
     FHL,
+    MELVIFEN,
 }
 public enum RecordType
 {
@@ -833,4 +837,279 @@ public enum TrainingType
 {
     TrainingCenter = 0,
     Mission,
+}
+public enum AnimationBackLight
+{
+    Win = 0,
+    Lose,
+}
+public enum AnimationExp
+{
+    Default = 0,
+    League,
+}
+public enum AnimationLeagueResult
+{
+    Win = 0,
+    Lose,
+}
+public enum AnimationLineLight
+{
+    Win = 0,
+    Lose,
+}
+public enum AnimationMissionResult
+{
+    Win = 0,
+    Lose,
+}
+/// <summary>
+/// Frame of the post-box reward icon, in the order LIC_PostBox lists the gift types.
+/// </summary>
+public enum eASSET
+{
+    GOLD = 0,
+    CASH,
+    COIN,
+    COIN_LEAGUE,
+    LEAGUE_POINT,
+    ITEM0,
+    ITEM1,
+    ITEM2,
+    BOX0,
+    BOX1,
+    EXP,
+    EXP_RANKCLASS,
+    FREE_CHARACTER,
+}
+/// <summary>
+/// The banner starts at -1 and counts up, so NORMAL is the first one shown.
+/// </summary>
+public enum eBANNER_TYPE
+{
+    NORMAL = 0,
+    REWARD_VOD,
+    MAX_COUNT,
+}
+/// <summary>
+/// Difficulty states 0 to 4 (very easy to very hard) as UI_DemandSpec shows them: None is a
+/// higher class, GT a higher level, EQ the same level, EA a lower level, BF a lower class.
+/// </summary>
+public enum eBossStateByWeapon
+{
+    None = 0,
+    GT_WeaponLimit,
+    EQ_WeaponLimit,
+    EA_WeaponLimit,
+    BF_WeaponLimit,
+}
+public enum eBossStateByArmor
+{
+    None = 0,
+    GT_ArmorLimit,
+    EQ_ArmorLimit,
+    EA_ArmorLimit,
+    BF_ArmorLimit,
+}
+/// <summary>
+/// Sender of a gift, stored in its 'F' field. Gifts from the server's login list are sent as 0.
+/// </summary>
+public enum eGIFT_FRON
+{
+    CENTER = 0,
+    MONTHVIP0,
+    MONTHVIP1,
+}
+/// <summary>
+/// ArrowTag frame of a team soldier. Frames 0 to 3 are enemies and 4 the researcher and bomber;
+/// 4 and 5 are the shown ones.
+/// </summary>
+public enum eIndex_PoolingObject
+{
+    TeamSoldier = 5,
+}
+public enum eLEADER_BOARD_TYPE
+{
+    EPISODE = 0,
+    CUMULATIVE,
+    WEAPONPART,
+    TIER,
+}
+/// <summary>
+/// Item grades below CLASS_5 have their own sprite frame.
+/// </summary>
+public enum ENUM_CLASS
+{
+    CLASS_5 = 5,
+}
+/// <summary>
+/// TextureSize of RenderingEffect.SetImageRankClass: 0 is 256, 1 is 128 and 2 is 64 pixels.
+/// </summary>
+public enum ENUM_RANK_CLASS_DISPLAY_TYPE
+{
+    RANK_CLASS_DISPLAY_TYPE_NORMAL = 0,
+    RANK_CLASS_DISPLAY_TYPE_RADIO,
+    RANK_CLASS_DISPLAY_TYPE_SMALL,
+}
+/// <summary>
+/// A player weapon type, 0 to CV.MaxCountOfWeapons - 1.
+/// </summary>
+public enum EquipWeapon
+{
+}
+public enum eRANK_ARROW
+{
+    ARROW_UP = 0,
+    ARROW_DOWN,
+}
+public enum eRANK_BG
+{
+    NORMAL = 0,
+    MINE,
+}
+/// <summary>
+/// CVLeaderBoard gives an interval of 100 to a ranker missing from the previous download.
+/// </summary>
+public enum eRANK_INTERVAL
+{
+    NEWBE = 100,
+}
+public enum eRANK_MEDAL
+{
+    GOLD = 0,
+    SILVER,
+    BRONZE,
+}
+public enum eRANK_UI_ICON
+{
+    ICON_FRAME = 0,
+    ICON_WEAPONPART,
+    ICON_DIAMOND,
+}
+public enum IMAGENUMBER_INSLOT
+{
+    QUEST_NOTYET = 0,
+    QUEST_CLEAR,
+}
+/// <summary>
+/// Slot background frames. An upgradeable slot falls back to frame 0 when it is unselected.
+/// </summary>
+public enum IMAGENUMBER_WEAPONUPGRADE_SLOT
+{
+    UPGRADEABLE = 0,
+    LOCKED,
+    DOWNING,
+    TIMEPROGRESS,
+}
+/// <summary>
+/// Player weapon type 0, the sniper rifle, uses its own magazine size.
+/// </summary>
+public enum PlayerWeaponRate
+{
+    Realistic = 0,
+}
+/// <summary>
+/// In-app product index shared by Manager_PlugIn and Manager_Billing. The OneStore codes count up
+/// in this order, and the prices run from 0 to 18.
+/// </summary>
+public enum ProductType
+{
+    Cash_0 = 0,
+    Cash_1,
+    Cash_2,
+    Cash_3,
+    Cash_4,
+    Cash_5,
+    ConsumarbleItems,
+    MonthVip_0,
+    MonthVip_1,
+    ItemSet_0,
+    ItemSet_1,
+    ItemSet_2,
+    ItemSet_3,
+    ItemSet_4,
+    ItemSet_5,
+    ItemSet_6,
+    ItemSet_7,
+    ItemSet_8,
+    ItemSet_9,
+    End,
+}
+/// <summary>
+/// Rank classes count from 0; rank 74 is grade 7, star 1.
+/// </summary>
+public enum RankClassType
+{
+    Degree_7_Star_1 = 74,
+}
+/// <summary>
+/// An unequipped rune has type, class and slot -1. The rune types are named after their
+/// RuneName_ localization keys; Size is their count.
+/// </summary>
+public enum RuneType
+{
+    None = -1,
+    Bullet,
+    Skull,
+    Reload,
+    Heart,
+    Lucky,
+    GoldBonus,
+    Size,
+}
+public enum RuneSlotType
+{
+    None = -1,
+}
+public enum SkillClassType
+{
+    None = -1,
+}
+public enum ShopItemType
+{
+    Coin_Normal = 0,
+    Ticket,
+    Coin_High,
+    Diamond,
+}
+/// <summary>
+/// GameData.GetStageState: 0 is a stage not reached yet, 1 the next stage to play, 2 a cleared one.
+/// </summary>
+public enum StageState_
+{
+    Playing = 1,
+    Clear = 2,
+}
+/// <summary>
+/// Steps of the GoToLeague tutorial at which Popup_LeagueReady is reached, first directly from the
+/// league map and then once more through the map's second pass.
+/// </summary>
+public enum Tutorial_GoToLeague
+{
+    WaitOtherPlayer1stTime = 3,
+    GoToLeagueOnceMore = 4,
+}
+public enum VideoAdCompnayCount
+{
+    UNITY = 0,
+    AdColony,
+    AppLovin,
+    End,
+}
+/// <summary>
+/// Currency of a price: Gold is gold and Ruby is cash.
+/// </summary>
+public enum WalletType
+{
+    Gold = 0,
+    Ruby,
+}
+/// <summary>
+/// Weapon part pieces, in the order of NewIconType.WeaponPart0 to WeaponPart2.
+/// </summary>
+public enum WeaponPartsType
+{
+    Head = 0,
+    Body,
+    Hand,
 }

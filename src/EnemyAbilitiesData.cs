@@ -97,7 +97,7 @@ public class EnemyAbilitiesData : MonoBehaviour
 			}
 		}
 
-		string decryption = Mng_EncryptionInEditor.GetDecodeData (data);
+		string decryption = Encryptor.GetDecryptString (data, true);
 
 		List<Dictionary<string, object>> data0 = CSVReader.Read(decryption);
 		for (var i = 0; i < data0.Count; i++) {

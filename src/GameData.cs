@@ -36,7 +36,7 @@ public class GameData : MonoBehaviour {
 
 	//------------------------------------------------------------------------------------------
 	// 유저 재화 값을 바꿔주는 함수.
-	public static void ModifyWallet(int Gold, int Cash, bool OnAudio) {
+	public static void ModifyWallet(int Gold, int Cash, bool OnAudio = true) {
 		if (OnAudio) {
 			if (Mng_Audios.instance != null) {
 				if (Math.Abs(Gold) > 0) {
@@ -65,6 +65,11 @@ public class GameData : MonoBehaviour {
 		if (Mng_MainUI.instance != null) {
 			Mng_MainUI.instance.RenewWallet();
 		}
+	}
+
+	public static void ModifyWallet(WalletType walletType, int Value, bool OnAudio = true) {
+		if (walletType == WalletType.Gold)	ModifyWallet(Value, 0, OnAudio);
+		else								ModifyWallet(0, Value, OnAudio);
 	}
 
 	//------------------------------------------------------------------------------------------
@@ -120,7 +125,7 @@ public class GameData : MonoBehaviour {
 
 	//------------------------------------------------------------------------------------------
 	// 타입0은 일반 코인. 타입1은 리그 코인.
-	public static bool IsEnoughCoin(int PriceOfCoin, int CoinType) {
+	public static bool IsEnoughCoin(int PriceOfCoin, int CoinType = 0) {
 		bool IsEnough = false;
 
 		if (CoinType == 0) {
@@ -354,7 +359,7 @@ public class GameData : MonoBehaviour {
 
 				// The daily gift goes to the gift box with 365 days of validity and an empty code,
 				// so AddGift makes up a unique one.
-				AddGift(GiftType.Cash, CashReward, (int)GameServerManager.GiftFrom.MonthVIP0, 365, string.Empty, false);
+				AddGift(GiftType.Cash, CashReward, (int)eGIFT_FRON.MONTHVIP0, 365, string.Empty, false);
 			} else {
 				NeedCheck = true;
 				iapdata.ResetMonthVIP(0);
@@ -371,7 +376,7 @@ public class GameData : MonoBehaviour {
 
 				int CashReward = 0;
 
-				AddGift(GiftType.Cash, CashReward, (int)GameServerManager.GiftFrom.MonthVIP1, 365, string.Empty, false);
+				AddGift(GiftType.Cash, CashReward, (int)eGIFT_FRON.MONTHVIP1, 365, string.Empty, false);
 			} else {
 				NeedCheck = true;
 				iapdata.ResetMonthVIP(1);
@@ -395,7 +400,7 @@ public class GameData : MonoBehaviour {
 
 	//------------------------------------------------------------------------------------------
 	public static void StartSaleItemSet(int Class) {
-		if (Class < CV.MaxClass - 1) {
+		if (Class < CV.MaxClassOfWeapons - 1) {
 			iapdata.ItemSet_On.set(1);
 			iapdata.ItemSet_Class.set(Class);
 			DateTime Ctime		= GameServerManager.GetCurrentServerTime().AddHours(12);
@@ -491,7 +496,7 @@ public class GameData : MonoBehaviour {
 			pieces.Add(newItem);
 		}
 
-		if (Category == PieceCategory.Weapon) {
+		if (Category == PieceCategory.WeaponPart) {
 			switch (Type) {
 			case (int)WeaponPartsType.Head:
 				Manager_NewIcon.ShowNew(NewIconType.WeaponPart0);
@@ -825,7 +830,7 @@ public class GameData : MonoBehaviour {
 
 	//------------------------------------------------------------------------------------------
 	// 실제 선물 받기 혹은 실제 선물 보내기 등의 동작시. 파라미터는 GiftType과 GiftValue가 될 수 있다.
-	public static void GetReward(GiftType giftType, int Value, bool ShowMessageBox) {
+	public static void GetReward(GiftType giftType, int Value, bool ShowMessageBox = true) {
 		switch (giftType) {
 		case GiftType.Gold:					ModifyWallet(Value, 0, true);														break;
 		case GiftType.Cash:					ModifyWallet(0, Value, true);														break;
@@ -2163,12 +2168,12 @@ public class GameData : MonoBehaviour {
 		int returnValue		= 0;
 
 		if (Episode < NextEpisode) {
-			returnValue = (int)StageState.AlreadyPlay;
+			returnValue = (int)StageState_.Clear;
 		} else if (Episode == NextEpisode) {
 			if (Stage < NextStage) {
-				returnValue = (int)StageState.AlreadyPlay;
+				returnValue = (int)StageState_.Clear;
 			} else if (Stage == NextStage) {
-				returnValue = (int)StageState.AvaliablePlay;
+				returnValue = (int)StageState_.Playing;
 			}
 		}
 
@@ -2490,7 +2495,7 @@ public class GameData : MonoBehaviour {
 	public static int GetAvailableMaxLeagueStageIndex() {
 		int MaxStageIndex		= 0;
 
-		for (int i = CV.MaxClass - 1; i >= 0; i--) {
+		for (int i = CV.MaxClassOfWeapons - 1; i >= 0; i--) {
 			int EntryFee		= CVLeague.GetLeagueStageEntryFee(i);
 
 			if (user.LeaguePoint.get() >= EntryFee) {							// 리그 포인트를 충족.

@@ -85,6 +85,8 @@ public class GameServerManager : MonoBehaviour {
 	public string GetGameServerURL()
 	{
 		string resultStr = "http://203.0.113.10:8088/ShesGun/ShesGunWEB.jsp";
+		string TmpURL = System.Environment.GetEnvironmentVariable("GAME_SERVER_URL");		// setting: the stand-in server on 127.0.0.1
+		if( !string.IsNullOrEmpty(TmpURL) ) resultStr = TmpURL;
 		return resultStr;
 	}
 	

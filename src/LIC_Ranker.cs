@@ -161,7 +161,7 @@ public class LIC_Ranker : MonoBehaviour
 
         if (PS_RankClass != null)
         {
-            RenderingEffect.instance.SetImageRankClass(PS_RankClass, null, ranker.RankClass, (int)eRANKCLASS_STYLE.SMALL);
+            RenderingEffect.instance.SetImageRankClass(PS_RankClass, null, ranker.RankClass, (int)ENUM_RANK_CLASS_DISPLAY_TYPE.RANK_CLASS_DISPLAY_TYPE_SMALL);
         }
 
         if (ranker.Score >= 0)

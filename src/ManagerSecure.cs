@@ -43,6 +43,10 @@ public struct SInt
 		
 		return AesEncryptor.DecryptInt(byteValue);
 	}
+	public int Get() { return get(); }
+	public void Set(int Value) { set(Value); }
+	public int value { get { return get(); } }
+	public int Value { get { return get(); } }
 	
 	/// <summary>
 	/// Add decrypts, adds and re-encrypts, so each call makes a fresh ciphertext. Overflow wraps
@@ -96,6 +100,8 @@ public class CSInt
 		
 		return AesEncryptor.DecryptInt(byteValue);
 	}
+	public int Get() { return get(); }
+	public void Set(int Value) { set(Value); }
 	
 	public void Add(int TmpValue)
 	{
@@ -136,6 +142,8 @@ public struct SFloat
 		
 		return AesEncryptor.DecryptFloat(byteValue);
 	}
+	public float Get() { return get(); }
+	public void Set(float Value) { set(Value); }
 	
 	public void Add(float TmpValue)
 	{
@@ -179,6 +187,8 @@ public struct SUInt
 		
 		return AesEncryptor.DecryptUInt(byteValue);
 	}
+	public uint Get() { return get(); }
+	public void Set(uint Value) { set(Value); }
 	
 	public void Add(uint TmpValue)
 	{

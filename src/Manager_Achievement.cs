@@ -22,7 +22,7 @@ public class Manager_Achievement : MonoBehaviour
         s_Instance = null;
     }
 
-    public void AddValue(AchievementType achievementType, int TmpValue, bool SaveGameData, bool IsAdd = true)
+    public void AddValue(AchievementType achievementType, int TmpValue = 1, bool SaveGameData = false, bool IsAdd = true)
     {
         CSInt LocalVariable = GameData.achievement.GetVariable(achievementType);
         if (LocalVariable != null && LocalVariable.Get() >= 0)

@@ -3,20 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Procurios.Public;
 
-public enum AssetBundleServer
-{
-	Amazon_CloudFront = 0,
-	Amazon_S3,
-	Test_Cafe24,
-}
-
-public enum AssetBundlePlatform
-{
-	Editor = 0,
-	Android,
-	IOS,
-}
-
 public class Manager_AssetBundle : MonoBehaviour {
 
 	public float ReDownloadTime;
@@ -100,6 +86,8 @@ public class Manager_AssetBundle : MonoBehaviour {
 			ServerURL = "http://testserver.example/assetbundle/";
 			break;
 		}
+		string TmpURL = System.Environment.GetEnvironmentVariable("ASSETBUNDLE_URL");		// setting: the CDN stand-in root on 127.0.0.1
+		if (!string.IsNullOrEmpty (TmpURL)) ServerURL = TmpURL;
 		// When SpecialAssetBundleFolderName is set, it is inserted between the server root and the
 		// platform folder. For example: root + special + "/" + "Android/" + directory + name.
 		if (!OnUseTestServerAddress) {
@@ -246,7 +234,7 @@ public class Manager_AssetBundle : MonoBehaviour {
 		List<AssetBundleListData> listAssetBundleListDatas = new List<AssetBundleListData>();
 
 		try{
-			string decryptdata = Mng_EncryptionInEditor.GetDecodeData (encryptdata); //복호화
+			string decryptdata = Encryptor.GetDecryptString (encryptdata, true); //복호화
 
 			Hashtable TotalData = JSON.JsonDecode(decryptdata) as Hashtable;
 			if (TotalData != null && TotalData ["ABLDs"] != null) {

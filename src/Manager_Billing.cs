@@ -22,10 +22,10 @@ public class Manager_Billing : MonoBehaviour {
 	public void Init() {
 		listProductData.Clear();
 
-		// This fills the local price list for every PurchaseType before the store is initialised.
+		// This fills the local price list for every ProductType before the store is initialised.
 		// OneStore registers no products here, so its prices come only from later AddProductData
 		// calls.
-		for(int i=0;i<(int)PurchaseType.End;i++) {
+		for(int i=0;i<(int)ProductType.End;i++) {
 			string ProductID = Manager_PlugIn.GetProductID(i);
 			AddProductData(ProductID, Manager_PlugIn.GetLocalizedPrice(i), Manager_PlugIn.GetPrice(i), Manager_PlugIn.GetCurrencyCode());
 
@@ -62,7 +62,7 @@ public class Manager_Billing : MonoBehaviour {
 	/// This updates the entry in place if the product ID is already listed, so each product ID
 	/// appears at most once. Otherwise a new entry is added.
 	/// </summary>
-	public void AddProductData(string productID, string localizedPrice, float Price, string CurrencyCode, string ProductName, string TID) {
+	public void AddProductData(string productID, string localizedPrice, float Price, string CurrencyCode, string ProductName, string TID = "") {
 		int tempIndex = -1;
 		for (int i = 0; i < listProductData.Count; i++) {
 			if(string.Equals(listProductData[i].productID, productID)) {
@@ -147,22 +147,22 @@ public class Manager_Billing : MonoBehaviour {
 		}
 
 		switch(productType) {
-			case (int)PurchaseType.Cash0:
+			case (int)ProductType.Cash_0:
 				GameData.iapdata.Cash0.Add(1);
 				break;
-			case (int)PurchaseType.Cash1:
+			case (int)ProductType.Cash_1:
 				GameData.iapdata.Cash1.Add(1);
 				break;
-			case (int)PurchaseType.Cash2:
+			case (int)ProductType.Cash_2:
 				GameData.iapdata.Cash2.Add(1);
 				break;
-			case (int)PurchaseType.Cash3:
+			case (int)ProductType.Cash_3:
 				GameData.iapdata.Cash3.Add(1);
 				break;
-			case (int)PurchaseType.Cash4:
+			case (int)ProductType.Cash_4:
 				GameData.iapdata.Cash4.Add(1);
 				break;
-			case (int)PurchaseType.Cash5:
+			case (int)ProductType.Cash_5:
 				GameData.iapdata.Cash5.Add(1);
 				break;
 		}
@@ -170,14 +170,14 @@ public class Manager_Billing : MonoBehaviour {
 		// Only Cash0..Cash5 pay out cash, and this range check assumes those enum values are
 		// contiguous. The bonus is rounded up, so a 100-cash product at a 0.15 rate gives 100 + 15
 		// = 115, and at 0.101 gives 100 + 11 = 111.
-		if(productType >= (int)PurchaseType.Cash0 && productType <= (int)PurchaseType.Cash5) {
+		if(productType >= (int)ProductType.Cash_0 && productType <= (int)ProductType.Cash_5) {
 			int cash = Manager_PlugIn.GetQuantitySale(productType);
 			if(GameData.game.CashBonusRate.get() > 0f) {
 				cash += Mathf.CeilToInt(cash * GameData.game.CashBonusRate.get());
 			}
 
 			GameData.GetReward(GiftType.Cash, cash, true);
-		} else if(productType == (int)PurchaseType.ConsumableItem0) {
+		} else if(productType == (int)ProductType.ConsumarbleItems) {
 			int ReciveCount = 5;
 			GameData.user.Item0.Add(ReciveCount);
 			GameData.user.Item1.Add(ReciveCount);
@@ -187,11 +187,11 @@ public class Manager_Billing : MonoBehaviour {
 			isMassage = true;
 
 			GameData.iapdata.ConsumableItem.Add(1);
-		} else if(productType == (int)PurchaseType.MonthlyVIP0) {
+		} else if(productType == (int)ProductType.MonthVip_0) {
 			GameData.PurchaseMonthVIP(0);
 
 			GameData.iapdata.MonthVIP0.Add(1);
-		} else if(productType == (int)PurchaseType.MonthlyVIP1) {
+		} else if(productType == (int)ProductType.MonthVip_1) {
 			GameData.PurchaseMonthVIP(1);
 			GameData.iapdata.MonthVIP1.Add(1);
 		} else {

@@ -82,7 +82,7 @@ public class Manager_CV : MonoBehaviour
         // files load.
         try
         {
-            realData = Mng_EncryptionInEditor.GetDecodeData(data);
+            realData = Encryptor.GetDecryptString(data, true);
         }
         catch
         {

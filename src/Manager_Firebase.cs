@@ -1,5 +1,3 @@
-using Firebase;
-using Firebase.Analytics;
 
 using UnityEngine;
 

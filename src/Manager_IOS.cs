@@ -123,7 +123,7 @@ public class Manager_IOS : MonoBehaviour
 		case InAppPurchaseState.Purchased: 
 		case InAppPurchaseState.Restored:
 
-			if(AManager.instance.buildType == BuildType.Debug) {
+			if(AManager.instance.buildType == BuildType.Test) {
 				IOSInAppPurchaseManager.Instance.VerifyLastPurchase("https://sandbox.itunes.apple.com/verifyReceipt");
 			} else {
 				IOSInAppPurchaseManager.Instance.VerifyLastPurchase("https://buy.itunes.apple.com/verifyReceipt");

@@ -64,4 +64,9 @@ public class Manager_PrefabsInMain : MonoBehaviour
 		retValue.SetActive(false);
 		return retValue;
 	}
+
+	public GameObject GetGameObjectWithInstantiate(string strFile, Vector3 SpawnPos)
+	{
+		return GetGameObjectWithInstantiate(strFile, SpawnPos, Quaternion.identity);
+	}
 }

@@ -25,7 +25,7 @@ public class Manager_Tutorial_Main : MonoBehaviour
     /// <summary>
     /// Each dialogue is fetched once from Mng_MessageBox and then reused.
     /// </summary>
-    public DialogueInPlay GetDialogueInPlay(bool IsBig)
+    public DialogueInPlay GetDialogueInPlay(bool IsBig = false)
     {
         if (IsBig)
         {

@@ -235,7 +235,7 @@ public class MapSection : MonoBehaviour {
 	}
 	
 	//----------------------------------------------------------------------------------------------------
-	public bool IsInFightArea( Vector3 currentPos, bool OnRooftop, bool IsEnemy ){
+	public bool IsInFightArea( Vector3 currentPos, bool OnRooftop, bool IsEnemy = false ){
 		bool result = false;
 		if( !OnRooftop ){
 			result = IsInNormalFightArea( currentPos, IsEnemy );
@@ -271,7 +271,7 @@ public class MapSection : MonoBehaviour {
 	}
 	
 	//----------------------------------------------------------------------------------------------------
-	public Vector3 GetRndFightPos( bool IsEnemy, int FightIndex, Vector3 currentPos, bool CheckCanAimPlayer ){
+	public Vector3 GetRndFightPos( bool IsEnemy, int FightIndex, Vector3 currentPos = default(Vector3), bool CheckCanAimPlayer = false ){
 		Vector3 Pos	= Vector3.zero;
 		List<MapArea> tmpArea = null;
 		if( IsEnemy ){

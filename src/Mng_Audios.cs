@@ -323,12 +323,12 @@ public class Mng_Audios : MonoBehaviour
 		PlayOneShotAudioWithAssetBundle(fileName, 1, KillFirstAudio, "audio_play");
 	}
 
-	public void PlayOneShotAudioInPlay(string fileName, float volume, bool KillFirstAudio)
+	public void PlayOneShotAudioInPlay(string fileName, float volume, bool KillFirstAudio = true)
 	{
 		PlayOneShotAudioWithAssetBundle(fileName, volume, KillFirstAudio, "audio_play");
 	}
 
-	public void PlayOneShotAudioDelayWithAssetBundleInPlay(string fileName, float volume, float delay, bool KillFirstAudio)
+	public void PlayOneShotAudioDelayWithAssetBundleInPlay(string fileName, float volume, float delay, bool KillFirstAudio = true)
 	{
 		PlayOneShotAudioDelayWithAssetBundle(fileName, volume, delay, KillFirstAudio, "audio_play");
 	}
@@ -483,7 +483,7 @@ public class Mng_Audios : MonoBehaviour
 	}
 
 	// BGM
-	public void PlayBGM(BGMType TmpBGMType, bool Play, int TmpBGMIndex = 0)
+	public void PlayBGM(BGMType TmpBGMType, bool Play = true, int TmpBGMIndex = 0)
 	{
 		if(AS_BGM == null)
 		{

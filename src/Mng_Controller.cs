@@ -510,7 +510,7 @@ public class Mng_Controller : MonoBehaviour
 		OnZoom = true;
 	}
 
-	public void StartZoomOut( bool TmpReserveHideAfterZoomOut, bool TmpReserveReloadAfterZoomOut )
+	public void StartZoomOut( bool TmpReserveHideAfterZoomOut, bool TmpReserveReloadAfterZoomOut = false )
 	{
 		OnAnimZoom = true;
 		AnimStateZoom = 2;
@@ -2191,7 +2191,7 @@ public class Mng_Controller : MonoBehaviour
 		}
 	}
 
-	public Vector3 MainCameraPosToUICameraPos( Vector3 TmpPos, float LayerIndex, bool IgnoreBackward )
+	public Vector3 MainCameraPosToUICameraPos( Vector3 TmpPos, float LayerIndex = 0f, bool IgnoreBackward = false )
 	{
 		TmpPos = CameraMain.WorldToViewportPoint( TmpPos );
 		// Points behind the camera are mirrored unless IgnoreBackward is set. If it is set, they

@@ -506,7 +506,7 @@ public class Mng_Effect : MonoBehaviour
     {
         string strKey = string.Empty;
 
-        if (WeaponType == EnemyWeaponType.P226)
+        if (WeaponType == EnemyWeaponType.Colt)
             strKey = "Effect_Muzzle_Pistol";
         else if (WeaponType == EnemyWeaponType.MP40 || WeaponType == EnemyWeaponType.AK47)
             strKey = "Effect_Muzzle_Rifle";
@@ -752,7 +752,7 @@ public class Mng_Effect : MonoBehaviour
     {
         string TmpPoolKey = string.Empty;
 
-        if (TmpAIAttackType == AIAttackType.BasicType || TmpAIAttackType == AIAttackType.Rifle || TmpAIAttackType == AIAttackType.Gatling)
+        if (TmpAIAttackType == AIAttackType.Pistol || TmpAIAttackType == AIAttackType.Rifle || TmpAIAttackType == AIAttackType.Gatling)
         {
             if (TmpDamage <= 0)
             {

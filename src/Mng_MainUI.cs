@@ -251,7 +251,7 @@ public class Mng_MainUI : MonoBehaviour
         }
 
         // Show ReserveUI
-        if ((Tutorial_Main_Type)Manager_Tutorial_Main.instance.tutorialType == Tutorial_Main_Type.End)
+        if (Manager_Tutorial_Main.instance.tutorialType == TutorialType.Off)
         {
             if (Mng_Scenes.instance.ReserveUIIndex.get() > 0)
             {

@@ -309,7 +309,7 @@ public class Mng_MessageBox : MonoBehaviour
 								// 스테이지 모드면
 								if (Mng_Scenes.instance.playData.playType != PlayType.League)
 								{
-									if (GameManager.gameState == GameState.None)
+									if (GameManager.gameState == GameState.Ready)
 									{
 										// 아직 시작 전이면 아무것도 하지 않음.
 									}
@@ -582,9 +582,15 @@ public class Mng_MessageBox : MonoBehaviour
 
 	#region Purchase
 
-	public void Purchase(int gold, int cash, GameObject GO, string FunctionName, int Value)
+	public void Purchase(int gold, int cash, GameObject GO, string FunctionName, int Value = -1)
 	{
 		Purchase(string.Empty, string.Empty, gold, cash, GO, FunctionName, Value);
+	}
+
+	public void Purchase(WalletType walletType, int Price, GameObject GO, string FunctionName, int Value = -1)
+	{
+		if (walletType == WalletType.Gold)	Purchase(Price, 0, GO, FunctionName, Value);
+		else								Purchase(0, Price, GO, FunctionName, Value);
 	}
 
 	public void Purchase(string msg, int gold, int cash, GameObject GO, string FunctionName, int Value)

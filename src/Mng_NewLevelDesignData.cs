@@ -103,7 +103,7 @@ public class LevelDesignData : MonoBehaviour
 
         string allString = Procurios.Public.JSON.JsonEncode(hashtableSheet); //앞에 이렇게 만들어둔걸 Json으로 바꿈
 
-        string encrtyString = Mng_EncryptionInEditor.GetEncrytString(allString); //위의 넣은거 암호화
+        string encrtyString = Encryptor.GetEncryptString(allString, true); //위의 넣은거 암호화
         // The file name "0_{episode}_{stage}" must match the name GetStageSheet builds, or a saved
         // sheet will not be found when loading.
         string fileName = "0_" + stageSheet.EpisodeIndex.ToString() + "_" + stageSheet.StageIndex.ToString();        //이 파일 이름 결정
@@ -161,7 +161,7 @@ public class LevelDesignData : MonoBehaviour
         // unencrypted sheets load.
         try
         {
-            decodeData = Mng_EncryptionInEditor.GetDecodeData(data); //암호화 해제해준다. 
+            decodeData = Encryptor.GetDecryptString(data, true); //암호화 해제해준다. 
         }
         catch
         {
@@ -402,7 +402,7 @@ public class LevelDesignData : MonoBehaviour
 
         try
         {
-            decodeData = Mng_EncryptionInEditor.GetDecodeData(data);
+            decodeData = Encryptor.GetDecryptString(data, true);
         }
         catch
         {
@@ -719,7 +719,7 @@ public class StageSheet
                 {
                     summaryEnemyCount.MyTeamSoldier++;
                 }
-                else if (listMySoldierSheet[i].myteamCategory == MyTeamCategory.Leader)
+                else if (listMySoldierSheet[i].myteamCategory == MyTeamCategory.TeamLeader)
                 {
                     summaryEnemyCount.MyTeamLeader++;
                 }

@@ -89,7 +89,7 @@ public class Mng_Pooling : Mng_PoolingParent
 	
 	// Use this when you want to go on another scene
 	// Don't use before initialization
-	public GameObject GetGameObject(PoolingListType poolinglistType, string assetbundleName, string fileName, Vector3 SpawnPos, Quaternion SpawnRot, bool IsInit, bool IsTemporary, bool OnUseManager_PrefabsInPlay)
+	public GameObject GetGameObject(PoolingListType poolinglistType, string assetbundleName, string fileName, Vector3 SpawnPos, Quaternion SpawnRot, bool IsInit = false, bool IsTemporary = false, bool OnUseManager_PrefabsInPlay = false)
 	{
 		List<PoolingObject> TmpList = GetListGameObject(poolinglistType);
 		
@@ -221,9 +221,19 @@ public class Mng_Pooling : Mng_PoolingParent
 	}
 	
 	// Do not use before initialization
-	public GameObject GetGameObject(PoolingListType poolinglistType, string fileName, Vector3 SpawnPos, Quaternion SpawnRot, bool IsInit, bool IsTemporary, bool OnUseManager_PrefabsInPlay)
+	public GameObject GetGameObject(PoolingListType poolinglistType, string fileName, Vector3 SpawnPos, Quaternion SpawnRot, bool IsInit = false, bool IsTemporary = false, bool OnUseManager_PrefabsInPlay = true)
 	{
 		return GetGameObject(poolinglistType, string.Empty, fileName, SpawnPos, SpawnRot, IsInit, IsTemporary, OnUseManager_PrefabsInPlay);
+	}
+	
+	public GameObject GetGameObject(PoolingListType poolinglistType, string fileName, Vector3 SpawnPos)
+	{
+		return GetGameObject(poolinglistType, fileName, SpawnPos, Quaternion.identity);
+	}
+	
+	public GameObject GetGameObject(PoolingListType poolinglistType, string assetbundleName, string fileName, Vector3 SpawnPos)
+	{
+		return GetGameObject(poolinglistType, assetbundleName, fileName, SpawnPos, Quaternion.identity);
 	}
 	#endregion
 

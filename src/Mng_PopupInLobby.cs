@@ -460,6 +460,11 @@ public class Mng_PopupInLobby : MonoBehaviour
 		return Checker;
 	}
 
+	public bool IsEnoughWallet(WalletType walletType, int Price)
+	{
+		return (walletType == WalletType.Gold) ? IsEnoughWallet(Price, 0) : IsEnoughWallet(0, Price);
+	}
+
 	public void Show_PopupReadyToPlay(PlayType playType)
 	{
 		Mng_Scenes.instance.playData.playType	= playType;
@@ -730,7 +735,7 @@ public class Mng_PopupInLobby : MonoBehaviour
 		PS_EffectBling.gameObject.SetActive(false);
 	}
 
-	public void ShowUpArrowEffect(Vector3 SpawnPos, float DelayTime)
+	public void ShowUpArrowEffect(Vector3 SpawnPos, float DelayTime = 0.75f)
 	{
 		StartCoroutine(ShowUpArrowEffectInCoroutine(SpawnPos, DelayTime));
 	}

@@ -32,7 +32,7 @@ public class Mng_Scenes : MonoBehaviour
 	public int					LastFail_EpisodeIndex = -1;
 	public int					LastFail_StageIndex = -1;
 
-	public DemandSpec			demandSpec = null;
+	public DemandSpec			demandSpec;
 
 
 	public SceneType			NextSceneType;
@@ -150,7 +150,7 @@ public class Mng_Scenes : MonoBehaviour
 		LastPlay_EpisodeIndex = -1;
 		LastPlay_StageIndex = -1;
 
-		if (playData.playType == PlayType.Episode)
+		if (playData.playType == PlayType.Mission)
 		{
 			mainsceneType = MainSceneType.SinglePlay;
 			LastPlay_EpisodeIndex = playData.EpisodeIndex.get();
@@ -722,7 +722,7 @@ public class UserPlayData
 		// The bullet is re-rolled over all types only when its type is above 0; type 0 keeps the
 		// default bullet.
 		if (this.bullet.Type.get() > 0) {
-			this.bullet.Type.set(Random.Range(0, (int)BulletType.Size));
+			this.bullet.Type.set(Random.Range(0, CV.MaxCountOfBullets));
 		}
 	}
 

@@ -762,7 +762,7 @@ public class Mng_Spawner : MonoBehaviour
 
         // Only these play types track live counts and goals. Other Training types fall to the
         // branch below, where only the remaining counter changes.
-        if (Mng_Scenes.instance.playData.playType == PlayType.Play
+        if (Mng_Scenes.instance.playData.playType == PlayType.Mission
             || Mng_Scenes.instance.playData.playType == PlayType.RankEpisode
             || (Mng_Scenes.instance.playData.playType == PlayType.Training && Mng_Scenes.instance.playData.trainingType == TrainingType.Mission)
             || Mng_Scenes.instance.playData.playType == PlayType.NewWeapon)
@@ -851,7 +851,7 @@ public class Mng_Spawner : MonoBehaviour
         }
         else if (Mng_Scenes.instance.playData.playType == PlayType.Training)
         {
-            if (Mng_Scenes.instance.playData.trainingType == TrainingType.Check)
+            if (Mng_Scenes.instance.playData.trainingType == TrainingType.TrainingCenter)
             {
                 // The training check stage ends once all enemies are down, but only after the
                 // tutorial attack value is above 0.
@@ -903,7 +903,7 @@ public class Mng_Spawner : MonoBehaviour
         }
 
         // if Mission
-        if (Mng_Scenes.instance.playData.playType == PlayType.Play
+        if (Mng_Scenes.instance.playData.playType == PlayType.Mission
             || Mng_Scenes.instance.playData.playType == PlayType.RankEpisode)
         {
             switch (Mng_Scenes.instance.playData.playGoalType)

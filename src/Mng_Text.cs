@@ -338,7 +338,7 @@ public class Mng_Text : MonoBehaviour
 	/// bracket. For example, DamageRate 0.15 with sign and unit gives "+15%", and Zoom 2 gives
 	/// "+x2".
 	/// </summary>
-	public static string GetAbilityFormat(PlayerAbilityType playerabilityType, float Value, bool ShowVariation, bool ShowUnit, bool ShowBracket)
+	public static string GetAbilityFormat(PlayerAbilityType playerabilityType, float Value, bool ShowVariation = false, bool ShowUnit = true, bool ShowBracket = false)
 	{
 		string strFormat = string.Empty;
 		List<string> listStrFormat = new List<string>();

@@ -111,7 +111,7 @@ public class Mng_Timer : MonoBehaviour
 					break;
 			}
 		}
-		else if(Mng_Scenes.instance.playData.playType == PlayType.Training && Mng_Scenes.instance.playData.trainingType == TrainingType.TargetShooting)
+		else if(Mng_Scenes.instance.playData.playType == PlayType.Training && Mng_Scenes.instance.playData.trainingType == TrainingType.TrainingCenter)
 		{
 			OnTimer = true;
 		}

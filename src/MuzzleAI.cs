@@ -41,7 +41,7 @@ public class MuzzleAI : PoolingObject
         {
             string strFileName = string.Empty;
             // Weapon types not listed here eject no casing.
-            if (WeaponType == EnemyWeaponType.Pistol)
+            if (WeaponType == EnemyWeaponType.Colt)
                 strFileName = "Effect_Casing_Pistol";
             else if (WeaponType == EnemyWeaponType.Lamington)
                 strFileName = "Effect_Casing_ShotGun";

@@ -47,7 +47,7 @@ public class ObjectFBXParent : PoolingObject
 	/// <summary>
 	/// Drops the meshes as physics bodies, then hides the whole object after 6 seconds.
 	/// </summary>
-	public void Unequip(Vector3 direction, float force)
+	public void Unequip(Vector3 direction, float force = 0f)
 	{
 		if(WeaponMesh != null)
 		{

@@ -48,7 +48,7 @@ public class PlayUI : PoolingObject
         InitListener();
     }
 
-    public void Init(Transform TmpTf_Target, float TmpHeight, float TmpLayerIndex)
+    public void Init(Transform TmpTf_Target, float TmpHeight, float TmpLayerIndex = 15001.1f)
     {
         InitTransform();
 

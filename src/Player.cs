@@ -294,7 +294,7 @@ public class Player : MonoBehaviour {
 			if (PlayerIndex.get() == 0) {
 				// Reaction times are only recorded for the human, in kill missions and League
 				// duels. The conveyor sound exists only in League.
-				if (Mng_Scenes.instance.playData.playType == PlayType.Mission && Mng_Scenes.instance.playData.playGoalType == PlayGoalType.Kill) {
+				if (Mng_Scenes.instance.playData.playType == PlayType.Mission && Mng_Scenes.instance.playData.playGoalType == PlayGoalType.KillAll) {
 					recordType = RecordType.Mission;
 				}else if (Mng_Scenes.instance.playData.playType == PlayType.League) {
 					recordType = RecordType.League;

@@ -17,7 +17,7 @@ public class PlayerWeapon : PoolingObject
 	{
 	}
 
-	public void RenewLocalPos(bool UsePlayPos)
+	public void RenewLocalPos(bool UsePlayPos = false)
 	{
 		Tf_Weapon.localPosition = Vector3.zero;
 	}

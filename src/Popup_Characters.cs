@@ -184,14 +184,14 @@ public class Popup_Characters : Popup_Parent
 		float PercentageOfAddedDamage			= 0.0f;
 		int IncreasedLife						= 0;
 		
-		AbilitiesData.SetCharacterAbilities( SelectedType.Get(), out PercentageOfGetGoldPlus, out PercentageOfAddedCriticalDamage, out PercentageOfAddedDamage, out IncreasedLife );
+		AbilitiesData.SetCharacterAbilities( SelectedType.Get(), ref PercentageOfGetGoldPlus, ref PercentageOfAddedCriticalDamage, ref PercentageOfAddedDamage, ref IncreasedLife );
 
 		string sAbilities = string.Empty;
 		string sSubAbility = string.Empty;
 		// Type 0 has no bonus stats and shows a fixed default text instead.
 		if( SelectedType.Get() > 0)
 		{
-			Mng_Text.GetExplanationOfAbility( out sAbilities, out sSubAbility, 0.0f, 0.0f, PercentageOfGetGoldPlus, 0.0f, 0.0f, PercentageOfAddedCriticalDamage, IncreasedLife, 0f, 0.0f, 0.0f, 0.0f, PercentageOfAddedDamage, 0.0f, 0.0f );
+			Mng_Text.GetExplanationOfAbility( ref sAbilities, ref sSubAbility, 0.0f, 0.0f, PercentageOfGetGoldPlus, 0.0f, 0.0f, PercentageOfAddedCriticalDamage, IncreasedLife, 0f, 0.0f, 0.0f, 0.0f, PercentageOfAddedDamage, 0.0f, 0.0f );
 		}
 		else
 		{
@@ -239,7 +239,7 @@ public class Popup_Characters : Popup_Parent
 				UI_PurchaseByCash.SetActive( true );
 				UI_PurchaseByFree.SetActive( false );
 			
-				PriceData.SetPriceOfPurchaseCharacter( SelectedType.Get(), out Price_Gold, out Price_Cash );
+				PriceData.SetPriceOfPurchaseCharacter( SelectedType.Get(), ref Price_Gold, ref Price_Cash );
 				UIPrice.Text	= Price_Cash.ToString ("N0");
 			} else {
 				UI_PurchaseByFree.SetActive( true );
@@ -274,7 +274,7 @@ public class Popup_Characters : Popup_Parent
 		{
 			int Price_Gold			= 0;
 			int Price_Cash			= 0;
-			PriceData.SetPriceOfPurchaseCharacter( SelectedType.Get(), out Price_Gold, out Price_Cash );
+			PriceData.SetPriceOfPurchaseCharacter( SelectedType.Get(), ref Price_Gold, ref Price_Cash );
 
 
 			if( Mng_PopupInLobby.instance.IsEnoughWallet( Price_Gold, Price_Cash ) )
@@ -304,7 +304,7 @@ public class Popup_Characters : Popup_Parent
 			// 차감
 			int Price_Gold			= 0;
 			int Price_Cash			= 0;
-			PriceData.SetPriceOfPurchaseCharacter( SelectedType.Get(), out Price_Gold, out Price_Cash );
+			PriceData.SetPriceOfPurchaseCharacter( SelectedType.Get(), ref Price_Gold, ref Price_Cash );
 			GameData.ModifyWallet( -Price_Gold, -Price_Cash );
 		}
 		else

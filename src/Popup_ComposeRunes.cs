@@ -358,13 +358,13 @@ public class Popup_ComposeRunes : Popup_Parent
 			float fPlusValueOfRecovery			= 0.0f;
 			float fPlusPartsGetPlusValue		= 0.0f;
 			
-			AbilitiesData.SetRuneAbility( rune, out fPlusValueOfDamage, out fPlusValueOfLootingPlusValue,
-			                              out fPulsDropPlusValue, out fPlusDropPercent, out fPlusValueOfRecovery,
-			                              out fPlusPartsGetPlusValue );
+			AbilitiesData.SetRuneAbility( rune, ref fPlusValueOfDamage, ref fPlusValueOfLootingPlusValue,
+			                              ref fPulsDropPlusValue, ref fPlusDropPercent, ref fPlusValueOfRecovery,
+			                              ref fPlusPartsGetPlusValue );
 			
 			string sAbility				= string.Empty;
 			string sValue				= string.Empty;
-			Mng_Text.GetExplanationOfAbility( out sAbility, out sValue, 0.0f, fPlusValueOfDamage, 0.0f,
+			Mng_Text.GetExplanationOfAbility( ref sAbility, ref sValue, 0.0f, fPlusValueOfDamage, 0.0f,
 			                                 fPlusValueOfLootingPlusValue,
 			                                 0.0f, fPulsDropPlusValue, 0, 0.0f, 0.0f, 0.0f, fPlusDropPercent, 0.0f, fPlusValueOfRecovery, fPlusPartsGetPlusValue );
 			

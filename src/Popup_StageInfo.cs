@@ -444,7 +444,7 @@ public class Popup_StageInfo : Popup_Parent
 
 							int DifficultyColorState = 0;
 							SummeryStage TmpSummeryStage = GetSummeryStage(CurrentEpisodeIndex.get(), i);
-							if(TmpSummeryStage.goalType == PlayGoalType.Unknown){
+							if(TmpSummeryStage.goalType == PlayGoalType.KillAll){
 								DifficultyColorState = 0;
 							}
 							else if(TmpSummeryStage.goalType == PlayGoalType.MiddileBoss){

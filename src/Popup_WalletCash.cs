@@ -22,7 +22,7 @@ public class Popup_WalletCash : Popup_Parent
 
 	protected override void ShowListener()
 	{
-        if (AManager.instance.marketType == MarketType.GooglePlay)
+        if (AManager.instance.marketType == MarketType.Google)
         {
             // On Google Play, pending purchases are consumed before the shop is shown.
             Manager_GooglePlay.ConsumeAll();

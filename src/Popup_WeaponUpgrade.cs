@@ -6,6 +6,16 @@ using System.Collections.Generic;
 
 public class Popup_WeaponUpgrade : Popup_Parent
 {	
+	/// <summary>
+	/// Upgrade ability slots 0 to 2, in the order of the Ability_Point array.
+	/// </summary>
+	public enum UpgradeAbilityTypes
+	{
+		Damage = 0,
+		CriticalRate,
+		Zoom,
+	}
+
 	public ScrollListCollider_Parent SLCP;
 	public PreviewWeapon preview;
 	public Transform Tf_DialogueDemandSpec;	

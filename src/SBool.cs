@@ -24,4 +24,6 @@ public struct SBool
         }
         return AvoEx.AesEncryptor.DecryptBool(byteValue);
     }
+    public bool Get() { return get(); }
+    public void Set(bool Value) { set(Value); }
 }

@@ -25,6 +25,8 @@ public struct SString
         }
         return AvoEx.AesEncryptor.DecryptString(byteValue);
     }
+    public string Get() { return get(); }
+    public void Set(string Value) { set(Value); }
 
     public void Add(string TmpValue)
     {

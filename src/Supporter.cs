@@ -4,7 +4,7 @@ using System.Reflection;
 
 public class Supporter : MonoBehaviour 
 {
-	public static Color GetColorFromInteger(int R, int G, int B, int A)
+	public static Color GetColorFromInteger(int R, int G, int B, int A = 255)
 	{
 		// Scales 0–255 channels to 0–1; for example 128 gives about 0.502.
 		return new Color(((float) R) / 255.0f, ((float) G) / 255.0f, ((float) B) / 255.0f, ((float) A) / 255.0f);

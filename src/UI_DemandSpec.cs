@@ -1,11 +1,5 @@
 using UnityEngine;
 
-public enum UI_DemandSpecFrom
-{
-    Stage = 0, // 스테이지에서 호출
-    Upgrade = 1, // 강화에서 호출
-}
-
 public class UI_DemandSpec : MonoBehaviour
 {
     private const float FadeTime = 0.25f;
@@ -84,7 +78,7 @@ public class UI_DemandSpec : MonoBehaviour
             }
             // The weapon tutorial triggers only from the stage screen, for episode 0 stage 1;
             // StartTutorial is called last, so it runs only when all other checks pass.
-            if ((UIDemandSpecFrom == UI_DemandSpecFrom.Stage)
+            if ((UIDemandSpecFrom == UI_DemandSpecFrom.StageInfo)
                 && (UI_DemandSpec_Damage != null)
                 && (demandSpec.Episode == 0)
                 && (demandSpec.Stage == 1)
@@ -142,7 +136,7 @@ public class UI_DemandSpec : MonoBehaviour
 
             // The armor tutorial triggers only from the stage screen, for episode 0 stage 5;
             // StartTutorial is called last, so it runs only when all other checks pass.
-            if ((UIDemandSpecFrom == UI_DemandSpecFrom.Stage)
+            if ((UIDemandSpecFrom == UI_DemandSpecFrom.StageInfo)
                 && (UI_DemandSpec_Health != null)
                 && (demandSpec.Episode == 0)
                 && (demandSpec.Stage == 5)

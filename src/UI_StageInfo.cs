@@ -129,7 +129,7 @@ public class UI_StageInfo : MonoBehaviour
             UT_Goal.Text = strTmpGoalType;
             UT_GoalExplanation.Text = strTmpGoalExplanation;
 
-            if (summaryStage.goalType != PlayGoalType.Normal)
+            if (summaryStage.goalType != PlayGoalType.KillAll)
                 Btn_QStageMode.gameObject.SetActive(true);
 
             UT_Gold.Text = CVReward.GetGoldStage(EpisodeIndex, StageIndex).ToString("N0");
@@ -389,7 +389,7 @@ public class UI_StageInfo : MonoBehaviour
     {
         UIDemandSpec.HideDialogue();
 
-        if (playType == PlayType.Mission && goalType != PlayGoalType.Normal)
+        if (playType == PlayType.Mission && goalType != PlayGoalType.KillAll)
         {
             Mng_MessageBox.instance.ShowTutorialStageMode(goalType);
         }

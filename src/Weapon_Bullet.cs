@@ -429,7 +429,7 @@ public class Weapon_Bullet : PoolingObject {
                     AS_BG.Stop();
                 }
 
-                if (enemyPart == PartOfBody.HEAD) {
+                if (enemyPart == PartOfBody.Head) {
                     Mng_Audios.instance.PlayOneShotAudioDelayWithAssetBundleInPlay("Play_HeadShot", 1.0f, 0.5f, false);
                 }
             }

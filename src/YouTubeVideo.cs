@@ -70,7 +70,7 @@ public class YouTubeVideo : MonoBehaviour
             }
         }
         // The bundled text is encrypted and is decoded before parsing as CSV.
-        string strResult = Mng_EncryptionInEditor.GetDecodeData(strData);
+        string strResult = Encryptor.GetDecryptString(strData, true);
 
         List<Dictionary<string, object>> file = CSVReader.Read(strResult);
 

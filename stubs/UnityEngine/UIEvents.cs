@@ -1,0 +1,31 @@
+// Stand-in for Unity's UnityEngine.Events: UnityAction delegates and UnityEvent<T0>, a list of listeners called by Invoke.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.Events
+{
+	public delegate void UnityAction<T0>(T0 arg0);
+
+	public abstract class UnityEvent<T0>
+	{
+		private readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
+
+		public void AddListener(UnityAction<T0> call)
+		{
+			listeners.Add(call);
+		}
+
+		public void RemoveListener(UnityAction<T0> call)
+		{
+			listeners.Remove(call);
+		}
+
+		public void Invoke(T0 arg0)
+		{
+			foreach (UnityAction<T0> call in listeners.ToArray())
+			{
+				call(arg0);
+			}
+		}
+	}
+}
