@@ -3,6 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Shows an Android toast (a short message at the bottom of the screen) through the Java bridge:
 /// android.widget.Toast.makeText(activity, message, duration).show(), run on the UI thread.
+/// The message also goes to the log.
 /// </summary>
 public static class AndroidToast
 {
@@ -11,6 +12,8 @@ public static class AndroidToast
 	/// </summary>
 	public static void ShowToastNotification(string message, int duration)
 	{
+		Debug.Log("Toast: " + message);
+
 		AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 		AndroidJavaObject activity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
 		if (activity == null)

@@ -32,6 +32,10 @@ namespace UnityEngine
 				SceneManager.buildOrder.Add(sceneName);
 		}
 
+		// Called when a scene's objects are made (one per type of the table, in the table's order), before their references
+		// are filled and before Awake: the host arranges them as the scene file would (parents, arrays of the scene's objects).
+		public static Action<string, Component[]> SceneMade;
+
 		// Loads a scene at once, as the engine loads scene 0 at start.
 		public static void LoadFirstScene(string sceneName)
 		{
@@ -54,6 +58,13 @@ namespace UnityEngine
 		public static int FrameCount
 		{
 			get { return EngineRuntime.frameCount; }
+		}
+
+		// WWW requests sent and not yet answered (the host waits on them so a frame sees the answer of a request
+		// sent in the frame before).
+		public static int RequestsInFlight
+		{
+			get { return System.Threading.Volatile.Read(ref WWW.inFlight); }
 		}
 
 		// A touch (TouchPhase.Began) on the next frame, Ended the frame after; also mouse button 0.

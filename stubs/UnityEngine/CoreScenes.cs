@@ -327,6 +327,9 @@ namespace UnityEngine.SceneManagement
 					if ((object)c != null)
 						made.Add(c);
 				}
+				// The host arranges them as the scene file would (hierarchy, arrays) before the references are filled.
+				if (EngineLoop.SceneMade != null)
+					EngineLoop.SceneMade(name, made.ToArray());
 				foreach (Component c in made)
 					EngineWiring.Wire(c);
 			}

@@ -197,8 +197,12 @@ namespace UnityEngine
 			}
 		}
 
+		// Requests sent and not yet answered (EngineLoop.RequestsInFlight).
+		internal static int inFlight;
+
 		private void Begin(HttpRequestMessage request, string cacheFile)
 		{
+			Interlocked.Increment(ref inFlight);
 			Task.Run(async () =>
 			{
 				try
@@ -255,6 +259,7 @@ namespace UnityEngine
 					if (data == null)
 						data = new byte[0];
 					done = true;
+					Interlocked.Decrement(ref inFlight);
 				}
 			});
 		}
