@@ -163,11 +163,22 @@ namespace Host
 			EngineLoop.SceneMade = ArrangeScene;
 		}
 
-		// What the scene files hold beyond their objects: the play scene sits under GameManager's object (which keeps it
-		// across the map's Single-mode load), and a map's Mng_Map lists the map's section.
+		// Inspector values the code leaves to the scene: each server request is sent up to RetryCount times, RetryTime
+		// seconds apart, until one is answered.
+		public const int ServerRetryCount = 3;
+		public const float ServerRetryTime = 10f;
+
+		// What the scene files hold beyond their objects: inspector values, the play scene under GameManager's object
+		// (which keeps it across the map's Single-mode load), and a map's Mng_Map listing the map's section.
 		private static void ArrangeScene(string sceneName, Component[] made)
 		{
-			if (sceneName == "3_Play")
+			if (sceneName == "0_CI")
+			{
+				GameServerManager server = (GameServerManager)Array.Find(made, c => c is GameServerManager);
+				server.RetryCount = ServerRetryCount;
+				server.RetryTime = ServerRetryTime;
+			}
+			else if (sceneName == "3_Play")
 			{
 				Component root = Array.Find(made, c => c is GameManager);
 				foreach (Component c in made)
