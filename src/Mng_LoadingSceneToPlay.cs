@@ -135,7 +135,7 @@ public class Mng_LoadingSceneToPlay : Mng_LoadingParent
 			// Each stage waits for both the fake progress step and the real load to finish, so the
 			// bar never jumps ahead of the work.
 			if( ( OnUpdatePrgBar == false )
-				 && ( asyncGame.isDone == true )
+				 && ( asyncGame == null || asyncGame.isDone == true )
 				 && ( GameManager.instance != null ) ){
 				break;
 			}
@@ -319,7 +319,7 @@ public class Mng_LoadingSceneToPlay : Mng_LoadingParent
 		if( WaitingTouch == true ){
 			// Solo loads keep the game scene from activating until the player taps. League loads
 			// activate it at once.
-			asyncGame.allowSceneActivation = false;
+			if( asyncGame != null ) asyncGame.allowSceneActivation = false;
 		}
 		while(true){
 			if( ( OnUpdatePrgBar == false ) && ( asyncMap.isDone == true ) && ( Mng_Map.instance != null ) ){
@@ -491,7 +491,7 @@ public class Mng_LoadingSceneToPlay : Mng_LoadingParent
 				yield return new WaitForFixedUpdate();
 			}
 
-			asyncGame.allowSceneActivation = true;
+			if( asyncGame != null ) asyncGame.allowSceneActivation = true;
 		}
 
 		if( Mng_Scenes.instance != null ){
