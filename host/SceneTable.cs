@@ -184,14 +184,49 @@ namespace Host
 				foreach (Component c in made)
 					if (c != root)
 						c.transform.SetParent(root.transform, false);
+
+				// The players (the user and the opponent or team sniper) with their HUD slots, and the three item
+				// buttons of the controller.
+				Mng_Players players = Find<Mng_Players>(made);
+				players.players = Blank<Player>(players, 2);
+				players.playerUI = new PlayerUI[] { new PlayerUI(), new PlayerUI() };
+				foreach (PlayerUI ui in players.playerUI)
+					ui.runeSlots = Blank<RuneSlot>(players, CV.CountOfRuneSlots);
+				Mng_Controller controller = Find<Mng_Controller>(made);
+				controller.Prg_Items = Blank<UIProgressBar>(controller, 3);
+				controller.UT_ItemCount = Blank<UnityText>(controller, 3);
+				controller.Btn_Items = Blank<UIButton>(controller, 3);
 			}
 			else if (Array.IndexOf(MapScenes, sceneName) >= 0)
 			{
-				Mng_Map map = (Mng_Map)Array.Find(made, c => c is Mng_Map);
-				MapSection section = (MapSection)Array.Find(made, c => c is MapSection);
+				// The map's section, with the two player positions.
+				Mng_Map map = Find<Mng_Map>(made);
+				MapSection section = Find<MapSection>(made);
 				section.transform.SetParent(map.transform, false);
 				map.mapSections = new MapSection[] { section };
+				section.Tf_PlayerPos = Blank<Transform>(section, 2);
 			}
+		}
+
+		private static T Find<T>(Component[] made) where T : Component
+		{
+			return (T)Array.Find(made, c => c is T);
+		}
+
+		// Entries of an inspector array: n blank objects under the owner's object, each holding a component of the
+		// element type (its own references filled as the scene's are).
+		private static T[] Blank<T>(Component owner, int n) where T : Component
+		{
+			T[] list = new T[n];
+			for (int i = 0; i < n; i++)
+			{
+				GameObject go = new GameObject(typeof(T).Name + " " + i);
+				go.transform.SetParent(owner.transform, false);
+				list[i] = typeof(T) == typeof(Transform) ? (T)(Component)go.transform : go.AddComponent<T>();
+				if (typeof(T) != typeof(Transform))
+					EngineLoop.Wire(list[i]);
+			}
+			return list;
 		}
 
 		// Loads the first scene, as the engine does at start, and keeps 0_CI's persistent managers.

@@ -1,3 +1,4 @@
+// Popup_Flags: the lobby's country flag picker (Mng_PopupInLobby.popupFlags), missing from the source and written from its callers.
 using UnityEngine;
 
 /// <summary>

@@ -1,3 +1,4 @@
+// Popup_PurchaseBox: the lobby's random box shop (Mng_PopupInLobby.popupPurchaseBox), missing from the source and written from its callers.
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
@@ -31,6 +32,7 @@ public class Popup_PurchaseBox : Popup_Parent
 	public	UI_Price				UIPrice_One;
 	public	UI_Price				UIPrice_Ten;
 	public	GameObject				UI_PurchaseByFree;
+	public	UIButton				Btn_OpenFree;
 	public	UnityText				UT_FreeCount;
 	public	GameObject				Btn_ADVideo;
 
@@ -62,22 +64,33 @@ public class Popup_PurchaseBox : Popup_Parent
 	{
 		HideResult();
 
+		// Rune tutorial: the player opens a first box for free.
+		bool OnTutorial		= Manager_Tutorial_Main.instance.CheckTutorial( TutorialType.GetRune, 1 );
+		if( OnTutorial )
+		{
+			SelectedBoxType.Set( 0 );
+		}
+
 		RenewAll( true );
 
-		// 룬 획득 튜토리얼 : 상자 하나 사기 버튼을 가리킨다. 첫 구매는 무료다.
-		if( Manager_Tutorial_Main.instance.CheckTutorial( TutorialType.GetRune, 1 ) )
+		if( OnTutorial )
 		{
-			if( SelectedBoxType.Get() != 0 )
-			{
-				SelectBoxType( 0 );
-			}
-
 			TutoArrowForTouch TmpTutoArrowForTouch = Mng_MessageBox.instance.GetTutoArrowForTouch();
 			if( TmpTutoArrowForTouch != null )
 			{
-				Mng_PopupInLobby.instance.FreePassCash.Set( true );
+				// Points at the free box when there is one, otherwise at the one-box button, whose
+				// price the free pass and PurchaseBox waive.
+				UIButton TmpTarget	= Btn_PurchaseOne;
+				if( GetFreeBoxCount( 0 ) > 0 )
+				{
+					TmpTarget	= Btn_OpenFree;
+				}
+				else
+				{
+					Mng_PopupInLobby.instance.FreePassCash.Set( true );
+				}
 
-				ArrowData TmpArrowData = new ArrowData( Btn_PurchaseOne.transform.position, 0f, Btn_PurchaseOne, null );
+				ArrowData TmpArrowData = new ArrowData( TmpTarget.transform.position, 0f, TmpTarget, null );
 				TmpTutoArrowForTouch.AddArrowData( TmpArrowData );
 				TmpTutoArrowForTouch.Show();
 
@@ -166,17 +179,9 @@ public class Popup_PurchaseBox : Popup_Parent
 
 		int BoxType	= SelectedBoxType.Get();
 
-		if( RenewPreview )
-		{
-			preview.ResetChildVariables();
-			preview.CreateBox( BoxType );
-
-			RenewRewardList();
-		}
-
 		UT_BoxName.Text		= Localization.instance.Get( Mng_Text.CombineString( new string[] { "BoxName", BoxType.ToString() } ) );
 
-		// 가격
+		// Prices of one box and of ten.
 		int Price_Gold		= 0;
 		int Price_Cash		= 0;
 		PriceData.SetPriceOfPurchaseBox( BoxType, 0, ref Price_Gold, ref Price_Cash );
@@ -213,6 +218,14 @@ public class Popup_PurchaseBox : Popup_Parent
 		Btn_ADVideo.SetActive( ShowADVideo );
 
 		RenewLIC();
+
+		if( RenewPreview )
+		{
+			RenewRewardList();
+
+			preview.ResetChildVariables();
+			preview.CreateBox( BoxType );
+		}
 	}
 
 	void RenewLIC()
@@ -334,14 +347,22 @@ public class Popup_PurchaseBox : Popup_Parent
 	}
 
 	/// <summary>
-	/// Called by name from the purchase box on confirm. The price is charged, except for the
-	/// tutorial's first box.
+	/// Called by name from the purchase box on confirm. The price is charged, except for the box
+	/// opened in the rune tutorial.
 	/// </summary>
 	void PurchaseBox( int PurchaseType )
 	{
 		if( OnOpening )	return;
 
-		bool IsTutorial		= Manager_Tutorial_Main.instance.CheckTutorial( TutorialType.GetRune, 2 );
+		// Only the single box of the rune tutorial is free.
+		bool IsTutorial		= false;
+		if( PurchaseType == 0 )
+		{
+			IsTutorial		= Manager_Tutorial_Main.instance.CheckTutorial( TutorialType.GetRune, 2 );
+		}
+
+		// The free pass covers only that box, so it is dropped before the wallet is checked again.
+		Mng_PopupInLobby.instance.FreePassCash.Set( false );
 
 		int Price_Gold		= 0;
 		int Price_Cash		= 0;
@@ -349,15 +370,12 @@ public class Popup_PurchaseBox : Popup_Parent
 
 		if( IsTutorial == false )
 		{
-			// The wallet is checked again, since it may have changed while the box was open.
+			// The wallet may have changed while the message box was open.
 			if( Mng_PopupInLobby.instance.IsEnoughWallet( Price_Gold, Price_Cash ) == false )
 				return;
 
-			// 차감
 			GameData.ModifyWallet( -Price_Gold, -Price_Cash );
 		}
-		// The free pass covers only the tutorial's purchase.
-		Mng_PopupInLobby.instance.FreePassCash.Set( false );
 
 		int PurchaseCount	= ( PurchaseType == 0 ) ? 1 : CountOfPurchaseMany;
 		OpenBox( PurchaseCount, 0, IsTutorial );
@@ -384,7 +402,9 @@ public class Popup_PurchaseBox : Popup_Parent
 			if( GameData.user.FreeBox1.Get() < 0 )	GameData.user.FreeBox1.Set( 0 );
 		}
 
-		OpenBox( 1, 1, false );
+		bool IsTutorial	= Manager_Tutorial_Main.instance.CheckTutorial( TutorialType.GetRune, 2 );
+
+		OpenBox( 1, 1, IsTutorial );
 	}
 
 	/// <summary>
@@ -451,14 +471,6 @@ public class Popup_PurchaseBox : Popup_Parent
 			Manager_Achievement.instance.AddValue( AchievementType.PurchaseBox );
 
 		GameData.SaveGameData();
-
-		// Analytics
-		Manager_Analytics.CustomEvent( "Purchase_Box", new TrackData[] { new TrackData( "Type", BoxType ), new TrackData( "Count", PurchaseCount ), new TrackData( "IsFree", IsFree ) } );
-
-		if( GameServerManager.Instance != null )
-		{
-			GameServerManager.Instance.Log( "Log_Purchase_Box", new PostDataSet( "Type", BoxType ), new PostDataSet( "Count", PurchaseCount ), new PostDataSet( "isFree", IsFree ) );
-		}
 
 		RenewAll( false );
 
@@ -528,7 +540,7 @@ public class Popup_PurchaseBox : Popup_Parent
 		UI_Result.SetActive( true );
 		Btn_CloseResult.SetActive( false );
 
-		if( preview.Box != null )
+		if( CanPlayBoxAnimation() )
 		{
 			Mng_Audios.instance.PlayOneShotAudioInMain( AudioEffectInMain.PurchaseBox_Unlock_0, true );
 			yield return new WaitForSeconds( preview.Box.PlayAnimOpen0() );
@@ -593,6 +605,17 @@ public class Popup_PurchaseBox : Popup_Parent
 
 		Mng_MessageBox.instance.SetStateBlockEscape( false );
 		OnOpening		= false;
+	}
+
+	/// <summary>
+	/// A box that is still downloading, or art without its opening clips, skips the opening.
+	/// </summary>
+	bool CanPlayBoxAnimation()
+	{
+		RandomBox TmpBox	= preview.Box;
+		if( TmpBox == null || TmpBox.AnimationController == null )	return false;
+
+		return ( TmpBox.AC_Open0 != null && TmpBox.AC_Open1 != null && TmpBox.AC_Open2 != null );
 	}
 
 	bool IsAnySlotAnimating()

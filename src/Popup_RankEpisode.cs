@@ -1,3 +1,4 @@
+// Popup_RankEpisode: the lobby's hall-of-fame popup (Mng_PopupInLobby.popupRankEpisode), missing from the source and written from its callers.
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
