@@ -174,13 +174,18 @@ namespace Host
 		{
 			if (sceneName == "0_CI")
 			{
-				GameServerManager server = (GameServerManager)Array.Find(made, c => c is GameServerManager);
-				server.RetryCount = ServerRetryCount;
-				server.RetryTime = ServerRetryTime;
+				GameServerManager server = Find<GameServerManager>(made);
+				if (server != null)
+				{
+					server.RetryCount = ServerRetryCount;
+					server.RetryTime = ServerRetryTime;
+				}
 			}
 			else if (sceneName == "3_Play")
 			{
-				Component root = Array.Find(made, c => c is GameManager);
+				Component root = Find<GameManager>(made);
+				if (root == null)
+					return;
 				foreach (Component c in made)
 					if (c != root)
 						c.transform.SetParent(root.transform, false);
@@ -188,20 +193,28 @@ namespace Host
 				// The players (the user and the opponent or team sniper) with their HUD slots, and the three item
 				// buttons of the controller.
 				Mng_Players players = Find<Mng_Players>(made);
-				players.players = Blank<Player>(players, 2);
-				players.playerUI = new PlayerUI[] { new PlayerUI(), new PlayerUI() };
-				foreach (PlayerUI ui in players.playerUI)
-					ui.runeSlots = Blank<RuneSlot>(players, CV.CountOfRuneSlots);
+				if (players != null)
+				{
+					players.players = Blank<Player>(players, 2);
+					players.playerUI = new PlayerUI[] { new PlayerUI(), new PlayerUI() };
+					foreach (PlayerUI ui in players.playerUI)
+						ui.runeSlots = Blank<RuneSlot>(players, CV.CountOfRuneSlots);
+				}
 				Mng_Controller controller = Find<Mng_Controller>(made);
-				controller.Prg_Items = Blank<UIProgressBar>(controller, 3);
-				controller.UT_ItemCount = Blank<UnityText>(controller, 3);
-				controller.Btn_Items = Blank<UIButton>(controller, 3);
+				if (controller != null)
+				{
+					controller.Prg_Items = Blank<UIProgressBar>(controller, 3);
+					controller.UT_ItemCount = Blank<UnityText>(controller, 3);
+					controller.Btn_Items = Blank<UIButton>(controller, 3);
+				}
 			}
 			else if (Array.IndexOf(MapScenes, sceneName) >= 0)
 			{
 				// The map's section, with the two player positions.
 				Mng_Map map = Find<Mng_Map>(made);
 				MapSection section = Find<MapSection>(made);
+				if (map == null || section == null)
+					return;
 				section.transform.SetParent(map.transform, false);
 				map.mapSections = new MapSection[] { section };
 				section.Tf_PlayerPos = Blank<Transform>(section, 2);
