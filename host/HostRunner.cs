@@ -210,6 +210,18 @@ namespace Host
 				}
 			}
 
+			int index;
+			if (arg != null && int.TryParse(arg, out index))
+			{
+				AutoSpriteControlBase entry = FindControlAt(type, methodName, index);
+				if (entry != null)
+				{
+					bool taken = entry.Tap();
+					Console.WriteLine("[Host] tap " + typeDotMethod + " " + arg + ": button " + entry.name + (taken ? "" : " (refused)"));
+					return taken;
+				}
+			}
+
 			Component target = typeof(Component).IsAssignableFrom(type) ? FindSceneObject(type) : null;
 			MethodInfo method = FindMethod(type, methodName, arg == null ? 0 : 1, target == null);
 			if (method == null)
@@ -249,6 +261,36 @@ namespace Host
 			if (routine != null && behaviour != null)
 				behaviour.StartCoroutine(routine);
 			return true;
+		}
+
+		// `tap Type.Name i`: the button of row i of the scene's scroll list that reports its taps to that method of the type
+		// (tap Popup_Weapons.Click_ScrollListItem 1), or the button of entry i of that array field of the scene's object of
+		// the type (tap Popup_Runes.RuneInventorys 0); null when neither names one.
+		private static AutoSpriteControlBase FindControlAt(Type type, string name, int index)
+		{
+			Component entry = null;
+			foreach (UIScrollList list in Ranked(EngineLoop.FindAllInScene<UIScrollList>()))
+			{
+				if (list.scriptWithMethodToInvoke != null && type.IsInstanceOfType(list.scriptWithMethodToInvoke) && list.methodToInvoke == name)
+				{
+					IUIListObject item = list.GetItem(index);
+					entry = item != null ? item.transform : null;
+					break;
+				}
+			}
+			Component owner = entry == null && typeof(Component).IsAssignableFrom(type) ? FindSceneObject(type) : null;
+			FieldInfo field = owner != null ? type.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) : null;
+			IList entries = field != null ? field.GetValue(owner) as IList : null;
+			if (entries != null && index >= 0 && index < entries.Count)
+				entry = entries[index] as Component;
+			if (entry == null)
+				return null;
+			// A row's own object holds its list item, not its button; an entry may be the button itself.
+			bool row = entries == null;
+			foreach (AutoSpriteControlBase c in entry.GetComponentsInChildren<AutoSpriteControlBase>(true))
+				if (!row || c.gameObject != entry.gameObject)
+					return c;
+			return null;
 		}
 
 		// Runs frames until the scene is loaded, an active object of the type is in the scene, or the member of the scene's

@@ -4,6 +4,7 @@
 //   touch [x y]          a screen touch for one frame (the screen's centre by default); runs that frame
 //   drag dx dy           a moved touch for one frame; runs that frame
 //   tap Type.Method [a]  what an EZ GUI button does (see HostRunner.Tap)
+//   tap Type.Name i      a tap on row i of the list that calls Type.Name, or on entry i of the array field Type.Name
 //   key Name             a key (KeyCode name) down for one frame; runs that frame
 //   frames N             runs N frames
 //   wait X [N]           runs frames (at most N, default 3000) until scene X is loaded, an active object of type X is in

@@ -43,6 +43,9 @@ namespace Host
 			"0_Port", "1_Desert", "2_RockMountain",
 		};
 
+		// The league's maps (map_league_0..2).
+		public static readonly string[] LeagueMapScenes = { "0_Port", "1_Desert", "2_RockMountain" };
+
 		public static void Register()
 		{
 			// Persistent managers of the first scene; Mng_Scenes is placed here too, as its cover button (Btn_Block) is
@@ -119,7 +122,9 @@ namespace Host
 				typeof(Popup_UserInfo),
 				typeof(Popup_Flags),
 				typeof(Popup_Credit),
-				typeof(Popup_Cheat));
+				typeof(Popup_Cheat),
+				// Named by no field of Mng_PopupInLobby; the scene holds it (its opener is not in this source).
+				typeof(Popup_ComposeRunes));
 
 			// The play scene sits under GameManager's object, which keeps it across the map's Single-mode load.
 			EngineLoop.RegisterScene("3_Play",
@@ -161,6 +166,9 @@ namespace Host
 				EngineLoop.RegisterScene(map, typeof(Mng_Map), typeof(MapSection));
 
 			EngineLoop.SceneMade = ArrangeScene;
+			EngineLoop.PrefabMade = ArrangePrefab;
+			// Soldiers are spawned; a reference to one (a target) is set by the code at run time, never by a scene.
+			EngineLoop.LeftUnwired = t => typeof(AIBase).IsAssignableFrom(t);
 		}
 
 		// Inspector values the code leaves to the scene: each server request is sent up to RetryCount times, RetryTime
@@ -200,13 +208,32 @@ namespace Host
 					foreach (PlayerUI ui in players.playerUI)
 						ui.runeSlots = Blank<RuneSlot>(players, CV.CountOfRuneSlots);
 				}
+				ArrangePlayLayers(made);
+				ArrangePrefabsInPlay(Find<Manager_PrefabsInPlay>(made));
 				Mng_Controller controller = Find<Mng_Controller>(made);
 				if (controller != null)
 				{
+					// The main camera sits under its parent, which the controller turns and moves.
+					controller.Tf_ControlPointParent = Blank<Transform>(controller, 1)[0];
+					controller.Tf_ControlPoint = Blank<Transform>(controller.Tf_ControlPointParent, 1)[0];
+					controller.Tf_CameraMainParent = Blank<Transform>(controller, 1)[0];
+					controller.CameraMain = Blank<Camera>(controller.Tf_CameraMainParent, 1)[0];
 					controller.Prg_Items = Blank<UIProgressBar>(controller, 3);
 					controller.UT_ItemCount = Blank<UnityText>(controller, 3);
 					controller.Btn_Items = Blank<UIButton>(controller, 3);
 				}
+			}
+			else if (sceneName == "2_MainMenu")
+			{
+				ArrangeLobbyGear(made);
+				ArrangeLobbyStage(made);
+				ArrangeLobbySocial(made);
+				ArrangeLobbyWallet(made);
+				ArrangeLobbyPlayModes(made);
+			}
+			else if (sceneName == "11_LoadingWithTips" || sceneName == "League")
+			{
+				ArrangeLeague(made);
 			}
 			else if (Array.IndexOf(MapScenes, sceneName) >= 0)
 			{
@@ -218,7 +245,487 @@ namespace Host
 				section.transform.SetParent(map.transform, false);
 				map.mapSections = new MapSection[] { section };
 				section.Tf_PlayerPos = Blank<Transform>(section, 2);
+				ArrangeMapSection(section);
+				if (Array.IndexOf(LeagueMapScenes, sceneName) >= 0)
+					ArrangeLeagueMap(map, section);
 			}
+		}
+
+		// The lobby's popups of the hall of fame and the league: the episode list (its rows' buttons call the popup's
+		// handler), the scores of the five plays and the leaderboard list of the hall of fame; the league's stage list; the
+		// rows of the flag picker, each holding five flags with a button of their own.
+		private static void ArrangeLobbyPlayModes(Component[] made)
+		{
+			Popup_RankEpisode rankEpisode = Find<Popup_RankEpisode>(made);
+			if (rankEpisode != null)
+			{
+				rankEpisode.scrollList_Episode = List(rankEpisode, "Click_ScrollListItem");
+				rankEpisode.Prefab_LIC_RankEpisode = Row<LIC_RankEpisode>(rankEpisode);
+				rankEpisode.scoreSlots = Own<RankEpisodeScoreSlot>(rankEpisode, CVRankEpisode.CountStageOfRankEpisode);
+				rankEpisode.scrollList_LeaderBoard = List(rankEpisode, null);
+			}
+			Popup_LeagueStageMap leagueStageMap = Find<Popup_LeagueStageMap>(made);
+			if (leagueStageMap != null)
+			{
+				leagueStageMap.scrollList = List(leagueStageMap, "Click_ScrollListItem");
+				leagueStageMap.Prefab_LIC_LeagueStageMap = Row<LIC_LeagueStageMap>(leagueStageMap);
+			}
+			Popup_Flags flags = Find<Popup_Flags>(made);
+			if (flags != null)
+			{
+				flags.scrollList = List(flags, null);
+				UIListItemContainer row = Own<UIListItemContainer>(flags, 1)[0];
+				foreach (FlagSlot slot in Own<FlagSlot>(row, 5))
+					Button(slot, slot, "Click_Btn");
+				row.gameObject.SetActive(false);
+				flags.Prefab_FlagRow = row;
+			}
+		}
+
+		// The league's scenes: the loading screen's entry fee of each player (whose coins fly to the prize), and the League
+		// scene's row of hiding walls of each player.
+		private static void ArrangeLeague(Component[] made)
+		{
+			Mng_LoadingSceneToPlay loading = Find<Mng_LoadingSceneToPlay>(made);
+			if (loading != null)
+			{
+				loading.UI_Price_EntryFee = Own<UI_Price>(loading, 2);
+				loading.PS_EntryFee = Own<PackedSprite>(loading, 2);
+			}
+			Mng_KillOtherPlayer duel = Find<Mng_KillOtherPlayer>(made);
+			if (duel != null)
+			{
+				duel.PlayerWall0 = Own<PlayerWall>(duel, 1);
+				duel.PlayerWall1 = Own<PlayerWall>(duel, 1);
+			}
+		}
+
+		// A league map: the opponent stands across, EnemyDistance ahead, facing the player. The League scene loads after
+		// the map in Single mode (Mng_Scenes.LoadSceneAsync without the Pro licence), so the map is kept under GameManager's
+		// object, as the play scene is, and goes with it at the next loading screen.
+		private static void ArrangeLeagueMap(Mng_Map map, MapSection section)
+		{
+			section.Tf_PlayerPos[1].localPosition = new Vector3(0f, 0f, EnemyDistance);
+			section.Tf_PlayerPos[1].localEulerAngles = new Vector3(0f, 180f, 0f);
+			if (GameManager.instance != null)
+				map.transform.SetParent(GameManager.instance.transform, true);
+		}
+
+		// Physics layers of the play scene's objects, and the masks of the play scene's managers that select them.
+		public const int LayerGround = 8;
+		public const int LayerWall = 9;
+		public const int LayerEnemyPart = 12;
+		public const int LayerTargetPart = 13;
+
+		private static void ArrangePlayLayers(Component[] made)
+		{
+			Manager_Layer layers = Find<Manager_Layer>(made);
+			if (layers != null)
+			{
+				layers.layer_PlayerTarget = Mask(LayerGround, LayerWall, LayerEnemyPart, LayerTargetPart);
+				layers.layer_ObstacleToEnemies = Mask(LayerWall);
+				layers.layer_GameWorld_Terrain = Mask(LayerGround);
+				layers.layer_GameWorld_Obstacle = Mask(LayerWall);
+			}
+			Mng_Spawner spawner = Find<Mng_Spawner>(made);
+			if (spawner != null)
+			{
+				spawner.layerGround = Mask(LayerGround);
+				spawner.layerRoof = Mask(LayerGround);
+			}
+			Mng_Effect effect = Find<Mng_Effect>(made);
+			if (effect != null)
+			{
+				effect.layerEnemies = Mask(LayerEnemyPart);
+				effect.layerNormalWall = Mask(LayerWall);
+			}
+			Manager_Tutorial_Play tutorial = Find<Manager_Tutorial_Play>(made);
+			if (tutorial != null)
+			{
+				tutorial.layerMaskTrainingTarget = Mask(LayerTargetPart);
+				tutorial.layerMaskEnemies = Mask(LayerEnemyPart);
+			}
+		}
+
+		// The pooled objects of the play scene that Manager_PrefabsInPlay holds under PrefabParents, by name (blank ones:
+		// each takes the script the code asks of it).
+		private static readonly string[] PrefabsInPlay = {
+			"Alert_Damaged", "Alert_EnemyAttackOrtho", "Alert_EnemyAttackPers", "ArrowTag", "SniperLaser", "SpecialMark",
+			"Text_Avoid", "Text_Score", "Training_SpawnWall_Short", "UI_BloodSplatter", "UI_ProfileAI", "Prg_HealthAIEnemy",
+			"Prg_HealthAIMyTeam", "Effect_BazookaBomb_Enemy", "Effect_BazookaBomb_Player", "Effect_Blood", "Effect_Blood_Black",
+			"Effect_Blood_ByAI", "Effect_Blood_ByAI_Black", "Effect_Blood_FountainLong", "Effect_Blood_FountainLong_Black",
+			"Effect_BomberBomb", "Effect_BulletPlayer", "Effect_BulletSlowMode", "Effect_Bullet_Bazooka",
+			"Effect_Bullet_Bazooka_Player", "Effect_Bullet_Helicopter", "Effect_Bullet_Normal_Miss",
+			"Effect_Bullet_Normal_Valid", "Effect_Bullet_Sniper", "Effect_Casing_Pistol", "Effect_Casing_Player_Sniper",
+			"Effect_Casing_Rifle", "Effect_Casing_ShotGun", "Effect_Casing_Sniper", "Effect_Heal_Long", "Effect_Heal_Short",
+			"Effect_HitConcrete", "Effect_HitConcrete_Helicopter", "Effect_HitGround", "Effect_HitMetal", "Effect_HitWood",
+			"Effect_Muzzle", "Effect_Muzzle_Pistol", "Effect_Muzzle_Rifle", "Effect_Muzzle_ShotGun", "Effect_Muzzle_Sniper",
+			"Effect_Muzzle_Submachinegun", "Effect_SlowOff", "Effect_SlowOn",
+		};
+
+
+		private static void ArrangePrefabsInPlay(Manager_PrefabsInPlay prefabs)
+		{
+			if (prefabs == null)
+				return;
+			GameObject parent = new GameObject("PrefabParents");
+			parent.transform.SetParent(prefabs.transform, false);
+			prefabs.PrefabParents = parent;
+			foreach (string name in PrefabsInPlay)
+			{
+				PoolingObject prefab = (PoolingObject)Resources.Load("PrefabsInPlay/" + name, typeof(PoolingObject));
+				if (prefab != null)
+					prefab.transform.SetParent(parent.transform, false);
+			}
+		}
+
+		private static int Mask(params int[] layers)
+		{
+			int mask = 0;
+			foreach (int l in layers)
+				mask |= 1 << l;
+			return mask;
+		}
+
+		// Where a map's fight takes place: the players stand at the origin looking along +z, over a flat ground (tag
+		// "Ground"); the enemies come in and fight 25 m ahead, straight in the players' view, the team on their left.
+		public const float EnemyDistance = 25f;
+
+		private static void ArrangeMapSection(MapSection section)
+		{
+			section.playerPosition = PlayerPosition.Ground;
+			section.MaxDistanceOfCamera = 100f;
+			section.Tf_PlayerPos[1].localPosition = new Vector3(2f, 0f, 0f);
+
+			GameObject ground = new GameObject("Ground");
+			ground.transform.SetParent(section.transform, false);
+			ground.tag = "Ground";
+			ground.layer = LayerGround;
+			BoxCollider box = ground.AddComponent<BoxCollider>();
+			box.center = new Vector3(0f, -0.5f, 0f);
+			box.size = new Vector3(400f, 1f, 400f);
+
+			Vector3 enemies = new Vector3(0f, 0f, EnemyDistance);
+			Vector3 team = new Vector3(-6f, 0f, 8f);
+			section.spawnArea.Add(Area(section, "Area_Enemy_Spawn", enemies));
+			section.fightArea.Add(Area(section, "Area_Enemy_Fight", enemies));
+			section.hideArea.Add(new AIArea { Area = Area(section, "Area_Enemy_Hide", enemies) });
+			section.sniperArea.Add(new SniperArea { spawnArea = Area(section, "Area_Enemy_Sniper_Spawn", enemies), fightArea = Area(section, "Area_Enemy_Sniper_Fight", enemies) });
+			section.bomberTargetArea.Add(new AIArea { Area = Area(section, "Area_EnemyBomber_Target", team) });
+			section.myteamspawnArea.Add(Area(section, "Area_MyTeam_Spawn", team));
+			section.myteamfightArea.Add(Area(section, "Area_MyTeam_Fight", team));
+			section.myteamhideArea.Add(new AIArea { Area = Area(section, "Area_MyTeam_Hide", team) });
+			section.Tf_BombObjects.Add(Area(section, "BombObject", enemies + new Vector3(3f, 0f, 0f)).transform);
+			section.Tf_SaveObjects.Add(Area(section, "SaveObject", team + new Vector3(0f, 0f, 4f)).transform);
+			section.Tf_Barrels.Add(Area(section, "Barrel", enemies + new Vector3(-3f, 0f, 0f)).transform);
+		}
+
+		// A 4 m square area of the map, usable by every play type.
+		private static MapArea Area(MapSection section, string name, Vector3 position)
+		{
+			GameObject go = new GameObject(name);
+			go.transform.SetParent(section.transform, false);
+			go.transform.localPosition = position;
+			MapArea area = go.AddComponent<MapArea>();
+			area.Width = 4f;
+			area.Height = 4f;
+			area.OnTraining = true;
+			area.OnZombie = true;
+			return area;
+		}
+
+		// What the prefabs that no bundle holds contain, by their names: a soldier's script; a soldier's model with its
+		// hit colliders (a head over a body, on the enemy-part layer).
+		private static void ArrangePrefab(string name, GameObject prefab)
+		{
+			switch (name)
+			{
+			case "AI_Enemy_Soldier": prefab.AddComponent<AISoldier>(); return;
+			case "AI_Enemy_Researcher": prefab.AddComponent<AIResearcher>(); return;
+			case "AI_Enemy_Bomber": prefab.AddComponent<AIBomber>(); return;
+			case "AI_MyTeam_Soldier": prefab.AddComponent<AITeamSoldier>(); return;
+			}
+			// A player character: its idle clips (the lobby and the previews play one).
+			if (name.StartsWith("PlayerCharacter_", StringComparison.Ordinal))
+			{
+				prefab.AddComponent<CharacterAnimation>().AC_Idle = new AnimationClip[] { new AnimationClip() };
+				return;
+			}
+			if (name.StartsWith("EnemiesNormal_", StringComparison.Ordinal) || name.StartsWith("AIFBX_", StringComparison.Ordinal))
+			{
+				AIFBX fbx = prefab.AddComponent<AIFBX>();
+				fbx.Height = 1.8f;
+				fbx.enemyParts = new EnemyPartCollider[] {
+					Part(prefab, "Head", PartOfBody.Head, new Vector3(0f, 1.6f, 0f), new Vector3(0.3f, 0.3f, 0.3f)),
+					Part(prefab, "Body", PartOfBody.Body, new Vector3(0f, 0.8f, 0f), new Vector3(0.6f, 1.3f, 0.4f)),
+				};
+			}
+		}
+
+		private static EnemyPartCollider Part(GameObject prefab, string name, PartOfBody part, Vector3 position, Vector3 size)
+		{
+			GameObject go = new GameObject(name);
+			go.transform.SetParent(prefab.transform, false);
+			go.transform.localPosition = position;
+			go.tag = "EnemyPart";
+			go.layer = LayerEnemyPart;
+			BoxCollider box = go.AddComponent<BoxCollider>();
+			box.size = size;
+			EnemyPartCollider collider = go.AddComponent<EnemyPartCollider>();
+			collider.enemyPart = part;
+			collider.enemypartCollider = box;
+			return collider;
+		}
+
+		// The lobby's gear popups (weapons, weapon parts, armor, characters, bullets, runes, items): the inspector arrays
+		// their code indexes, the rows of their lists (each row prefab holds the button a player taps, and the list calls
+		// the popup's handler), a list object of its own for each list field, and a sensor button of its own per rune slot.
+		private static void ArrangeLobbyGear(Component[] made)
+		{
+			SetPopupType<Popup_Weapons>(made, PopupType.Weapons);
+			SetPopupType<Popup_WeaponUpgrade>(made, PopupType.WeaponUpgrade);
+			SetPopupType<Popup_WeaponUpgradeSpecial>(made, PopupType.WeaponUpgradeSpecial);
+			SetPopupType<Popup_Armors>(made, PopupType.Armors);
+			SetPopupType<Popup_Characters>(made, PopupType.Characters);
+			SetPopupType<Popup_Bullets>(made, PopupType.Bullets);
+			SetPopupType<Popup_Runes>(made, PopupType.Runes);
+			SetPopupType<Popup_ComposeRunes>(made, PopupType.ComposeRune);
+			SetPopupType<Popup_ConsumableItems>(made, PopupType.ConsumableItems);
+
+			Popup_Weapons weapons = Find<Popup_Weapons>(made);
+			if (weapons != null)
+			{
+				weapons.UT_AbilitiesName = Own<UnityText>(weapons, 9);
+				weapons.UT_AbilitiesValue = Own<UnityText>(weapons, 9);
+				weapons.UT_AbilitiesOption = Own<UnityText>(weapons, 9);
+				weapons.scrollList = List(weapons, "Click_ScrollListItem");
+				weapons.Prefab_LIC_Weapon = Row<LIC_Weapon>(weapons);
+			}
+			Popup_WeaponUpgrade upgrade = Find<Popup_WeaponUpgrade>(made);
+			if (upgrade != null)
+			{
+				upgrade.RBtn_UpgradeType = Own<UIRadioBtn>(upgrade, 2);
+				upgrade.UT_AbilitiesName = Own<UnityText>(upgrade, 3);
+				upgrade.UT_AbilitiesValue = Own<UnityText>(upgrade, 3);
+				upgrade.UT_AbilitiesOption = Own<UnityText>(upgrade, 3);
+				upgrade.abilitiesSlots = Own<WeaponUpgradeSlot>(upgrade, 3);
+				upgrade.Prefab_WeaponUpgradeSlot = Row<WeaponUpgradeSlot>(upgrade);
+			}
+			Popup_WeaponUpgradeSpecial special = Find<Popup_WeaponUpgradeSpecial>(made);
+			if (special != null)
+			{
+				special.scrolllist_Equip = List(special, "Click_ScrollListEquip");
+				special.scrolllist_Unequip = List(special, "Click_ScrollListUnequip");
+				special.Prefab_LIC_WeaponPart = Row<LIC_WeaponPart>(special);
+			}
+			Popup_Armors armors = Find<Popup_Armors>(made);
+			if (armors != null)
+			{
+				armors.UT_AbilitiesName = Own<UnityText>(armors, 2);
+				armors.UT_AbilitiesValue = Own<UnityText>(armors, 2);
+				armors.UT_AbilitiesValueOptionUp = Own<UnityText>(armors, 2);
+				armors.scrollList = List(armors, "Click_ScrollListItem");
+				armors.Prefab_LIC_Armor = Row<LIC_Armor>(armors);
+			}
+			Popup_Characters characters = Find<Popup_Characters>(made);
+			if (characters != null)
+			{
+				characters.scrollList_Left = List(characters, "Click_ScrollListItem");
+				characters.scrollList_Right = List(characters, null);
+				characters.Prefab_LIC_Character = Row<LIC_Character>(characters);
+			}
+			Popup_Bullets bullets = Find<Popup_Bullets>(made);
+			if (bullets != null)
+			{
+				bullets.scrollList_Left = List(bullets, "Click_ScrollListItem");
+				bullets.scrollList_Right = List(bullets, null);
+				bullets.Prefab_LIC_Bullet = Row<LIC_Bullet>(bullets);
+			}
+			Popup_EquipRunes equipRunes = Find<Popup_EquipRunes>(made);
+			if (equipRunes != null)
+			{
+				equipRunes.RuneSlots = Slots(equipRunes, CV.CountOfRuneSlots);
+				equipRunes.UT_RuneName = Own<UnityText>(equipRunes, CV.CountOfRuneSlots);
+				equipRunes.UT_RuneAbilityValue = Own<UnityText>(equipRunes, CV.CountOfRuneSlots);
+				equipRunes.UI_PriceOfSlot = Own<UI_Price>(equipRunes, CV.CountOfRuneSlots - 1);
+			}
+			Popup_Runes runes = Find<Popup_Runes>(made);
+			if (runes != null)
+				runes.RuneInventorys = Slots(runes, 6);
+			Popup_ComposeRunes compose = Find<Popup_ComposeRunes>(made);
+			if (compose != null)
+			{
+				compose.RunesCompose = Slots(compose, 3);
+				compose.RunesInventorys = Slots(compose, 8);
+			}
+			// The purchase and upgrade effects, kept as templates under the prefab parent (hidden at Awake).
+			Manager_PrefabsInMain prefabs = Find<Manager_PrefabsInMain>(made);
+			if (prefabs != null)
+			{
+				if (prefabs.PrefabParents == null)
+					prefabs.PrefabParents = Own<Transform>(prefabs, 1)[0].gameObject;
+				prefabs.Prefab_Effect_PurchaseLight = Own<Effect_PurchaseLight>(prefabs.PrefabParents.transform, 1)[0];
+				prefabs.Prefab_Effect_PurchaseLight.PS_Lights = Own<PackedSprite>(prefabs.Prefab_Effect_PurchaseLight, 1);
+				prefabs.Prefab_Effect_UpArrow = Own<Effect_UpArrow>(prefabs.PrefabParents.transform, 1)[0];
+				prefabs.Prefab_Effect_UpArrow.PS_Arrows = Own<PackedSprite>(prefabs.Prefab_Effect_UpArrow, 3);
+			}
+			Popup_ConsumableItems items = Find<Popup_ConsumableItems>(made);
+			if (items != null)
+			{
+				items.UT_ItemName = Own<UnityText>(items, 3);
+				items.UI_Price_ItemPrice = Own<UI_Price>(items, 3);
+				items.UT_ItemCount = Own<UnityText>(items, 3);
+			}
+		}
+
+		// The campaign's popups: the episode list of the stage map and the stage buttons of the stage info, each row a
+		// prefab holding the button a player taps.
+		private static void ArrangeLobbyStage(Component[] made)
+		{
+			Popup_StageMap stageMap = Find<Popup_StageMap>(made);
+			if (stageMap != null)
+			{
+				stageMap.scrollList = List(stageMap, "Click_ScrollListItem");
+				stageMap.Prefab_LIC_StageMap = Row<LIC_StageMap>(stageMap);
+			}
+			Popup_StageInfo stageInfo = Find<Popup_StageInfo>(made);
+			if (stageInfo != null)
+			{
+				stageInfo.scrollList = List(stageInfo, null);
+				stageInfo.Prefab_LIC_StageButton = Row<UI_StageButton>(stageInfo);
+				// The stage's panel, whose ready button plays the stage.
+				stageInfo.popupStageInfo = Blank<UI_StageInfo>(stageInfo, 1)[0];
+				stageInfo.popupStageInfo.Btn_Ready = Button(stageInfo.popupStageInfo, stageInfo.popupStageInfo, "Click_BtnPlay");
+			}
+			// The lobby's mission button opens the stage map; the ready popup's start button starts the match.
+			Mng_Lobby lobby = Find<Mng_Lobby>(made);
+			Mng_PopupInLobby popups = Find<Mng_PopupInLobby>(made);
+			if (lobby != null && popups != null)
+				lobby.Btn_Mission = Button(lobby, popups, "Show_PopupStageMap");
+			Popup_ReadyToPlay ready = Find<Popup_ReadyToPlay>(made);
+			if (ready != null)
+				ready.Btn_Start = Button(ready, ready, "Click_BtnGameStart");
+		}
+
+		// A button of its own under the owner, calling the handler of the script when tapped.
+		private static UIButton Button(Component owner, MonoBehaviour script, string handler)
+		{
+			UIButton button = Blank<UIButton>(owner, 1)[0];
+			EngineLoop.SetOwnedReference(button.gameObject);
+			button.name = handler;
+			button.scriptWithMethodToInvoke = script;
+			button.methodToInvoke = handler;
+			return button;
+		}
+
+		// The lobby's other popups: the lobby's copy of the language popup saves the choice; the settings' toggles (each
+		// its own button, calling its handler on a tap) and sliders; the daily gift's 20 day slots; the rows of the post box,
+		// achievement and invite lists; the invite reward tiers.
+		private static void ArrangeLobbySocial(Component[] made)
+		{
+			Popup_Language language = Find<Popup_Language>(made);
+			if (language != null)
+				language.OnUseInLobby = true;
+			Popup_Setting setting = Find<Popup_Setting>(made);
+			if (setting != null)
+			{
+				setting.TBtn_LocalNoti = Toggle(setting, "Click_TBtnLocalNoti");
+				setting.TBtn_SaveDataFee = Toggle(setting, "Click_TBtnSaveDataFee");
+				setting.TBtn_Quality = Toggle(setting, "Click_TBtnQuality");
+				setting.TBtn_Blood = Toggle(setting, "Click_TBtnBlood");
+				setting.TBtn_AudioBGM = Toggle(setting, "Click_TBtnBGM");
+				setting.TBtn_AudioEffect = Toggle(setting, "Click_TBtnEffect");
+				setting.TBtn_Vibration = Toggle(setting, "Click_TBtnVibration");
+				setting.SL_SensitivityController = Blank<UISlider>(setting, 1)[0];
+				setting.SL_AccelerationController = Blank<UISlider>(setting, 1)[0];
+			}
+			Popup_DailyGift dailyGift = Find<Popup_DailyGift>(made);
+			if (dailyGift != null)
+				dailyGift.Slots = Blank<DailyGiftSlot>(dailyGift, 20);
+			Popup_PostBox postBox = Find<Popup_PostBox>(made);
+			if (postBox != null)
+			{
+				postBox.scrollList = List(postBox, "Click_ScrollListItem");
+				postBox.Prefab_LIC_PostBox = Row<LIC_PostBox>(postBox);
+			}
+			Popup_Achievement achievement = Find<Popup_Achievement>(made);
+			if (achievement != null)
+			{
+				achievement.scrollList_Right = List(achievement, null);
+				achievement.Prefab_LIC_AchievementText = Row<LIC_AchievementText>(achievement);
+			}
+			Popup_Invite invite = Find<Popup_Invite>(made);
+			if (invite != null)
+			{
+				invite.slots = Blank<InviteRewardSlot>(invite, 5);
+				invite.scrollList = List(invite, null);
+				invite.Prefab_LIC_Friends = Row<LIC_Friends>(invite);
+			}
+		}
+
+		// A toggle button of the popup's own whose tap steps its state and calls the popup's handler.
+		private static UIStateToggleBtn Toggle(MonoBehaviour popup, string handler)
+		{
+			UIStateToggleBtn toggle = Blank<UIStateToggleBtn>(popup, 1)[0];
+			toggle.scriptWithMethodToInvoke = popup;
+			toggle.methodToInvoke = handler;
+			return toggle;
+		}
+
+		// The lobby's wallet popups (shops, offers, free cash, random boxes): their types.
+		private static void ArrangeLobbyWallet(Component[] made)
+		{
+			SetPopupType<Popup_Wallet>(made, PopupType.Wallet);
+			SetPopupType<Popup_WalletRecommand>(made, PopupType.WalletRecommand);
+			SetPopupType<Popup_WalletGold>(made, PopupType.WalletGold);
+			SetPopupType<Popup_WalletCash>(made, PopupType.WalletCash);
+			SetPopupType<Popup_WalletCoin>(made, PopupType.WalletCoin);
+			SetPopupType<Popup_WalletFreeCash>(made, PopupType.WalletFreeCash);
+			SetPopupType<Popup_WalletLeaguePoint>(made, PopupType.WalletLeaguePoint);
+			SetPopupType<Popup_PurchaseBox>(made, PopupType.PurchaseBox);
+		}
+
+		// The popup's type (its title and analytics name), an inspector value.
+		private static void SetPopupType<T>(Component[] made, PopupType type) where T : Popup_Parent
+		{
+			T popup = Find<T>(made);
+			if (popup != null)
+				popup.popupType = type;
+		}
+
+		// A scroll list of the popup's own whose rows report a tap to the popup's handler (none: a list only scrolled).
+		private static UIScrollList List(MonoBehaviour popup, string handler)
+		{
+			UIScrollList list = Own<UIScrollList>(popup, 1)[0];
+			list.scriptWithMethodToInvoke = handler != null ? popup : null;
+			list.methodToInvoke = handler ?? "";
+			return list;
+		}
+
+		// A list row prefab (inactive, as prefabs are kept): the row's script, its list item and the row's button as its child.
+		private static T Row<T>(Component popup) where T : Component
+		{
+			T row = Own<T>(popup, 1)[0];
+			row.gameObject.AddComponent<UIListItemContainer>();
+			Own<UIButton>(row, 1);
+			row.gameObject.SetActive(false);
+			return row;
+		}
+
+		// Rune slots, each with a sensor button of its own.
+		private static RuneSlot[] Slots(Component popup, int n)
+		{
+			RuneSlot[] slots = new RuneSlot[n];
+			for (int i = 0; i < n; i++)
+			{
+				GameObject go = new GameObject("RuneSlot " + i);
+				go.transform.SetParent(popup.transform, false);
+				EngineLoop.SetOwnedReference(go);
+				slots[i] = go.AddComponent<RuneSlot>();
+				slots[i].Btn_Sensor = Own<UIButton>(slots[i], 1)[0];
+				EngineLoop.Wire(slots[i]);
+			}
+			return slots;
 		}
 
 		private static T Find<T>(Component[] made) where T : Component
@@ -235,6 +742,23 @@ namespace Host
 			{
 				GameObject go = new GameObject(typeof(T).Name + " " + i);
 				go.transform.SetParent(owner.transform, false);
+				list[i] = typeof(T) == typeof(Transform) ? (T)(Component)go.transform : go.AddComponent<T>();
+				if (typeof(T) != typeof(Transform))
+					EngineLoop.Wire(list[i]);
+			}
+			return list;
+		}
+
+		// Like Blank, but each object belongs to its owner's reference before it is wired: no other reference of the scene
+		// takes it as the scene's object of its type (the lobby holds many labels, lists and buttons, each set on its own popup).
+		private static T[] Own<T>(Component owner, int n) where T : Component
+		{
+			T[] list = new T[n];
+			for (int i = 0; i < n; i++)
+			{
+				GameObject go = new GameObject(typeof(T).Name + " " + i);
+				go.transform.SetParent(owner.transform, false);
+				EngineLoop.SetOwnedReference(go);
 				list[i] = typeof(T) == typeof(Transform) ? (T)(Component)go.transform : go.AddComponent<T>();
 				if (typeof(T) != typeof(Transform))
 					EngineLoop.Wire(list[i]);

@@ -2,7 +2,8 @@
 # Starts the game as a player's device would: builds, starts the stand-in game server (and CDN) on a free loopback port
 # with bundles/, and runs the host with standard input passed through (typed commands: see host/Program.cs).
 # Settings: PLAYERPREFS_PATH (default run/PlayerPrefs.txt), HOST_FRAMES (frame budget), GAMESERVER_DATA (server state,
-# default run/gameserver), UNITY_CACHE_PATH (downloaded bundles, default run/cache). Remove run/ for a first run.
+# default run/gameserver), UNITY_CACHE_PATH (downloaded bundles, default run/cache), UNITY_RESOURCES_PATH (the game's
+# Resources text assets, default resources/). Remove run/ for a first run.
 set -uo pipefail
 cd "$(dirname "$0")/.."
 root=$(pwd)
@@ -13,6 +14,7 @@ dotnet build host/Host.csproj -nologo -v q >&2 || exit 1
 mkdir -p run
 export PLAYERPREFS_PATH="${PLAYERPREFS_PATH:-$root/run/PlayerPrefs.txt}"
 export UNITY_CACHE_PATH="${UNITY_CACHE_PATH:-$root/run/cache}"
+export UNITY_RESOURCES_PATH="${UNITY_RESOURCES_PATH:-$root/resources}"
 data="${GAMESERVER_DATA:-$root/run/gameserver}"
 
 # A free loopback port: the one used last time if it is free (the bundle cache is keyed by address), else a new one.

@@ -62,9 +62,11 @@ public class Mng_Encryption : MonoBehaviour {
 		return Encode(JSON.JsonEncode(ht), GetSecret(ForServer));
 	}
 
-	// The "data" value of a local save text, or "error" when the text can't be read.
+	// The "data" value of a local save text; empty for an empty text (nothing stored: the gift stores GT and GC then
+	// start empty); "error" when the text can't be read.
 	public string GetDecodeData(string text)
 	{
+		if( string.IsNullOrEmpty(text) ) return string.Empty;
 		Hashtable ht = Decode(text, GetSecret(false));
 		if( ht == null || ht["data"] == null ) return "error";
 		return ht["data"].ToString();

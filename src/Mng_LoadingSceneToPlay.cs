@@ -351,7 +351,7 @@ public class Mng_LoadingSceneToPlay : Mng_LoadingParent
 		
 			while(true){
 				if( ( OnUpdatePrgBar == false )
-					 && ( asyncLeague.isDone == true )
+					 && ( asyncLeague == null || asyncLeague.isDone == true )
 					 && ( Mng_KillOtherPlayer.instance != null ) ){
 					break;
 				}

@@ -155,7 +155,9 @@ public class PlayerPrefData : MonoBehaviour
 	/// </summary>
 	public static void SetStateAudioEffect(int TmpState)
 	{
-		if(Mng_Audios.instance != null)
+		// The ambience source is made by the first PlayAmbience, which mutes it by this setting; before
+		// any match there is none to mute.
+		if(Mng_Audios.instance != null && Mng_Audios.instance.AS_Ambience != null)
 		{
 			if(TmpState == 0) // off
 			{

@@ -33,9 +33,7 @@ namespace GameServer
 			ServerState state = ServerState.Load(dataDir);
 			RequestHandlers handlers = new RequestHandlers(state, dataDir, bundlesDir);
 
-			HttpListener listener = new HttpListener();
-			listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
-			listener.Start();
+			HttpListener listener = Listen(port);
 			Console.WriteLine("GameServer listening on http://127.0.0.1:" + port + "/ (bundles: " + bundlesDir + ", data: " + dataDir + ")");
 
 			while (listener.IsListening)
@@ -52,6 +50,29 @@ namespace GameServer
 				Task.Run(() => Serve(context, handlers, bundlesDir));
 			}
 			return 0;
+		}
+
+		// .NET's HttpListener can fail to start when a connection arrives while it opens its socket (its first accept runs
+		// before its tables exist; a caller polling the port makes that likely): the half-made listener is let go, and it
+		// starts again.
+		static HttpListener Listen(int port)
+		{
+			for (int attempt = 1; ; attempt++)
+			{
+				HttpListener listener = new HttpListener();
+				listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+				try
+				{
+					listener.Start();
+					return listener;
+				}
+				catch (ArgumentNullException) when (attempt < 20)
+				{
+					GC.Collect();
+					GC.WaitForPendingFinalizers();
+					System.Threading.Thread.Sleep(20);
+				}
+			}
 		}
 
 		static void Serve(HttpListenerContext context, RequestHandlers handlers, string bundlesDir)

@@ -134,7 +134,7 @@ namespace GameServer
 			reply["GettingRate_ExpRankClass"] = 0;
 			reply["GettingRate_WeaponParts"] = 0;
 			reply["CashBonusRate"] = 0;
-			reply["eventJson"] = new JsonArray();
+			reply["eventJson"] = ReadEvents();
 			reply["isBlackList"] = 0;
 			reply["blacklist_kick"] = 0;
 			reply["IntervalTime_Save"] = 5;
@@ -480,6 +480,31 @@ namespace GameServer
 				coupons.Add(coupon);
 			}
 			return coupons;
+		}
+
+		// The login events of <dataDir>/events.txt, one a line: `CODE START END GIFTS` (START and END yyyyMMddHHmmss, GIFTS
+		// as in coupons.txt). All are sent; the client keeps those whose window holds the server time. No file, no events.
+		JsonArray ReadEvents()
+		{
+			JsonArray events = new JsonArray();
+			string file = Path.Combine(dataDir, "events.txt");
+			if (!File.Exists(file)) return events;
+			foreach (string raw in File.ReadAllLines(file))
+			{
+				string line = raw.Trim();
+				if (line.Length == 0 || line.StartsWith("#", StringComparison.Ordinal)) continue;
+				string[] parts = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+				if (parts.Length < 4) continue;
+				JsonArray gifts = new JsonArray();
+				foreach (string gift in parts[3].Split(','))
+				{
+					string[] tc = gift.Split(':');
+					int type, count;
+					if (tc.Length == 2 && int.TryParse(tc[0], out type) && int.TryParse(tc[1], out count)) gifts.Add(new JsonObject { ["T"] = type, ["C"] = count });
+				}
+				events.Add(new JsonObject { ["eventCode"] = parts[0], ["eventStart"] = parts[1], ["eventEnd"] = parts[2], ["eventData"] = gifts });
+			}
+			return events;
 		}
 
 		// A purchase is granted only for a receipt listed in <dataDir>/paid_receipts.txt (one a line,

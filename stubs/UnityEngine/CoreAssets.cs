@@ -324,6 +324,8 @@ namespace UnityEngine
 			{
 				GameObject go = new GameObject(name, true);
 				go.isPlaceholder = true;
+				if (EngineLoop.PrefabMade != null)
+					EngineLoop.PrefabMade(name, go);
 				return go;
 			}
 			if (typeof(Component).IsAssignableFrom(type))
@@ -332,6 +334,8 @@ namespace UnityEngine
 					return null;
 				GameObject go = new GameObject(name, true);
 				go.isPlaceholder = true;
+				if (EngineLoop.PrefabMade != null)
+					EngineLoop.PrefabMade(name, go);
 				return go.GetComponent(type);
 			}
 			if (!typeof(Object).IsAssignableFrom(type) || type.IsAbstract || type.IsInterface)

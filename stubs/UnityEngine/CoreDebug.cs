@@ -39,17 +39,18 @@ namespace UnityEngine
 				Write("Exception: ", null);
 				return;
 			}
+			// The whole stack, frames joined on the one line (" <- " from the innermost outwards).
 			string where = "";
 			if (exception.StackTrace != null)
 			{
 				foreach (string line in exception.StackTrace.Split('\n'))
 				{
 					string l = line.Trim();
+					// The engine's reflective call of the message is not the game's stack.
+					if (l.StartsWith("at System.Reflection.", StringComparison.Ordinal) || l.StartsWith("at InvokeStub_", StringComparison.Ordinal))
+						continue;
 					if (l.Length > 0)
-					{
-						where = " " + l;
-						break;
-					}
+						where += (where.Length == 0 ? " " : " <- ") + l;
 				}
 			}
 			Write("Exception: ", exception.GetType().Name + ": " + exception.Message + where);

@@ -36,6 +36,15 @@ namespace UnityEngine
 		// are filled and before Awake: the host arranges them as the scene file would (parents, arrays of the scene's objects).
 		public static Action<string, Component[]> SceneMade;
 
+		// Called when a blank asset object is made for a prefab that no bundle or Resources file holds (a GameObject, or the
+		// object of a component asked for), before the component asked is taken from it: the host gives it what the prefab
+		// holds (its scripts, children, colliders), by the asset's name.
+		public static Action<string, GameObject> PrefabMade;
+
+		// Component types the scenes never wire: references to them are left null for the code to set at run time (e.g.
+		// targets), rather than filled with the scene's object or a placeholder.
+		public static Func<Type, bool> LeftUnwired;
+
 		// Loads a scene at once, as the engine loads scene 0 at start.
 		public static void LoadFirstScene(string sceneName)
 		{
@@ -43,7 +52,7 @@ namespace UnityEngine
 		}
 
 		// One frame: pending scene loads, Start, FixedUpdate (at fixedDeltaTime steps), Update, Invoke, coroutines, LateUpdate,
-		// destroys, end-of-frame yields.
+		// OnGUI, destroys, end-of-frame yields.
 		public static void Frame()
 		{
 			EngineRuntime.Frame(FrameTime);
@@ -121,6 +130,13 @@ namespace UnityEngine
 		public static void Wire(Component c)
 		{
 			EngineWiring.Wire(c);
+		}
+
+		// The object belongs to one owner's reference (a button of its own, set by the host): wiring never gives it to
+		// another component's reference of its type.
+		public static void SetOwnedReference(GameObject go)
+		{
+			go.isOwnedReference = true;
 		}
 
 		// Tests: destroys every object, forgets the scenes (loaded and registered), time back to 0, input cleared, QuitRequested false.

@@ -22,6 +22,8 @@ namespace UnityEngine
 		internal bool isAsset;
 		// A blank placeholder: GetComponent of a component type it lacks adds that component.
 		internal bool isPlaceholder;
+		// Wiring gives it to no reference but its owner's (EngineLoop.SetOwnedReference).
+		internal bool isOwnedReference;
 		internal SceneData sceneData;
 		internal long serial;
 		// Placeholders made for the inspector references of the components in this (root) object's tree, by type.

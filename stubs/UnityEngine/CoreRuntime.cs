@@ -487,6 +487,9 @@ namespace UnityEngine
 			EngineCoroutines.ResumeAfterUpdate();
 			RunStarts();
 			RunPhase("LateUpdate");
+			// OnGUI runs for the layout and the repaint event of each frame, as Unity's does.
+			RunPhase("OnGUI");
+			RunPhase("OnGUI");
 			ProcessDestroys();
 			EngineCoroutines.ResumeEndOfFrame();
 			Compact();

@@ -246,6 +246,7 @@ namespace UnityEngine
 			dst.tagName = src.tagName;
 			dst.layerIndex = src.layerIndex;
 			dst.isPlaceholder = src.isPlaceholder;
+			dst.isOwnedReference = src.isOwnedReference;
 			map[src] = dst;
 			Transform st = src.transformComponent;
 			RectTransform srt = st as RectTransform;
@@ -356,7 +357,14 @@ namespace UnityEngine
 			if (ft == typeof(string))
 				return "";
 			if (ft.IsArray)
-				return Array.CreateInstance(ft.GetElementType(), 0);
+			{
+				// A list of clips (or other assets) the code picks from: one blank one.
+				object one = BlankAsset(f, ft.GetElementType());
+				Array a = Array.CreateInstance(ft.GetElementType(), one != null ? 1 : 0);
+				if (one != null)
+					a.SetValue(one, 0);
+				return a;
+			}
 			if (EngineSerialization.IsListType(ft))
 				return Activator.CreateInstance(ft);
 			if (ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft))
@@ -364,14 +372,21 @@ namespace UnityEngine
 				// A reference the inspector would set: only for objects in a scene, and not for fields hidden from the inspector.
 				if ((object)owner == null || f.IsDefined(typeof(HideInInspector), false))
 					return null;
+				if (EngineLoop.LeftUnwired != null && EngineLoop.LeftUnwired(ft))
+					return null;
 				if (ft != typeof(GameObject))
 				{
 					Component held = FindSceneComponent(ft, owner.sceneData);
 					if ((object)held != null)
 						return held;
 				}
+				// Each GameObject reference (a panel, a button, a mark) is an object of its own: showing one shows no other.
+				if (ft == typeof(GameObject))
+					return NewPlaceholderObject(f.Name, owner);
 				return GetPlaceholder(ft, owner);
 			}
+			if (typeof(Object).IsAssignableFrom(ft))
+				return BlankAsset(f, ft);
 			if (EngineSerialization.IsSerializableClass(ft) && !ft.IsValueType)
 			{
 				if (ft.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null)
@@ -379,6 +394,19 @@ namespace UnityEngine
 				return EngineSerialization.CreatePlain(ft);
 			}
 			return null;
+		}
+
+		// An asset the inspector would set (clip, texture, material...): a blank one named like the field; null for objects
+		// of a scene, for bundles (loaded, not set) and for types without a parameterless constructor.
+		private static Object BlankAsset(FieldInfo f, Type t)
+		{
+			if (!typeof(Object).IsAssignableFrom(t) || t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t) || t == typeof(AssetBundle) || t.IsAbstract)
+				return null;
+			if (f.IsDefined(typeof(HideInInspector), false) || t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null)
+				return null;
+			Object asset = (Object)Activator.CreateInstance(t, true);
+			asset.name = f.Name;
+			return asset;
 		}
 
 		// A component of the type held by a (non-placeholder) object of the scene or of the DontDestroyOnLoad group; the
@@ -389,7 +417,7 @@ namespace UnityEngine
 			Component inScene = null;
 			foreach (GameObject go in EngineRuntime.gameObjects.ToArray())
 			{
-				if (go.destroyed || go.isAsset || go.isPlaceholder)
+				if (go.destroyed || go.isAsset || go.isPlaceholder || go.isOwnedReference)
 					continue;
 				if (go.sceneData != scene && go.sceneData != ddol)
 					continue;
@@ -404,6 +432,16 @@ namespace UnityEngine
 				}
 			}
 			return inScene;
+		}
+
+		// A blank object for one GameObject reference, under the root of the owner's tree.
+		private static GameObject NewPlaceholderObject(string field, GameObject owner)
+		{
+			GameObject root = owner.transformComponent.root.owner;
+			GameObject go = SceneManagement.SceneManager.CreateInScene(field + " (placeholder)", root.sceneData);
+			go.isPlaceholder = true;
+			go.transformComponent.SetParent(root.transformComponent, false);
+			return go;
 		}
 
 		// A blank placeholder for a reference of the type: one per type under the root object of the wired component (so it

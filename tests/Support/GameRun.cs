@@ -170,6 +170,23 @@ public sealed class GameRun : IDisposable
 		}
 	}
 
+	// A player's tap on the row at the index of a scroll list: on the row's button, which reports it to the list's handler.
+	public static bool TapListItem(UIScrollList list, int index)
+	{
+		IUIListObject item = list.GetItem(index);
+		Check(item != null, "row " + index + " of " + list.name);
+		foreach (AutoSpriteControlBase control in item.gameObject.GetComponentsInChildren<AutoSpriteControlBase>(true))
+			if (control.gameObject != item.gameObject)
+				return control.Tap();
+		throw new Xunit.Sdk.XunitException("row " + index + " of " + list.name + " holds no button");
+	}
+
+	// A player's tap on a control that names no handler (a sensor whose delegates act on it).
+	public static bool TapControl(AutoSpriteControlBase control)
+	{
+		return control.Tap();
+	}
+
 	private static int FreePort()
 	{
 		TcpListener l = new TcpListener(IPAddress.Loopback, 0);

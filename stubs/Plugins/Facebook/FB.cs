@@ -1,4 +1,4 @@
-// Stand-in for the Facebook SDK for Unity (Facebook.Unity: FB, FB.Mobile, IResult, IAppLinkResult, HttpMethod, the delegates): Init calls back, LogIn signs in the one local player ("local-player", "Player"), Graph calls answer with small valid results; nothing leaves the machine.
+// Stand-in for the Facebook SDK for Unity (Facebook.Unity: FB, FB.Mobile, IResult, IAppLinkResult, HttpMethod, the delegates): Init calls back, LogIn signs in the one local player ("local-player", "Player"), Graph calls answer with small valid results, the invite dialog sends to the friends a test names (none by default); nothing leaves the machine.
 using System.Collections.Generic;
 
 namespace Facebook.Unity
@@ -49,8 +49,9 @@ namespace Facebook.Unity
 	/// <summary>
 	/// Callbacks arrive before the call returns. Nobody is logged in until LogInWithReadPermissions
 	/// (which grants what it asks for), and the login is not kept between runs. Graph paths:
-	/// "/me..." gives the local player's id and name, "/me/friends" an empty friend list, anything
-	/// else "{}"; a Graph call while logged out fails. An app request (invite dialog) is answered as
+	/// "/me..." gives the local player's id and name, "/me/friends" the friends in TestFriends (none
+	/// by default), anything else "{}"; a Graph call while logged out fails. An app request (invite
+	/// dialog) is sent to the friends in TestInvitees; with none (the default) it is answered as
 	/// cancelled, since no dialog is shown.
 	/// </summary>
 	public static class FB
@@ -58,6 +59,10 @@ namespace Facebook.Unity
 		const string Plugin = "Facebook";
 		public const string LocalUserId = "local-player";
 		public const string LocalUserName = "Player";
+
+		// Tests only: the ids the player picks in the invite dialog, and the friends (ids, also their names) the player has.
+		public static List<string> TestInvitees = new List<string>();
+		public static List<string> TestFriends = new List<string>();
 
 		static bool initialized;
 		static bool loggedIn;
@@ -135,7 +140,12 @@ namespace Facebook.Unity
 			}
 			else if(path == "/me/friends" || path == "me/friends")
 			{
-				raw = "{\"data\":[],\"summary\":{\"total_count\":0}}";
+				List<string> friends = new List<string>();
+				foreach(string id in TestFriends)
+				{
+					friends.Add("{\"id\":\"" + id + "\",\"name\":\"" + id + "\"}");
+				}
+				raw = "{\"data\":[" + string.Join(",", friends.ToArray()) + "],\"summary\":{\"total_count\":" + friends.Count + "}}";
 			}
 			else
 			{
@@ -147,6 +157,13 @@ namespace Facebook.Unity
 
 		public static void AppRequest(string message, IEnumerable<string> to = null, IEnumerable<object> filters = null, IEnumerable<string> excludeIds = null, int? maxRecipients = null, string data = "", string title = "", FacebookDelegate<IResult> callback = null)
 		{
+			if(TestInvitees.Count > 0)
+			{
+				string sentTo = string.Join(",", TestInvitees.ToArray());
+				PluginCallbacks.Log(Plugin, "app request \"" + title + "\" sent to " + sentTo);
+				Answer(callback, StandInResult.Success("{\"request\":\"standin-request\",\"to\":\"" + sentTo + "\"}"));
+				return;
+			}
 			PluginCallbacks.Log(Plugin, "app request \"" + title + "\": no dialog shown, answered as cancelled");
 			Answer(callback, StandInResult.Cancel());
 		}

@@ -108,7 +108,8 @@ namespace Procurios.Public
 			}
 			else if(value is Enum)
 			{
-				SerializeString(value.ToString(), builder);
+				// An enum value is written as its number, which the readers convert back (GameData.GetGifts: "T").
+				builder.Append(Convert.ToInt64(value, CultureInfo.InvariantCulture).ToString(CultureInfo.InvariantCulture));
 			}
 			else if(value is IConvertible && IsNumber(value))
 			{
