@@ -636,12 +636,12 @@ namespace Host
 				setting.TBtn_AudioBGM = Toggle(setting, "Click_TBtnBGM");
 				setting.TBtn_AudioEffect = Toggle(setting, "Click_TBtnEffect");
 				setting.TBtn_Vibration = Toggle(setting, "Click_TBtnVibration");
-				setting.SL_SensitivityController = Blank<UISlider>(setting, 1)[0];
-				setting.SL_AccelerationController = Blank<UISlider>(setting, 1)[0];
+				setting.SL_SensitivityController = Own<UISlider>(setting, 1)[0];
+				setting.SL_AccelerationController = Own<UISlider>(setting, 1)[0];
 			}
 			Popup_DailyGift dailyGift = Find<Popup_DailyGift>(made);
 			if (dailyGift != null)
-				dailyGift.Slots = Blank<DailyGiftSlot>(dailyGift, 20);
+				dailyGift.Slots = Own<DailyGiftSlot>(dailyGift, 20);
 			Popup_PostBox postBox = Find<Popup_PostBox>(made);
 			if (postBox != null)
 			{
@@ -657,7 +657,7 @@ namespace Host
 			Popup_Invite invite = Find<Popup_Invite>(made);
 			if (invite != null)
 			{
-				invite.slots = Blank<InviteRewardSlot>(invite, 5);
+				invite.slots = Own<InviteRewardSlot>(invite, 5);
 				invite.scrollList = List(invite, null);
 				invite.Prefab_LIC_Friends = Row<LIC_Friends>(invite);
 			}
@@ -666,7 +666,7 @@ namespace Host
 		// A toggle button of the popup's own whose tap steps its state and calls the popup's handler.
 		private static UIStateToggleBtn Toggle(MonoBehaviour popup, string handler)
 		{
-			UIStateToggleBtn toggle = Blank<UIStateToggleBtn>(popup, 1)[0];
+			UIStateToggleBtn toggle = Own<UIStateToggleBtn>(popup, 1)[0];
 			toggle.scriptWithMethodToInvoke = popup;
 			toggle.methodToInvoke = handler;
 			return toggle;

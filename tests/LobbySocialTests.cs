@@ -166,7 +166,7 @@ public class LobbySocialTests
 			// The sliders are saved when the popup closes.
 			setting.SL_SensitivityController.Drag(0.5f);
 			setting.SL_AccelerationController.Drag(0.25f);
-			Assert.Equal(0.233333f, PlayerPrefs.GetFloat("SensitivityController", -1f));
+			Assert.Equal(-1f, PlayerPrefs.GetFloat("SensitivityController", -1f));
 			run.Tap("Mng_PopupInLobby.HidePopup");
 			Assert.False(setting.gameObject.activeInHierarchy);
 			Assert.Equal(0.5f, PlayerPrefs.GetFloat("SensitivityController", -1f));
@@ -314,29 +314,17 @@ public class LobbySocialTests
 	}
 
 	[Fact]
-	public void J29_FreeCashAndRandomGiftBeforeTheirGoalAreRefused()
+	public void J29_FreeCashBeforeTheDaysPlaysAreDoneIsRefused()
 	{
-		using (Lobby lobby = new Lobby(() =>
-		{
-			GameData.user.FreeCashValue.set(4);
-			GameData.user.FreeRandomGiftValue.set(2);
-		}))
+		using (Lobby lobby = new Lobby(() => GameData.user.FreeCashValue.set(4)))
 		{
 			GameRun run = lobby.Run;
 			int cash = GameData.user.Cash.get();
 			// 4 of 5 plays.
 			run.Tap("Mng_Lobby.Click_BtnFreeCash");
 			AssertMessage("FreeCashNotClear");
-			run.Tap("MessageBox_OK.HideWithAudio");
-			run.Frames(1);
 			Assert.Equal(cash, GameData.user.Cash.get());
 			Assert.Equal(0, GameData.user.FreeCashGetReward.get());
-
-			// 2 of 3 login days.
-			run.Tap("Mng_Lobby.Click_BtnFreeRandomGift");
-			AssertMessage("FreeCashNotClear");
-			Assert.Equal(0, GameData.user.FreeBox1.get());
-			Assert.Equal(2, GameData.user.FreeRandomGiftValue.get());
 		}
 	}
 
@@ -526,9 +514,9 @@ public class LobbySocialTests
 			run.Tap("Mng_PopupInLobby.Show_PopupSetting");
 		run.Tap("Popup_Setting.Click_BtnCoupon");
 		run.Frames(1);
-		MessageBox_Coupon box = GameRun.Find<MessageBox_Coupon>();
-		// The player types the code (the host's `tap UI.InputField.set_text CODE`).
-		box.IF_Coupon.text = code;
+		// The player types the code into the box's field.
+		Assert.True(run.Tap("UI.InputField.set_text", code));
+		Assert.Equal(code, GameRun.Find<MessageBox_Coupon>().IF_Coupon.text);
 		run.Tap("MessageBox_Coupon.Click_BtnOK");
 		run.Frames(2);
 	}

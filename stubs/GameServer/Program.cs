@@ -6,6 +6,7 @@
 // names the request `key`; the reply is a plain JSON object (RequestHandlers).
 // GET /cdn/<anything>/<bundleName>: a ZIP archive of the folder <bundlesDir>/<bundleName>/, 404 when
 // there is none.
+// <dataDir>/events.txt (optional): the login events checkServer sends (RequestHandlers.ReadEvents).
 using System;
 using System.Collections;
 using System.IO;
