@@ -43,6 +43,13 @@ namespace Host
 			"0_Port", "1_Desert", "2_RockMountain",
 		};
 
+		// The map scenes holding more than one section (Mng_LoadingSceneToPlay's section indices); the others hold one.
+		private static readonly System.Collections.Generic.Dictionary<string, int> SectionsOfMap = new System.Collections.Generic.Dictionary<string, int> {
+			{ "0_0", 2 }, { "0_2", 2 }, { "0_3", 2 }, { "0_4", 2 },
+			{ "1_0", 2 }, { "1_1", 3 }, { "1_2", 2 }, { "1_3", 2 },
+			{ "2_0", 3 }, { "2_1", 3 }, { "2_2", 2 }, { "2_3", 3 },
+		};
+
 		// The league's maps (map_league_0..2).
 		public static readonly string[] LeagueMapScenes = { "0_Port", "1_Desert", "2_RockMountain" };
 
@@ -144,7 +151,9 @@ namespace Host
 				typeof(Manager_Layer),
 				typeof(Popup_Result),
 				typeof(Popup_Pause),
-				typeof(CloseUpCamera));
+				typeof(CloseUpCamera),
+				// The achievements reached in play (the training's welcome) show their notice here.
+				typeof(Manager_GameNotification));
 
 			EngineLoop.RegisterScene("10_LoadingDefault",
 				typeof(Mng_LoadingSceneToDefault));
@@ -204,11 +213,15 @@ namespace Host
 				if (players != null)
 				{
 					players.players = Blank<Player>(players, 2);
+					// A player's character takes its player's layer (Player.Init): the opponent is shot at it.
+					foreach (Player player in players.players)
+						player.gameObject.layer = LayerPlayerPart;
 					players.playerUI = new PlayerUI[] { new PlayerUI(), new PlayerUI() };
 					foreach (PlayerUI ui in players.playerUI)
 						ui.runeSlots = Blank<RuneSlot>(players, CV.CountOfRuneSlots);
 				}
 				ArrangePlayLayers(made);
+				ArrangeResult(Find<Popup_Result>(made));
 				ArrangePrefabsInPlay(Find<Manager_PrefabsInPlay>(made));
 				Mng_Controller controller = Find<Mng_Controller>(made);
 				if (controller != null)
@@ -221,7 +234,9 @@ namespace Host
 					controller.Prg_Items = Blank<UIProgressBar>(controller, 3);
 					controller.UT_ItemCount = Blank<UnityText>(controller, 3);
 					controller.Btn_Items = Blank<UIButton>(controller, 3);
+					controller.Tf_CameraMain = controller.CameraMain.transform;
 				}
+				ArrangePlayControls(made);
 			}
 			else if (sceneName == "2_MainMenu")
 			{
@@ -237,15 +252,23 @@ namespace Host
 			}
 			else if (Array.IndexOf(MapScenes, sceneName) >= 0)
 			{
-				// The map's section, with the two player positions.
+				// The map's sections (Mng_LoadingSceneToPlay picks one by its index), each with the two player positions.
 				Mng_Map map = Find<Mng_Map>(made);
 				MapSection section = Find<MapSection>(made);
 				if (map == null || section == null)
 					return;
-				section.transform.SetParent(map.transform, false);
-				map.mapSections = new MapSection[] { section };
-				section.Tf_PlayerPos = Blank<Transform>(section, 2);
-				ArrangeMapSection(section);
+				int count;
+				MapSection[] sections = new MapSection[SectionsOfMap.TryGetValue(sceneName, out count) ? count : 1];
+				sections[0] = section;
+				for (int i = 1; i < sections.Length; i++)
+					sections[i] = Blank<MapSection>(map, 1)[0];
+				map.mapSections = sections;
+				foreach (MapSection each in sections)
+				{
+					each.transform.SetParent(map.transform, false);
+					each.Tf_PlayerPos = Blank<Transform>(each, 2);
+					ArrangeMapSection(each);
+				}
 				if (Array.IndexOf(LeagueMapScenes, sceneName) >= 0)
 					ArrangeLeagueMap(map, section);
 			}
@@ -282,6 +305,36 @@ namespace Host
 			}
 		}
 
+		// The play scene's pause button (it calls GameManager's handler) and the pause popup's three quests of a stage.
+		private static void ArrangePlayControls(Component[] made)
+		{
+			GameManager game = Find<GameManager>(made);
+			if (game != null)
+				game.Btn_Pause = Button(game, game, "Click_BtnPause");
+			Popup_Pause pause = Find<Popup_Pause>(made);
+			if (pause != null)
+			{
+				pause.QuestStates = new QuestState[3];
+				EngineLoop.Wire(pause);
+			}
+		}
+
+		// The result popup's rows its code indexes: the three record lines, the two rank class bars (won, lost), the three
+		// stars with their shock waves and the three quests of a stage; and the row of its reward boxes.
+		private static void ArrangeResult(Popup_Result result)
+		{
+			if (result == null)
+				return;
+			result.PS_LineLight_Record = Own<PackedSprite>(result, 3);
+			result.Prg_RankClass = Own<UIProgressBar>(result, 2);
+			result.PS_StarCount = Own<PackedSprite>(result, 3);
+			result.PS_ShockWave = Own<ParticleSystem>(result, 3);
+			result.QuestStates = new QuestState[3];
+			// The row the reward boxes are placed in (its own: a shared placeholder may be hidden by another user).
+			result.Tf_Items = Own<Transform>(result, 1)[0];
+			EngineLoop.Wire(result);
+		}
+
 		// The league's scenes: the loading screen's entry fee of each player (whose coins fly to the prize), and the League
 		// scene's row of hiding walls of each player.
 		private static void ArrangeLeague(Component[] made)
@@ -316,13 +369,14 @@ namespace Host
 		public const int LayerWall = 9;
 		public const int LayerEnemyPart = 12;
 		public const int LayerTargetPart = 13;
+		public const int LayerPlayerPart = 14;
 
 		private static void ArrangePlayLayers(Component[] made)
 		{
 			Manager_Layer layers = Find<Manager_Layer>(made);
 			if (layers != null)
 			{
-				layers.layer_PlayerTarget = Mask(LayerGround, LayerWall, LayerEnemyPart, LayerTargetPart);
+				layers.layer_PlayerTarget = Mask(LayerGround, LayerWall, LayerEnemyPart, LayerTargetPart, LayerPlayerPart);
 				layers.layer_ObstacleToEnemies = Mask(LayerWall);
 				layers.layer_GameWorld_Terrain = Mask(LayerGround);
 				layers.layer_GameWorld_Obstacle = Mask(LayerWall);
@@ -395,6 +449,10 @@ namespace Host
 		{
 			section.playerPosition = PlayerPosition.Ground;
 			section.MaxDistanceOfCamera = 100f;
+			// The aim's limits, as Mng_Controller.SetCameraAngle reads them: below 180 (pitched down) up to LimitRotUp,
+			// above 180 (pitched up) down to LimitRotDown.
+			section.LimitRotUp = 50f;
+			section.LimitRotDown = 320f;
 			section.Tf_PlayerPos[1].localPosition = new Vector3(2f, 0f, 0f);
 
 			GameObject ground = new GameObject("Ground");
@@ -427,6 +485,7 @@ namespace Host
 			go.transform.SetParent(section.transform, false);
 			go.transform.localPosition = position;
 			MapArea area = go.AddComponent<MapArea>();
+			area.tfmy = go.transform;
 			area.Width = 4f;
 			area.Height = 4f;
 			area.OnTraining = true;
@@ -440,15 +499,44 @@ namespace Host
 		{
 			switch (name)
 			{
-			case "AI_Enemy_Soldier": prefab.AddComponent<AISoldier>(); return;
-			case "AI_Enemy_Researcher": prefab.AddComponent<AIResearcher>(); return;
-			case "AI_Enemy_Bomber": prefab.AddComponent<AIBomber>(); return;
-			case "AI_MyTeam_Soldier": prefab.AddComponent<AITeamSoldier>(); return;
+			case "AI_Enemy_Soldier": Soldier(prefab.AddComponent<AISoldier>()); return;
+			case "AI_Enemy_Researcher": Soldier(prefab.AddComponent<AIResearcher>()); return;
+			case "AI_Enemy_Bomber": Soldier(prefab.AddComponent<AIBomber>()); return;
+			case "AI_MyTeam_Soldier": Soldier(prefab.AddComponent<AITeamSoldier>()); return;
+			case "Effect_BulletPlayer":
+			case "Effect_BulletSlowMode": ArrangeBullet(prefab); return;
+			// The player's bazooka rocket: its flying speed (m/s).
+			case "Effect_Bullet_Bazooka_Player": prefab.AddComponent<Bullet_Bazooka_Player>().Speed = 60f; return;
+			// The shots of the soldiers and the helicopter, which fly to their mark (m/s).
+			case "Effect_Bullet_Normal_Valid":
+			case "Effect_Bullet_Normal_Miss": prefab.AddComponent<Bullet_Normal>().Speed = 150f; return;
+			case "Effect_Bullet_Sniper": prefab.AddComponent<Bullet_Normal>().Speed = 300f; return;
+			case "Effect_Bullet_Bazooka": prefab.AddComponent<Bullet_Bazooka>().Speed = 30f; return;
+			case "Effect_Bullet_Helicopter": prefab.AddComponent<Bullet_Helicopter>().Speed = 150f; return;
+			}
+			// A training target: its script and the child it raises; its board, with its hit collider.
+			if (name == "AI_TargetTraining")
+			{
+				AITargetTraining target = prefab.AddComponent<AITargetTraining>();
+				target.Tf_TargetTraining = new GameObject("TargetTraining").transform;
+				target.Tf_TargetTraining.SetParent(prefab.transform, false);
+				return;
+			}
+			if (name.StartsWith("Training_TargetTraining_", StringComparison.Ordinal))
+			{
+				ArrangeTrainingTarget(prefab, name.EndsWith("_Big", StringComparison.Ordinal));
+				return;
 			}
 			// A player character: its idle clips (the lobby and the previews play one).
 			if (name.StartsWith("PlayerCharacter_", StringComparison.Ordinal))
 			{
-				prefab.AddComponent<CharacterAnimation>().AC_Idle = new AnimationClip[] { new AnimationClip() };
+				CharacterAnimation character = prefab.AddComponent<CharacterAnimation>();
+				character.AC_Idle = new AnimationClip[] { new AnimationClip() };
+				// Its hit colliders: the league's opponent is shot at them.
+				character.playerParts = new PlayerPartCollider[] {
+					PlayerPart(prefab, "Head", PartOfBody.Head, new Vector3(0f, 1.6f, 0f), new Vector3(0.3f, 0.3f, 0.3f)),
+					PlayerPart(prefab, "Body", PartOfBody.Body, new Vector3(0f, 0.8f, 0f), new Vector3(0.6f, 1.3f, 0.4f)),
+				};
 				return;
 			}
 			if (name.StartsWith("EnemiesNormal_", StringComparison.Ordinal) || name.StartsWith("AIFBX_", StringComparison.Ordinal))
@@ -459,7 +547,85 @@ namespace Host
 					Part(prefab, "Head", PartOfBody.Head, new Vector3(0f, 1.6f, 0f), new Vector3(0.3f, 0.3f, 0.3f)),
 					Part(prefab, "Body", PartOfBody.Body, new Vector3(0f, 0.8f, 0f), new Vector3(0.6f, 1.3f, 0.4f)),
 				};
+				// The right hand, which holds the soldier's weapon.
+				fbx.Tf_WeaponHand = new Transform[] { Child(prefab, "Hand_R", new Vector3(0.25f, 1.3f, 0.3f)) };
+				return;
 			}
+			// An enemy's weapon: the muzzle its shots leave from and the port its casings fly from.
+			if (name.StartsWith("EnemyWeapon_", StringComparison.Ordinal))
+			{
+				WeaponFBX weapon = prefab.AddComponent<WeaponFBX>();
+				weapon.Tf_FirePos = Child(prefab, "FirePos", new Vector3(0f, 0.05f, 0.4f));
+				weapon.Tf_CasingPos = Child(prefab, "CasingPos", new Vector3(0f, 0.05f, 0.1f));
+			}
+		}
+
+		// A training target's board (AITargetTraining raises it by its height, 1.8 m big or 1.1 m small, and turns the
+		// model's z up): a thin board on the target layer (tag "TargetPart") whose bull's eye, Tf_Head, sits near its top.
+		// The small board stands 0.734 m higher in the model, as the target lowers it by that much.
+		private static void ArrangeTrainingTarget(GameObject prefab, bool big)
+		{
+			float height = big ? 1.8f : 1.1f;
+			float bottom = big ? 0f : 0.734f;
+			prefab.tag = "TargetPart";
+			prefab.layer = LayerTargetPart;
+			BoxCollider box = prefab.AddComponent<BoxCollider>();
+			box.center = new Vector3(0f, 0f, bottom + height * 0.5f);
+			box.size = new Vector3(0.1f, height * 0.5f, height);
+			TargetTrainingCollider target = prefab.AddComponent<TargetTrainingCollider>();
+			target.targetCollider = box;
+			GameObject head = new GameObject("Head");
+			head.transform.SetParent(prefab.transform, false);
+			head.transform.localPosition = new Vector3(0f, 0f, bottom + height * 0.8f);
+			target.Tf_Head = head.transform;
+		}
+
+		private static PlayerPartCollider PlayerPart(GameObject prefab, string name, PartOfBody part, Vector3 position, Vector3 size)
+		{
+			GameObject go = new GameObject(name);
+			go.transform.SetParent(prefab.transform, false);
+			go.transform.localPosition = position;
+			go.tag = "PlayerPart";
+			go.AddComponent<BoxCollider>().size = size;
+			PlayerPartCollider collider = go.AddComponent<PlayerPartCollider>();
+			collider.enemyPart = part;
+			return collider;
+		}
+
+		private static Transform Child(GameObject prefab, string name, Vector3 position)
+		{
+			GameObject go = new GameObject(name);
+			go.transform.SetParent(prefab.transform, false);
+			go.transform.localPosition = position;
+			return go.transform;
+		}
+
+		// A soldier's own transform, which its code reads its position from.
+		private static void Soldier(AIBase soldier)
+		{
+			soldier.TfMy = soldier.transform;
+		}
+
+		// The player's final bullet, which the camera follows to its target: the bullet under its parent (which flies), its
+		// spinning wheel with the trail, the focus camera, and its inspector speeds (m/s): slow for its first half metre, then
+		// faster and faster.
+		private static void ArrangeBullet(GameObject prefab)
+		{
+			Weapon_Bullet bullet = prefab.AddComponent<Weapon_Bullet>();
+			Transform parent = Child(prefab, "BulletParent", Vector3.zero);
+			GameObject wheel = new GameObject("BulletWheel");
+			wheel.transform.SetParent(parent, false);
+			bullet.Tf_BulletParent = parent;
+			bullet.Tf_BulletWheel = wheel.transform;
+			bullet.TR = wheel.AddComponent<TrailRenderer>();
+			Transform focus = Child(prefab, "CameraBlurFocus", Vector3.zero);
+			bullet.CameraBlurFocus = focus.gameObject.AddComponent<Camera>();
+			focus.gameObject.SetActive(false);
+			bullet.SpeedStart = 2f;
+			bullet.DistanceStart = 0.5f;
+			bullet.SpeedMiddle = 20f;
+			bullet.SpeedAccelerate = 20f;
+			bullet.SpeedEnd = 1f;
 		}
 
 		private static EnemyPartCollider Part(GameObject prefab, string name, PartOfBody part, Vector3 position, Vector3 size)
@@ -604,7 +770,13 @@ namespace Host
 				lobby.Btn_Mission = Button(lobby, popups, "Show_PopupStageMap");
 			Popup_ReadyToPlay ready = Find<Popup_ReadyToPlay>(made);
 			if (ready != null)
+			{
 				ready.Btn_Start = Button(ready, ready, "Click_BtnGameStart");
+				// The three consumable items: name, count and the plus button.
+				ready.UT_ItemName = Own<UnityText>(ready, 3);
+				ready.UT_ItemCount = Own<UnityText>(ready, 3);
+				ready.PS_ItemPlus = Own<PackedSprite>(ready, 3);
+			}
 		}
 
 		// A button of its own under the owner, calling the handler of the script when tapped.

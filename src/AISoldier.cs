@@ -958,7 +958,7 @@ public class AISoldier : AIEnemyParent//병사 클래스
 				//맵의 전투지역 밖에 있으면 이동을 해주고,
 				//맵의 전투지역 내에 있으면 랜덤 확률에 의해 도망 또는 전투모드 로 변환해 준다.
 
-				if(runawayType == RunAwayType.CanKill)
+				if(runawayType == RunAwayType.Off)
 				{
 					if(Mng_Map.instance.mapSection.IsInFightArea(TfMy.position, OnRooftop, true))
 					{
@@ -1012,7 +1012,7 @@ public class AISoldier : AIEnemyParent//병사 클래스
 
 			if(OnRooftop == false)
 			{
-				if(runawayType == RunAwayType.CanKill)
+				if(runawayType == RunAwayType.Off)
 				{
 					if(OnReserveAnimBrake)
 					{
@@ -1259,7 +1259,7 @@ public class AISoldier : AIEnemyParent//병사 클래스
 
 		Vector3 TmpTargetPos = TfMy.position;
 
-		if(runawayType == RunAwayType.CanKill)
+		if(runawayType == RunAwayType.Off)
 		{
 			bool canDoMoving = true; //true 면 일반적인 이동을, false 면 보디가드(시종)가 보스 주변으로 이동한다.
 
@@ -1533,7 +1533,7 @@ public class AISoldier : AIEnemyParent//병사 클래스
 		ResetMovingPos();
 		CheckAttackTarget();
 
-		if(runawayType == RunAwayType.CanKill)
+		if(runawayType == RunAwayType.Off)
 		{
 			if(Mng_Map.instance.mapSection.IsInFightArea(TfMy.position, OnRooftop, true))
 			{
@@ -1657,7 +1657,7 @@ public class AISoldier : AIEnemyParent//병사 클래스
 						// the target, with up to 5 samples.
 						if(Vector3.Distance(TmpTargetPos, enemies[i].TfMy.position) > Mng_Spawner.instance.BodyGaurdDistanceMax) //True: 시종과 보스의 현재 위치가 상당히 멀리 떨어졌을 때.
 						{
-							if(runawayType != RunAwayType.CanKill)
+							if(runawayType != RunAwayType.Off)
 							{
 								enemies[i].BeRunAway(RunAwayType.CanNotKill);
 								enemies[i].ResetMovingPos();
@@ -1697,7 +1697,7 @@ public class AISoldier : AIEnemyParent//병사 클래스
 		ResetMovingPos();
 		CheckAttackTarget();
 
-		if(runawayType == RunAwayType.CanKill)
+		if(runawayType == RunAwayType.Off)
 		{
 			if(Mng_Map.instance.mapSection.IsInFightArea(TfMy.position, OnRooftop, true))
 			{

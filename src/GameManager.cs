@@ -451,6 +451,9 @@ public class GameManager : MonoBehaviour
 	{
 		PlayData playData = Mng_Scenes.instance.playData;
 
+		// The loading screen covered the switch to play; the cover fades and the match shows.
+		Mng_Scenes.instance.HideBlock();
+
 		if(playData.playType == PlayType.League)
 		{
 			// The app went to the background for too long during the load: the match is given up.

@@ -1,31 +1,39 @@
 using System;
+using System.Collections;
+using System.Globalization;
 using System.IO;
 using System.Text;
+using Procurios.Public;
 using UnityEngine;
 using Xunit;
 
-// J3, J4: a campaign stage from the lobby to its result, and the help video after a failed stage; each from the program's
-// start (a save whose training is cleared), by the taps a player makes.
+// J3, J4: a campaign stage from the lobby to its result, and the help video after a failed stage, each from the program's
+// start on a save whose training is cleared; J6: the first run's training, from an empty save. All by the taps, touches and
+// drags a player makes.
 public class PlayCampaignTests
 {
-	// A save of a player who chose English, saw the intro and finished the training: the start reaches 2_MainMenu.
-	static string ClearedTrainingSave()
+	// A save of a player who chose English, saw the intro and finished the training, last played today (no daily gift
+	// waits); `change` adds the rest.
+	static string Save(Action change)
 	{
 		string prefs = Path.GetTempFileName();
 		EngineLoop.Reset();
 		EngineLoop.PlayerPrefsPath = prefs;
 		GameData.LoadGameData(string.Empty);
 		GameData.tutorial.AttackInTraining.set(1);
+		GameData.eventdata.LastLoginTime = DateTime.Now.Date;
+		if (change != null)
+			change();
 		GameData.SaveGameData();
 		PlayerPrefs.SetInt("Language", (int)Language.English);
 		PlayerPrefData.SetStateMovieIntro(1);
 		return prefs;
 	}
 
-	// From the lobby (its first visit: the mission tutorial points the way) to the first stage's match: the mission
-	// button, the first episode of the map, the episode's and the stage's bundles, the stage's play button, the ready
-	// popup's start; the loading screen then waits for a touch. A player reads each step's dialogue before the next tap.
-	static void PlayFirstStage(GameRun run)
+	// From the lobby to the match of the map's next stage: the mission button, the first episode of the map, the
+	// episode's and the stage's bundles, the stage's play button, the ready popup's start (and, under the stage's demand
+	// spec, the advice box's play); the loading screen then waits for a touch. A player reads each step before the next tap.
+	static void PlayNextStage(GameRun run)
 	{
 		run.StartToTitleTouch();
 		run.Do("touch");
@@ -34,8 +42,7 @@ public class PlayCampaignTests
 
 		run.Tap("Mng_PopupInLobby.Show_PopupStageMap");
 		run.Frames(60);
-		Popup_StageMap stageMap = GameRun.Find<Popup_StageMap>();
-		Assert.True(GameRun.TapListItem(stageMap.scrollList, 0));
+		Assert.True(GameRun.TapListItem(GameRun.Find<Popup_StageMap>().scrollList, 0));
 		run.Frames(60);
 		Popup_StageInfo stageInfo = GameRun.Find<Popup_StageInfo>();
 		Assert.True(stageInfo.gameObject.activeInHierarchy);
@@ -44,13 +51,15 @@ public class PlayCampaignTests
 			run.Tap("UI_DownloadAssetBundle.Click_BtnDownload");
 			run.RunUntil(() => !stageInfo.OnDownload_Episode && !stageInfo.OnDownload_Stage, 300);
 		}
-		Assert.Equal(0, stageInfo.CurrentEpisodeIndex.get());
-		Assert.Equal(0, stageInfo.CurrentStageIndex.get());
+		Assert.Equal(GameData.user.NextStage.get(), stageInfo.CurrentStageIndex.get());
 		run.Frames(60);
 		Assert.True(run.Tap("UI_StageInfo.Click_BtnPlay"));
 		run.Frames(60);
 		Assert.True(GameRun.Find<Popup_ReadyToPlay>().gameObject.activeInHierarchy);
 		Assert.True(run.Tap("Popup_ReadyToPlay.Click_BtnGameStart"));
+		run.Frames(30);
+		if (GameRun.Find<MessageBox_DemandSpec>() != null)
+			Assert.True(run.Tap("MessageBox_DemandSpec.Click_BtnPlay"));
 
 		GameRun.Check(run.RunUntil(() => GameManager.instance != null && Mng_Map.instance != null && Mng_Map.instance.mapSection != null, 600), "3_Play and the stage's map");
 		run.Frames(150);
@@ -58,55 +67,247 @@ public class PlayCampaignTests
 		GameRun.Check(run.RunUntil(() => GameManager.gameState == GameState.Play, 300), "the match starts");
 	}
 
-	// The enemies of the stage's sheet come in and fight; the match then ends by its own rule (the clock, or the player
-	// shot down) through GameManager.FinishGame, and the result shows.
-	static void PlayUntilTheEnd(GameRun run)
+	// A value of the game saved in PlayerPrefs "GameData", by section and key.
+	static int Saved(string section, string key)
 	{
-		GameRun.Check(run.RunUntil(() => Array.Exists(Mng_Pooling.instance.listAIs.ToArray(), po => po is AISoldier && po.gameObject.activeInHierarchy), 600), "an enemy soldier in the field");
-		GameRun.Check(run.RunUntil(() => GameManager.gameState == GameState.End, 4000), "the end of the match");
-		Popup_Result result = GameRun.Find<Popup_Result>();
-		GameRun.Check(run.RunUntil(() => result.gameObject.activeInHierarchy && result.CanClickBtn.get(), 900), "the result's buttons");
+		string text = Encoding.UTF8.GetString(Convert.FromBase64String(PlayerPrefs.GetString("GameData", string.Empty)));
+		Hashtable saved = (Hashtable)JSON.JsonDecode(Mng_Encryption.instance.GetDecodeData(text));
+		return Convert.ToInt32(((Hashtable)saved[section])[key]);
 	}
 
-	[Fact(Skip = "work in progress: Click_BtnFire does not count a shot yet, and the result's buttons are not reached")]
-	public void MissionStageIsPlayedFromTheMapToItsResultAndRetried()
+	static Mng_Controller Controls
 	{
-		string prefs = ClearedTrainingSave();
+		get { return Mng_Controller.instance; }
+	}
+
+	static Player Me
+	{
+		get { return Mng_Controller.instance.myPlayer; }
+	}
+
+	// What the crosshair is on (what the player sees in the scope), if anything.
+	static Collider UnderCrosshair()
+	{
+		Transform cam = Controls.CameraMain.transform;
+		RaycastHit hit;
+		if (Physics.Raycast(cam.position, cam.forward, out hit, Mathf.Infinity, Manager_Layer.instance.layer_PlayerTarget))
+			return hit.collider;
+		return null;
+	}
+
+	static bool OnEnemy()
+	{
+		Collider c = UnderCrosshair();
+		return c != null && c.GetComponent<EnemyPartCollider>() != null;
+	}
+
+	static bool OnTarget()
+	{
+		Collider c = UnderCrosshair();
+		return c != null && c.GetComponent<TargetTrainingCollider>() != null;
+	}
+
+	static Transform NearestEnemyBody()
+	{
+		EnemyPartCollider part = NearestEnemy();
+		return part != null ? part.transform : null;
+	}
+
+	// The lesson's dialogue on the screen, if any.
+	static DialogueInPlay Dialogue()
+	{
+		foreach (DialogueInPlay dialogue in (DialogueInPlay[])UnityEngine.Object.FindObjectsOfType(typeof(DialogueInPlay)))
+			if (dialogue.gameObject.activeInHierarchy)
+				return dialogue;
+		return null;
+	}
+
+	// The bull's eye of the training target up.
+	static Transform TrainingTarget()
+	{
+		foreach (TargetTrainingCollider target in (TargetTrainingCollider[])UnityEngine.Object.FindObjectsOfType(typeof(TargetTrainingCollider)))
+			if (target.gameObject.activeInHierarchy && target.targetCollider != null && target.targetCollider.enabled)
+				return target.Tf_Head;
+		return null;
+	}
+
+	static EnemyPartCollider NearestEnemy()
+	{
+		EnemyPartCollider best = null;
+		foreach (EnemyPartCollider part in (EnemyPartCollider[])UnityEngine.Object.FindObjectsOfType(typeof(EnemyPartCollider)))
+		{
+			if (part.enemyPart != PartOfBody.Body || part.aiBase == null || part.aiBase.Dead || !part.aiBase.gameObject.activeInHierarchy
+				|| part.enemypartCollider == null || !part.enemypartCollider.enabled)
+				continue;
+			if (best == null || part.transform.position.z < best.transform.position.z)
+				best = part;
+		}
+		return best;
+	}
+
+	// A finger laid on the middle of the screen and moved in steps, until the crosshair is on what the player looks for
+	// (`mark`, the point aimed at, while `onIt` is false), as the player turns the aim while looking at the screen.
+	static bool Aim(GameRun run, Func<Transform> mark, Func<bool> onIt)
+	{
+		float degreesPerPixel = 0.02f;
+		bool down = false;
+		Vector2 finger = Vector2.zero;
+		for (int i = 0; i < 150; i++)
+		{
+			if (onIt())
+				return true;
+			Transform target = mark();
+			if (target == null)
+			{
+				run.Frames(1);
+				down = false;
+				continue;
+			}
+			Vector3 local = Controls.CameraMain.transform.InverseTransformPoint(target.position);
+			float dx = Mathf.Clamp(Mathf.Atan2(local.x, local.z) * Mathf.Rad2Deg / degreesPerPixel, -100f, 100f);
+			float dy = Mathf.Clamp(Mathf.Atan2(local.y, local.z) * Mathf.Rad2Deg / degreesPerPixel, -100f, 100f);
+			if (!down || Mathf.Abs(finger.x + dx) > 500f || Mathf.Abs(finger.y + dy) > 300f)
+			{
+				run.Do("touch");
+				run.Frames(1);
+				run.Do("drag 0 0");
+				finger = Vector2.zero;
+				down = true;
+			}
+			float before = Controls.Tf_CameraMainParent.eulerAngles.y;
+			run.Do("drag " + dx.ToString(CultureInfo.InvariantCulture) + " " + dy.ToString(CultureInfo.InvariantCulture));
+			finger += new Vector2(dx, dy);
+			float turned = Mathf.DeltaAngle(before, Controls.Tf_CameraMainParent.eulerAngles.y);
+			if (Mathf.Abs(dx) > 2f && Mathf.Abs(turned) > 0.01f && Mathf.Sign(turned) == Mathf.Sign(dx))
+				degreesPerPixel = Mathf.Clamp(turned / dx, 0.002f, 1f);
+		}
+		return onIt();
+	}
+
+	static bool Aim(GameRun run)
+	{
+		return Aim(run, NearestEnemyBody, OnEnemy);
+	}
+
+	// Zoomed in (reloading first when the magazine is empty), aimed, one shot; then the sniper's bolt is worked.
+	static void Shoot(GameRun run)
+	{
+		if (Me.GetCurrentBulletCount() <= 0)
+		{
+			run.Tap("Mng_Controller.Click_BtnReload");
+			run.RunUntil(() => !Me.Reloading && !Me.Hiding && Me.GetCurrentBulletCount() > 0, 600);
+		}
+		if (!Controls.OnZoom)
+		{
+			run.Tap("Mng_Controller.Click_BtnZoom");
+			run.RunUntil(() => Controls.OnZoom && !Controls.OnAnimZoom, 120);
+		}
+		Assert.True(Aim(run), "the crosshair on an enemy");
+		run.Tap("Mng_Controller.Click_BtnFire");
+		run.RunUntil(() => GameManager.gameState != GameState.Play || (!Me.Firing && !Controls.OnAnimFireDelay && !Controls.OnAnimZoom), 300);
+	}
+
+	[Fact]
+	public void MissionStageIsPlayedWithThePlayersControlsWonAndRetried()
+	{
+		// Stage 3 of the first episode, the lessons learnt, one of each item (bazooka, medkit, slow time) in the bag.
+		string prefs = Save(() =>
+		{
+			GameData.tutorial.SetAllValues(1);
+			GameData.user.NextStage.set(2);
+			GameData.user.Item0.set(1);
+			GameData.user.Item1.set(1);
+			GameData.user.Item2.set(1);
+		});
 		try
 		{
 			using (GameRun run = new GameRun(prefs))
 			{
-				PlayFirstStage(run);
-				int coins = GameData.user.Coin.get();
+				PlayNextStage(run);
 				Assert.Equal(PlayType.Mission, Mng_Scenes.instance.playData.playType);
-				Assert.Equal(PlayGoalType.KillAll, Mng_Scenes.instance.playData.playGoalType);
-
-				// The player's controls: a shot, a turn of the aim by a drag, the zoom.
-				run.Frames(30);
+				Assert.Equal(2, Mng_Scenes.instance.playData.StageIndex.get());
+				int enemies = Mng_Spawner.instance.RemainCountOfEnemies;
+				Assert.True(enemies > 1);
+				int gold = GameData.user.Gold.get();
+				int exp = GameData.user.Exp.get();
 				PlayerData me = Mng_Players.instance.playerDatas[0];
-				run.Tap("Mng_Controller.Click_BtnFire");
-				run.Frames(60);
-				Assert.Equal(1, me.FireCount_Total.get());
-				Vector3 aim = Mng_Controller.instance.Tf_CameraMainParent.eulerAngles;
-				for (int i = 0; i < 10; i++)
-					run.Do("drag 40 0");
-				Assert.NotEqual(aim.y, Mng_Controller.instance.Tf_CameraMainParent.eulerAngles.y);
 
-				string saved = PlayerPrefs.GetString("GameData", "");
-				PlayUntilTheEnd(run);
+				// The pause button pauses; the popup's continue plays on.
+				run.Tap("GameManager.Click_BtnPause");
+				Assert.Equal(GameState.Pause, GameManager.gameState);
+				Assert.True(GameRun.Find<Popup_Pause>().gameObject.activeInHierarchy);
+				run.Tap("Popup_Pause.Click_BtnContinue");
+				Assert.Equal(GameState.Play, GameManager.gameState);
+
+				// Slow time (item 2).
+				run.Tap("Mng_Controller.Click_BtnItem2");
+				Assert.Equal(0.2f, Mng_Timer.TimeScale);
+				Assert.Equal(0, GameData.user.Item2.get());
+
+				// A shot along the aim (the drags turned it onto an enemy) hits that enemy.
+				GameRun.Check(run.RunUntil(() => NearestEnemy() != null, 600), "an enemy in the field");
+				Vector3 view = Controls.Tf_CameraMainParent.eulerAngles;
+				Shoot(run);
+				Assert.NotEqual(view, Controls.Tf_CameraMainParent.eulerAngles);
+				Assert.Equal(1, me.FireCount_Total.get());
+				Assert.Equal(1, me.FireCount_Valid.get());
+
+				// Hide behind the wall, reload there, come up again (zoom) and take the enemies' fire; the medkit (item 1)
+				// heals.
+				run.Tap("Mng_Controller.Click_BtnHide");
+				GameRun.Check(run.RunUntil(() => Me.OnHide && !Me.Hiding && !Controls.OnAnimZoom, 300), "hidden");
+				run.Tap("Mng_Controller.Click_BtnReload");
+				GameRun.Check(run.RunUntil(() => !Me.Reloading && Me.GetCurrentBulletCount() == Me.PA.GetBulletCount(0), 600), "reloaded");
+				run.Tap("Mng_Controller.Click_BtnZoom");
+				GameRun.Check(run.RunUntil(() => Me.CurrentHealth < Me.PA.MaxHealth, 3000), "hit by an enemy");
+				float health = Me.CurrentHealth;
+				run.Tap("Mng_Controller.Click_BtnItem1");
+				Assert.True(Me.CurrentHealth > health);
+				Assert.Equal(0, GameData.user.Item1.get());
+
+				// The bazooka (item 0): armed by its button, fired by the fire button at the aimed enemies.
+				int before = Mng_Spawner.instance.RemainCountOfEnemies;
+				run.Tap("Mng_Controller.Click_BtnItem0");
+				Assert.True(Controls.OnReadyBazooka.get());
+				Assert.True(Aim(run));
+				run.Tap("Mng_Controller.Click_BtnFire");
+				Assert.Equal(0, GameData.user.Item0.get());
+				GameRun.Check(run.RunUntil(() => Mng_Spawner.instance.RemainCountOfEnemies < before, 300), "the rocket's kill");
+
+				// The other weapon and back.
+				run.Tap("Mng_Controller.Click_BtnChangeWeapon");
+				Assert.Equal(1, Controls.PlayerWeaponType);
+				run.Tap("Mng_Controller.Click_BtnChangeWeapon");
+				Assert.Equal(0, Controls.PlayerWeaponType);
+
+				// The rest are shot down: the last shot's bullet camera ends the match, won.
+				for (int i = 0; i < 30 && GameManager.gameState == GameState.Play; i++)
+					Shoot(run);
+				GameRun.Check(run.RunUntil(() => GameManager.gameState == GameState.End, 600), "the end of the match");
+				Popup_Result popup = GameRun.Find<Popup_Result>();
+				GameRun.Check(run.RunUntil(() => popup.gameObject.activeInHierarchy && popup.CanClickBtn.get(), 900), "the result's buttons");
+
+				// The result: gold, experience and stars granted, the stage recorded and the next one opened, all saved.
 				GameResult result = GameManager.instance.gameResult;
-				Assert.False(result.IsWin.get());
+				Assert.True(result.IsWin.get());
+				Assert.Equal(AgentFinishGame.PlayerBullet, result.Agent);
+				Assert.True(result.GetRewardGoldTotal() > 0);
+				Assert.Equal(gold + result.GetRewardGoldTotal(), GameData.user.Gold.get());
+				Assert.Equal(exp + result.GetRewardExpTotal(), GameData.user.Exp.get());
+				Assert.InRange(result.StarCount.get(), 1, 3);
+				Assert.Equal(3, GameData.user.NextStage.get());
 				Assert.Equal(1u, GameData.record.PlayCount_Mission.get());
-				Assert.Equal(1, Mng_Scenes.instance.FailCount);
-				Assert.Equal(0, GameData.user.NextStage.get());
-				// Saved with the result.
-				Assert.NotEqual(saved, PlayerPrefs.GetString("GameData", ""));
+				Assert.Equal(3, Saved("U", "NS"));
+				Assert.Equal(GameData.user.Gold.get(), Saved("U", "GD"));
+				StageRecord record = StageRecords.GetStageRecord(0, 2);
+				Assert.Equal(result.StarCount.get(), record.Quest0 + record.Quest1 + record.Quest2);
 
 				// Retry: the same stage again, for one more coin.
+				int coins = GameData.user.Coin.get();
 				run.Tap("Popup_Result.Retry");
 				GameRun.Check(run.RunUntil(() => GameRun.SceneLoaded("11_LoadingWithTips"), 300), "11_LoadingWithTips");
 				Assert.Equal(coins - 1, GameData.user.Coin.get());
-				Assert.Equal(0, Mng_Scenes.instance.playData.StageIndex.get());
+				Assert.Equal(2, Mng_Scenes.instance.playData.StageIndex.get());
 			}
 		}
 		finally
@@ -115,26 +316,35 @@ public class PlayCampaignTests
 		}
 	}
 
-	[Fact(Skip = "work in progress: the match ends, but Popup_Result's buttons (CanClickBtn) are not reached")]
+	[Fact]
 	public void FailedStageOffersTheHelpVideoAndTheWayBackToTheLobby()
 	{
-		string prefs = ClearedTrainingSave();
+		string prefs = Save(null);
 		TextWriter console = Console.Out;
 		StringWriter log = new StringWriter();
 		try
 		{
 			using (GameRun run = new GameRun(prefs))
 			{
-				PlayFirstStage(run);
-				PlayUntilTheEnd(run);
-				Popup_Result result = GameRun.Find<Popup_Result>();
-				Assert.Equal(YouTubeVideo.GetURL(0, 0), result.URL);
-				Assert.False(string.IsNullOrEmpty(result.URL));
+				// The first stage; the player stays behind the wall until the clock runs out.
+				PlayNextStage(run);
+				GameRun.Check(run.RunUntil(() => GameManager.gameState == GameState.End, 6000), "the end of the match");
+				Popup_Result popup = GameRun.Find<Popup_Result>();
+				GameRun.Check(run.RunUntil(() => popup.gameObject.activeInHierarchy && popup.CanClickBtn.get(), 900), "the result's buttons");
+				Assert.False(GameManager.instance.gameResult.IsWin.get());
+				Assert.Equal(AgentFinishGame.Timer, GameManager.instance.gameResult.Agent);
+				Assert.Equal(1, Mng_Scenes.instance.FailCount);
+				Assert.Equal(0, GameData.user.NextStage.get());
+				Assert.Equal(1u, GameData.record.PlayCount_Mission.get());
 
+				// The help video of the stage: its address from the youtube bundle opens, and the server logs the failure.
+				Assert.Equal("https://video.example/watch?stage=0_0", popup.URL);
 				Console.SetOut(new Tee(console, log));
 				run.Tap("Popup_Result.Click_BtnYouTube");
+				run.Frames(5);
 				Console.SetOut(console);
-				Assert.Contains("Application.OpenURL: " + result.URL, log.ToString());
+				Assert.Contains("Application.OpenURL: " + popup.URL, log.ToString());
+				Assert.Contains("Log_YouTube_Fail", File.ReadAllText(Path.Combine(run.Folder, "gameserver", "log.txt")));
 
 				run.Tap("Popup_Result.GoToMainMenu");
 				GameRun.Check(run.RunUntil(() => GameRun.SceneLoaded("2_MainMenu"), 900), "2_MainMenu after the result");
@@ -144,6 +354,67 @@ public class PlayCampaignTests
 		{
 			Console.SetOut(console);
 			File.Delete(prefs);
+		}
+	}
+
+	[Fact]
+	public void FirstRunTrainingTeachesTheControlsAndEndsInTheLobby()
+	{
+		using (GameRun run = new GameRun())
+		{
+			// An empty save: after the title's touch the training range, with its lesson.
+			run.StartToTitleTouch();
+			run.Do("touch");
+			GameRun.Check(run.RunUntil(() => GameManager.instance != null && Mng_Map.instance != null && Mng_Map.instance.mapSection != null, 900), "3_Play and the range");
+			Assert.Equal(PlayType.Training, Mng_Scenes.instance.playData.playType);
+			Assert.Equal(TrainingType.TrainingCenter, Mng_Scenes.instance.playData.trainingType);
+			run.Frames(150);
+			run.Do("touch");
+			GameRun.Check(run.RunUntil(() => GameManager.gameState == GameState.Play, 300), "the lesson starts");
+			Assert.True(GameManager.instance.OnTutorial);
+
+			// The team leader's three pages, each read and tapped away; then the aim marker is shown and the aim freed.
+			for (int i = 0; i < 3; i++)
+			{
+				GameRun.Check(run.RunUntil(() => Dialogue() != null && Dialogue().listDialogueContent.Count == 2 - i && !Dialogue().OnReadText, 300), "page " + i);
+				run.Tap("DialogueInPlay.Click_Hide");
+			}
+			GameRun.Check(run.RunUntil(() => !Controls.OnStopJoystick, 900), "the aim freed");
+
+			// Three targets: each aimed at by drags, the zoom, the shot; the second also asks for the zoom slider pulled up;
+			// after the first two, the player takes cover.
+			for (int k = 0; k < 3; k++)
+			{
+				GameRun.Check(run.RunUntil(() => TrainingTarget() != null, 600), "target " + k);
+				Assert.True(Aim(run, TrainingTarget, OnTarget), "the crosshair on target " + k);
+				run.Frames(5);
+				run.Tap("Mng_Controller.Click_BtnZoom");
+				GameRun.Check(run.RunUntil(() => Controls.OnZoom && !Controls.OnAnimZoom, 120), "zoomed");
+				if (k == 1)
+				{
+					run.Frames(5);
+					Controls.SD_Zoom.Drag(1f);
+					run.Frames(5);
+				}
+				Assert.True(Aim(run, TrainingTarget, OnTarget), "the crosshair on target " + k);
+				run.Tap("Mng_Controller.Click_BtnFire");
+				GameRun.Check(run.RunUntil(() => Mng_TargetTraining.instance.CountOfTargetTrainingFix <= 0, 300), "target " + k + " down");
+				if (k < 2)
+				{
+					run.Frames(60);
+					run.Tap("Mng_Controller.Click_BtnHide");
+					GameRun.Check(run.RunUntil(() => Me.OnHide && !Me.Hiding, 300), "in cover");
+				}
+			}
+
+			// The lesson reloads the rifle, the leader's closing words are read, and the cleared lesson is saved on the
+			// way to the lobby.
+			GameRun.Check(run.RunUntil(() => Dialogue() != null && Dialogue().OnBlockHide && !Dialogue().OnReadText, 900), "the closing words");
+			run.Tap("DialogueInPlay.Click_Hide");
+			GameRun.Check(run.RunUntil(() => GameRun.SceneLoaded("2_MainMenu"), 900), "2_MainMenu after the lesson");
+			Assert.Equal(1, GameData.tutorial.AttackInTraining.get());
+			Assert.Equal(1, Saved("T", "AT"));
+			Assert.Contains("\"TutorialType\":\"AttackInTraining\"", File.ReadAllText(Path.Combine(run.Folder, "gameserver", "log.txt")));
 		}
 	}
 

@@ -374,15 +374,15 @@ namespace UnityEngine
 					return null;
 				if (EngineLoop.LeftUnwired != null && EngineLoop.LeftUnwired(ft))
 					return null;
-				if (ft != typeof(GameObject))
-				{
-					Component held = FindSceneComponent(ft, owner.sceneData);
-					if ((object)held != null)
-						return held;
-				}
-				// Each GameObject reference (a panel, a button, a mark) is an object of its own: showing one shows no other.
+				// Each GameObject or Transform reference (a panel, a button, a mark, a point, a parent) is an object of its
+				// own: showing, hiding or moving one touches no other.
 				if (ft == typeof(GameObject))
 					return NewPlaceholderObject(f.Name, owner);
+				if (ft == typeof(Transform))
+					return NewPlaceholderObject(f.Name, owner).transformComponent;
+				Component held = FindSceneComponent(ft, owner.sceneData);
+				if ((object)held != null)
+					return held;
 				return GetPlaceholder(ft, owner);
 			}
 			if (typeof(Object).IsAssignableFrom(ft))
