@@ -245,6 +245,7 @@ namespace Host
 				ArrangeLobbySocial(made);
 				ArrangeLobbyWallet(made);
 				ArrangeLobbyPlayModes(made);
+				ArrangeLobbyLeague(made);
 			}
 			else if (sceneName == "11_LoadingWithTips" || sceneName == "League")
 			{
@@ -303,6 +304,85 @@ namespace Host
 				row.gameObject.SetActive(false);
 				flags.Prefab_FlagRow = row;
 			}
+		}
+
+		// The lobby's league and profile popups: the league result's rows of lights, its reward icon with its label and
+		// shock wave, and its rank label; the leaderboard's four tabs, its list and the player's own two rows (IsMine, as
+		// their inspector sets); the league info's two pages and its list of rank classes; the leaderboards' row prefabs,
+		// whose profile button calls the row's handler; the labels of the profile and own-stats popups.
+		private static void ArrangeLobbyLeague(Component[] made)
+		{
+			SetPopupType<Popup_LeagueLobby>(made, PopupType.LeagueLobby);
+			SetPopupType<Popup_LeagueInfo>(made, PopupType.LeagueInfo);
+			SetPopupType<Popup_LeagueResult>(made, PopupType.LeagueResult);
+			SetPopupType<Popup_MyInfo>(made, PopupType.MyInfo);
+			SetPopupType<Popup_UserInfo>(made, PopupType.UserInfo);
+
+			Popup_LeagueResult result = Find<Popup_LeagueResult>(made);
+			if (result != null)
+			{
+				result.PS_LineLight_Record = Own<PackedSprite>(result, 6);
+				result.PS_Reward = Own<PackedSprite>(result, 1);
+				result.UT_Reward = Own<UnityText>(result, 1);
+				result.PS_ShockWave = Own<ParticleSystem>(result, 1);
+				result.UT_Rank = Own<UnityText>(result, 1)[0];
+			}
+			Popup_LeagueLobby board = Find<Popup_LeagueLobby>(made);
+			if (board != null)
+			{
+				board.RBtns = Own<UIRadioBtn>(board, 4);
+				board.scrollList = List(board, null);
+				board.LIC_MyRankerLeague = Ranker(board, true);
+				board.LIC_MyRankerOther = Ranker(board, true);
+			}
+			Manager_PrefabsInMain prefabs = Find<Manager_PrefabsInMain>(made);
+			if (prefabs != null)
+			{
+				Transform parent = prefabs.PrefabParents != null ? prefabs.PrefabParents.transform : prefabs.transform;
+				prefabs.Prefab_LIC_RankerInLeague = Ranker(parent, false);
+				prefabs.Prefab_LIC_RankerInOther = Ranker(parent, false);
+			}
+			Popup_LeagueInfo info = Find<Popup_LeagueInfo>(made);
+			if (info != null)
+			{
+				info.RBtns = Own<UIRadioBtn>(info, 2);
+				info.scrollList_RankClass = List(info, null);
+				info.Prefab_LIC_RankClassInfo = Row<LIC_RankClassInfo>(info);
+			}
+			Popup_UserInfo userInfo = Find<Popup_UserInfo>(made);
+			if (userInfo != null)
+			{
+				userInfo.UT_WinCount = Own<UnityText>(userInfo, 1)[0];
+				userInfo.UT_FireCountTotal = Own<UnityText>(userInfo, 1)[0];
+				userInfo.UT_FinalMission = Own<UnityText>(userInfo, 1)[0];
+			}
+			Popup_MyInfo myInfo = Find<Popup_MyInfo>(made);
+			if (myInfo != null)
+			{
+				myInfo.UT_UserLevel = Own<UnityText>(myInfo, 1)[0];
+				myInfo.UT_PlayCountMission = Own<UnityText>(myInfo, 1)[0];
+				myInfo.UT_WinCount = Own<UnityText>(myInfo, 1)[0];
+				myInfo.UT_WinRate = Own<UnityText>(myInfo, 1)[0];
+				myInfo.UT_FinalMission = Own<UnityText>(myInfo, 1)[0];
+			}
+		}
+
+		// A leaderboard row with its rank, name and score labels: the player's own row of the popup (mine), or a row prefab
+		// (inactive, as prefabs are kept) whose list item is its own object and whose profile button calls its handler.
+		private static LIC_Ranker Ranker(Component owner, bool mine)
+		{
+			LIC_Ranker row = Own<LIC_Ranker>(owner, 1)[0];
+			row.IsMine = mine;
+			row.UT_Rank = Own<UnityText>(row, 1)[0];
+			row.UT_Name = Own<UnityText>(row, 1)[0];
+			row.UT_Score = Own<UnityText>(row, 1)[0];
+			if (!mine)
+			{
+				row.gameObject.AddComponent<UIListItemContainer>();
+				row.Btn_UserInfo = Button(row, row, "Click_BtnUserInfo").gameObject;
+				row.gameObject.SetActive(false);
+			}
+			return row;
 		}
 
 		// The play scene's pause button (it calls GameManager's handler) and the pause popup's three quests of a stage.
@@ -513,6 +593,23 @@ namespace Host
 			case "Effect_Bullet_Sniper": prefab.AddComponent<Bullet_Normal>().Speed = 300f; return;
 			case "Effect_Bullet_Bazooka": prefab.AddComponent<Bullet_Bazooka>().Speed = 30f; return;
 			case "Effect_Bullet_Helicopter": prefab.AddComponent<Bullet_Helicopter>().Speed = 150f; return;
+			}
+			// The level-up box and the box of a player shown on the stage map: their labels, each its own.
+			if (name == "MessageBox_LevelUp")
+			{
+				MessageBox_LevelUp box = prefab.AddComponent<MessageBox_LevelUp>();
+				box.UT_LevelUp = Child(prefab, "UT_LevelUp", Vector3.zero).gameObject.AddComponent<UnityText>();
+				box.UT_Level = Child(prefab, "UT_Level", Vector3.zero).gameObject.AddComponent<UnityText>();
+				box.UT_Cash = Child(prefab, "UT_Cash", Vector3.zero).gameObject.AddComponent<UnityText>();
+				box.UT_Coin = Child(prefab, "UT_Coin", Vector3.zero).gameObject.AddComponent<UnityText>();
+				return;
+			}
+			if (name == "MessageBox_UserInfo")
+			{
+				MessageBox_UserInfo box = prefab.AddComponent<MessageBox_UserInfo>();
+				box.UT_Name = Child(prefab, "UT_Name", Vector3.zero).gameObject.AddComponent<UnityText>();
+				box.UT_FlagName = Child(prefab, "UT_FlagName", Vector3.zero).gameObject.AddComponent<UnityText>();
+				return;
 			}
 			// A training target: its script and the child it raises; its board, with its hit collider.
 			if (name == "AI_TargetTraining")
@@ -759,6 +856,8 @@ namespace Host
 			{
 				stageInfo.scrollList = List(stageInfo, null);
 				stageInfo.Prefab_LIC_StageButton = Row<UI_StageButton>(stageInfo);
+				// The badge of another player shown on the stage, a button of its own.
+				stageInfo.Prefab_LIC_StageButton.UI_UserInfo = Button(stageInfo.Prefab_LIC_StageButton, stageInfo.Prefab_LIC_StageButton, "Click_BtnUser").gameObject;
 				// The stage's panel, whose ready button plays the stage.
 				stageInfo.popupStageInfo = Blank<UI_StageInfo>(stageInfo, 1)[0];
 				stageInfo.popupStageInfo.Btn_Ready = Button(stageInfo.popupStageInfo, stageInfo.popupStageInfo, "Click_BtnPlay");
