@@ -238,6 +238,19 @@ namespace Host
 				}
 				ArrangePlayControls(made);
 			}
+			else if (sceneName == "15_Movie_Intro")
+			{
+				// The intro's two cuts (with or without blood) of each animated sprite.
+				Manager_Movie_Intro intro = Find<Manager_Movie_Intro>(made);
+				if (intro != null)
+				{
+					intro.SS_KillWolf_Blood = Own<SimpleSprite>(intro, 2);
+					intro.SS_HitFather = Own<SimpleSprite>(intro, 2);
+					intro.SS_FatherBeforeDie = Own<SimpleSprite>(intro, 2);
+					intro.SS_FatherDie = Own<SimpleSprite>(intro, 2);
+					intro.SS_FatherDieTopView = Own<SimpleSprite>(intro, 2);
+				}
+			}
 			else if (sceneName == "2_MainMenu")
 			{
 				ArrangeLobbyGear(made);

@@ -23,6 +23,7 @@ namespace UnityEngine
 				{
 					m_Material = new Material();
 					m_Material.name = (gameObject != null ? gameObject.name : "") + " (Instance)";
+					m_Material.mainTexture = new Texture2D(1, 1);	// the renderer's art is missing: a blank texture
 				}
 				return m_Material;
 			}
