@@ -380,16 +380,15 @@ namespace Host
 			}
 		}
 
-		// A leaderboard row with its rank, name and score labels: the player's own row of the popup (mine), or a row prefab
-		// (inactive, as prefabs are kept) whose list item is its own object and whose profile button calls its handler.
+		// A leaderboard row: the player's own row of the popup (mine), with its rank label; or a row prefab (inactive, as
+		// prefabs are kept) whose list item is its own object and whose profile button calls its handler.
 		private static LIC_Ranker Ranker(Component owner, bool mine)
 		{
 			LIC_Ranker row = Own<LIC_Ranker>(owner, 1)[0];
 			row.IsMine = mine;
-			row.UT_Rank = Own<UnityText>(row, 1)[0];
-			row.UT_Name = Own<UnityText>(row, 1)[0];
-			row.UT_Score = Own<UnityText>(row, 1)[0];
-			if (!mine)
+			if (mine)
+				row.UT_Rank = Own<UnityText>(row, 1)[0];
+			else
 			{
 				row.gameObject.AddComponent<UIListItemContainer>();
 				row.Btn_UserInfo = Button(row, row, "Click_BtnUserInfo").gameObject;

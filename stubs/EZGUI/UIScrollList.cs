@@ -122,7 +122,7 @@ public class UIScrollList : MonoBehaviour
 		InsertItem(item, items.Count);
 	}
 
-	// An item already in the list stays where it is.
+	// An item already in the list stays where it is. An item joins the list active (a pool's inactive item shows once added).
 	public void InsertItem(IUIListObject item, int position)
 	{
 		if (IsNull(item) || items.Contains(item))
@@ -134,6 +134,8 @@ public class UIScrollList : MonoBehaviour
 		items.Insert(position, item);
 		item.List = this;
 		item.transform.parent = transform;
+		if (!item.gameObject.activeSelf)
+			item.gameObject.SetActive(true);
 		Reindex();
 		PositionItems();
 	}
