@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
 using System.IO;
-using System.Text;
-using Procurios.Public;
 using UnityEngine;
 using Xunit;
 
@@ -18,24 +16,18 @@ public class LobbyGearTests : IClassFixture<LobbyGearTests.Lobby>
 
 		public Lobby()
 		{
-			prefs = Path.GetTempFileName();
-			EngineLoop.Reset();
-			EngineLoop.PlayerPrefsPath = prefs;
-			GameData.LoadGameData(string.Empty);
-			foreach (TutorialType tutorial in Enum.GetValues(typeof(TutorialType)))
-				if (tutorial != TutorialType.Off)
-					GameData.tutorial.ClearTutorial(tutorial);
-			// Already logged in today: no daily gift waits for a touch.
-			GameData.eventdata.LastLoginTime = DateTime.Now.Date;
-			GameData.SaveGameData();
-			PlayerPrefs.SetInt("Language", (int)Language.English);
-			PlayerPrefData.SetStateMovieIntro(1);
+			prefs = SavedGame.Make(() =>
+			{
+				foreach (TutorialType tutorial in Enum.GetValues(typeof(TutorialType)))
+					if (tutorial != TutorialType.Off)
+						GameData.tutorial.ClearTutorial(tutorial);
+				// Already logged in today: no daily gift waits for a touch.
+				GameData.eventdata.LastLoginTime = DateTime.Now.Date;
+			});
 
 			Run = new GameRun(prefs);
 			Run.StartToTitleTouch();
-			Run.Do("touch");
-			GameRun.Check(Run.RunUntil(() => GameRun.SceneLoaded("2_MainMenu"), 600), "2_MainMenu");
-			Run.Frames(10);
+			Run.TouchToLobby(10);
 		}
 
 		public void Dispose()
@@ -84,7 +76,7 @@ public class LobbyGearTests : IClassFixture<LobbyGearTests.Lobby>
 		Assert.Equal(10, GameData.user.Cash.get());
 		Assert.True(PlayerPrefData.GetWeaponIndex(1) >= 0);
 		Assert.Equal(1, GameData.equipstate.WeaponType.get());
-		Hashtable saved = Saved();
+		Hashtable saved = SavedGame.Decoded();
 		Assert.Equal(10, Convert.ToInt32(((Hashtable)saved["U"])["CS"]));
 		Assert.Equal(1, Convert.ToInt32(((Hashtable)saved["EQ"])["WT"]));
 		Assert.Contains("\"key\":\"Log_Purchase_Weapon\"", ServerLog());
@@ -94,7 +86,7 @@ public class LobbyGearTests : IClassFixture<LobbyGearTests.Lobby>
 		Assert.True(run.Tap("Popup_Weapons.Click_ScrollListItem", "0"));
 		run.Tap("Popup_Weapons.Click_BtnEquip");
 		Assert.Equal(0, GameData.equipstate.WeaponType.get());
-		Assert.Equal(0, Convert.ToInt32(((Hashtable)Saved()["EQ"])["WT"]));
+		Assert.Equal(0, SavedGame.Value("EQ", "WT"));
 	}
 
 	[Fact]
@@ -243,7 +235,7 @@ public class LobbyGearTests : IClassFixture<LobbyGearTests.Lobby>
 		Assert.Empty(GameData.pieces);
 		Hashtable saved = WeaponSaved(0);
 		Assert.Equal(1, Convert.ToInt32(saved["AP0"]));
-		Assert.Null(Saved()["PI"]);
+		Assert.Null(SavedGame.Decoded()["PI"]);
 		Assert.Contains("\"key\":\"Log_Upgrade_Weapon_Special\"", ServerLog());
 
 		// The level-up plays its effect, then the parts popup closes back to the upgrade popup.
@@ -283,7 +275,7 @@ public class LobbyGearTests : IClassFixture<LobbyGearTests.Lobby>
 		Assert.True(index >= 0);
 		Assert.Equal(1, GameData.equipstate.ArmorType.get());
 		Assert.Equal(28, GameData.user.Cash.get());
-		Assert.Equal(1, Convert.ToInt32(((Hashtable)Saved()["EQ"])["AT"]));
+		Assert.Equal(1, SavedGame.Value("EQ", "AT"));
 		Assert.Contains("\"key\":\"Log_Purchase_Armor\"", ServerLog());
 
 		int price = PriceData.GetPriceOfUpgradeArmor(GameData.armors[index].GetClass(), 1, 0);
@@ -325,12 +317,12 @@ public class LobbyGearTests : IClassFixture<LobbyGearTests.Lobby>
 		Assert.True(PlayerPrefData.GetCharacterIndex(2) >= 0);
 		Assert.Equal(0, GameData.user.FreeCharacter.get());
 		Assert.Equal(11, GameData.user.Cash.get());
-		Assert.Equal(2, Convert.ToInt32(((Hashtable)Saved()["EQ"])["CT"]));
+		Assert.Equal(2, SavedGame.Value("EQ", "CT"));
 
 		Assert.True(run.Tap("Popup_Characters.Click_ScrollListItem", "0"));
 		run.Tap("Popup_Characters.Click_BtnEquip");
 		Assert.Equal(0, GameData.equipstate.CharacterType.get());
-		Assert.Equal(0, Convert.ToInt32(((Hashtable)Saved()["EQ"])["CT"]));
+		Assert.Equal(0, SavedGame.Value("EQ", "CT"));
 	}
 
 	// ---------------------------------------------------------------------------------------------------------------
@@ -357,7 +349,7 @@ public class LobbyGearTests : IClassFixture<LobbyGearTests.Lobby>
 		run.Tap("Popup_Bullets.Purchase");
 		Assert.True(PlayerPrefData.GetBulletIndex(2) >= 0);
 		Assert.Equal(2, GameData.equipstate.BulletType.get());
-		Assert.Equal(2, Convert.ToInt32(((Hashtable)Saved()["EQ"])["BT"]));
+		Assert.Equal(2, SavedGame.Value("EQ", "BT"));
 		Assert.Contains("\"key\":\"Log_Purchase_Bullet\"", ServerLog());
 
 		Assert.True(run.Tap("Popup_Bullets.Click_ScrollListItem", "0"));
@@ -392,7 +384,7 @@ public class LobbyGearTests : IClassFixture<LobbyGearTests.Lobby>
 		Assert.True(equip.gameObject.activeInHierarchy);
 		run.Tap("Popup_EquipRunes.Click_BtnSlot0");
 		Assert.Equal(first.Code.get(), GameData.equipstate.GetRuneCode(0));
-		Assert.Equal(first.Code.get(), Convert.ToInt32(((Hashtable)Saved()["EQ"])["R0"]));
+		Assert.Equal(first.Code.get(), SavedGame.Value("EQ", "R0"));
 
 		// Slot 1 is locked: a tap offers it for 40 cash.
 		run.Tap("Popup_EquipRunes.Click_BtnSlot1");
@@ -400,7 +392,7 @@ public class LobbyGearTests : IClassFixture<LobbyGearTests.Lobby>
 		run.Tap("MessageBox_Purchase.Click_BtnOK");
 		Assert.Equal(1, GameData.user.RuneSlot.get());
 		Assert.Equal(10, GameData.user.Cash.get());
-		Assert.Equal(1, Convert.ToInt32(((Hashtable)Saved()["U"])["RS"]));
+		Assert.Equal(1, SavedGame.Value("U", "RS"));
 		Assert.Contains("\"key\":\"Log_Purchase_RuneSlot\"", ServerLog());
 
 		// The unequipped rune is sold for cash.
@@ -413,7 +405,7 @@ public class LobbyGearTests : IClassFixture<LobbyGearTests.Lobby>
 		Assert.Equal(-1, PlayerPrefData.GetRuneIndex(second.Code.get()));
 		Assert.Single(GameData.runes);
 		Assert.Equal(10 + PriceData.GetPriceOfSellRunes(0), GameData.user.Cash.get());
-		Assert.Single((ArrayList)Saved()["R"]);
+		Assert.Single((ArrayList)SavedGame.Decoded()["R"]);
 	}
 
 	[Fact]
@@ -450,7 +442,7 @@ public class LobbyGearTests : IClassFixture<LobbyGearTests.Lobby>
 
 		// The gold is spent either way; on success (70%) the three become one rune of class 1.
 		Assert.Equal(400, GameData.user.Gold.get());
-		Assert.Equal(400, Convert.ToInt32(((Hashtable)Saved()["U"])["GD"]));
+		Assert.Equal(400, SavedGame.Value("U", "GD"));
 		if (GameData.runes.Count == 1)
 		{
 			Assert.Equal(1, GameData.runes[0].Class.get());
@@ -462,7 +454,7 @@ public class LobbyGearTests : IClassFixture<LobbyGearTests.Lobby>
 			foreach (Rune rune in three)
 				Assert.True(PlayerPrefData.GetRuneIndex(rune.Code.get()) >= 0);
 		}
-		Assert.Equal(GameData.runes.Count, ((ArrayList)Saved()["R"]).Count);
+		Assert.Equal(GameData.runes.Count, ((ArrayList)SavedGame.Decoded()["R"]).Count);
 	}
 
 	// ---------------------------------------------------------------------------------------------------------------
@@ -483,7 +475,7 @@ public class LobbyGearTests : IClassFixture<LobbyGearTests.Lobby>
 		run.Tap("MessageBox_Purchase.Click_BtnOK");
 		Assert.Equal(3, GameData.user.Item1.get());
 		Assert.Equal(3, GameData.user.Cash.get());
-		Assert.Equal(3, Convert.ToInt32(((Hashtable)Saved()["U"])["I1"]));
+		Assert.Equal(3, SavedGame.Value("U", "I1"));
 		Assert.EndsWith("x3", popup.UT_ItemCount[1].Text, StringComparison.OrdinalIgnoreCase);
 		run.Frames(1);
 
@@ -522,16 +514,9 @@ public class LobbyGearTests : IClassFixture<LobbyGearTests.Lobby>
 		return rune;
 	}
 
-	// The save in PlayerPrefs "GameData", decoded.
-	private static Hashtable Saved()
-	{
-		string text = Encoding.UTF8.GetString(Convert.FromBase64String(PlayerPrefs.GetString("GameData")));
-		return (Hashtable)JSON.JsonDecode(Mng_Encryption.instance.GetDecodeData(text));
-	}
-
 	private static Hashtable WeaponSaved(int type)
 	{
-		foreach (Hashtable w in (ArrayList)Saved()["W"])
+		foreach (Hashtable w in (ArrayList)SavedGame.Decoded()["W"])
 			if (Convert.ToInt32(w["T"]) == type)
 				return w;
 		return null;

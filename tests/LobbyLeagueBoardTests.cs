@@ -1,11 +1,6 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
-using System.Net.Http;
-using System.Text;
-using Procurios.Public;
 using UnityEngine;
 using Xunit;
 
@@ -27,19 +22,15 @@ public class LobbyLeagueBoardTests
 
 		public Lobby(Action save = null, Action server = null, int nextStage = 10)
 		{
-			prefs = Path.GetTempFileName();
-			EngineLoop.Reset();
-			EngineLoop.PlayerPrefsPath = prefs;
-			GameData.LoadGameData(string.Empty);
-			GameData.tutorial.SetAllValues(1);
-			GameData.user.NextStage.set(nextStage);
-			GameData.user.UserID.set(MyID);
-			GameData.eventdata.LastLoginTime = DateTime.Now.Date;
-			if (save != null)
-				save();
-			GameData.SaveGameData();
-			PlayerPrefs.SetInt("Language", (int)Language.English);
-			PlayerPrefData.SetStateMovieIntro(1);
+			prefs = SavedGame.Make(() =>
+			{
+				GameData.tutorial.SetAllValues(1);
+				GameData.user.NextStage.set(nextStage);
+				GameData.user.UserID.set(MyID);
+				GameData.eventdata.LastLoginTime = DateTime.Now.Date;
+				if (save != null)
+					save();
+			});
 			Run = new GameRun(prefs);
 			Run.StartToTitleTouch();
 			if (server != null)
@@ -48,9 +39,7 @@ public class LobbyLeagueBoardTests
 
 		public void ToLobby()
 		{
-			Run.Do("touch");
-			GameRun.Check(Run.RunUntil(() => GameRun.SceneLoaded("2_MainMenu"), 600), "2_MainMenu");
-			Run.Frames(10);
+			Run.TouchToLobby(10);
 		}
 
 		public void Dispose()
@@ -77,31 +66,13 @@ public class LobbyLeagueBoardTests
 		};
 		for (int i = 0; i + 1 < more.Length; i += 2)
 			set.Add(new PostDataSet(more[i], more[i + 1]));
-		string form = "pak=" + Uri.EscapeDataString(Mng_Encryption.instance.GetHash(set.ToArray()));
-		using (HttpClient client = new HttpClient())
-		{
-			HttpResponseMessage reply = client.PostAsync(Environment.GetEnvironmentVariable("GAME_SERVER_URL"), new StringContent(form, Encoding.ASCII, "application/x-www-form-urlencoded")).Result;
-			Assert.True(reply.IsSuccessStatusCode);
-		}
+		GameRun.PostAsDevice(set.ToArray());
 	}
 
 	// A season score (season -1: the current one) with the player's play data (info), as a device posts it after a match.
 	static void PostSeasonScore(string userID, string country, int season, int score, string info = "-")
 	{
 		Post("postSeasonScore", userID, country, score, "season", season.ToString(), "info", info, "league", "0", "tier", "0", "leagueStage", "0", "distance", "0");
-	}
-
-	static int Saved(string section, string key)
-	{
-		string text = Encoding.UTF8.GetString(Convert.FromBase64String(PlayerPrefs.GetString("GameData", string.Empty)));
-		Hashtable saved = (Hashtable)JSON.JsonDecode(Mng_Encryption.instance.GetDecodeData(text));
-		return Convert.ToInt32(((Hashtable)saved[section])[key]);
-	}
-
-	static bool Active<T>() where T : Component
-	{
-		T t = GameRun.Find<T>();
-		return t != null && t.gameObject.activeInHierarchy;
 	}
 
 	// A label shows the text (in the label's letter case).
@@ -147,8 +118,8 @@ public class LobbyLeagueBoardTests
 			AssertText(Localization.instance.Get("LeagueResult_Rank") + ":12", popup.UT_Rank.Text);
 			AssertText("+90", popup.UT_Reward[0].Text);
 			Assert.Equal(cash + 90, GameData.user.Cash.get());
-			Assert.Equal(cash + 90, Saved("U", "CS"));
-			Assert.Equal(-1, Saved("U", "LS"));
+			Assert.Equal(cash + 90, SavedGame.Value("U", "CS"));
+			Assert.Equal(-1, SavedGame.Value("U", "LS"));
 			Assert.Equal(-1, GameData.user.LastLeaguePoint.get());
 			Assert.Equal(0, GameData.record.League_PlayCount.get());
 			Assert.Equal(1, GameData.record.Top100.get());
@@ -179,9 +150,9 @@ public class LobbyLeagueBoardTests
 			Popup_LeagueResult popup = LeagueResultShown(lobby.Run);
 			Assert.Equal(8, popup.LR.RewardCash.get());
 			AssertText(Localization.instance.Get("LeagueResult_Rank") + ":" + Localization.instance.Get("Title_RankClass") + " 30%", popup.UT_Rank.Text);
-			Assert.Equal(cash + 8, Saved("U", "CS"));
+			Assert.Equal(cash + 8, SavedGame.Value("U", "CS"));
 			Assert.Equal(0, GameData.record.Top100.get());
-			Assert.Equal(-1, Saved("U", "LS"));
+			Assert.Equal(-1, SavedGame.Value("U", "LS"));
 		}
 	}
 
@@ -299,7 +270,7 @@ public class LobbyLeagueBoardTests
 
 			// A ranked player without play data on the server: "no record", and the profile closes.
 			Assert.True(GameRun.TapListItem(board.scrollList, 1));
-			GameRun.Check(run.RunUntil(() => Active<MessageBox_OK>(), 300), "the no-record message");
+			GameRun.Check(run.RunUntil(() => GameRun.Active<MessageBox_OK>(), 300), "the no-record message");
 			AssertText(Localization.instance.Get("MsgNoRecordInServer"), GameRun.Find<MessageBox_OK>().UT_Message.Text);
 			Assert.False(profile.gameObject.activeInHierarchy);
 			run.Tap("MessageBox_OK.HideWithAudio");
@@ -310,11 +281,7 @@ public class LobbyLeagueBoardTests
 			run.Frames(10);
 			Assert.True(GameRun.TapListItem(GameRun.Find<Popup_StageMap>().scrollList, 0));
 			Popup_StageInfo stageInfo = GameRun.Find<Popup_StageInfo>();
-			for (int i = 0; i < 4 && (stageInfo.OnDownload_Episode || stageInfo.OnDownload_Stage); i++)
-			{
-				run.Tap("UI_DownloadAssetBundle.Click_BtnDownload");
-				run.RunUntil(() => !stageInfo.OnDownload_Episode && !stageInfo.OnDownload_Stage, 300);
-			}
+			run.DownloadStageBundles(stageInfo);
 			GameRun.Check(run.RunUntil(() => CVUserInStage.GetCountOfUserInStage(0) > 0, 300), "the players on the stage map");
 			run.Frames(5);
 			Assert.True(run.Tap("UI_StageButton.Click_BtnUser"));
@@ -323,7 +290,7 @@ public class LobbyLeagueBoardTests
 			Assert.Equal("P800003", box.UT_Name.Text);
 			run.Tap("MessageBox_UserInfo.Click_BtnOK");
 			run.Frames(2);
-			Assert.False(Active<MessageBox_UserInfo>());
+			Assert.False(GameRun.Active<MessageBox_UserInfo>());
 		}
 	}
 
@@ -373,106 +340,11 @@ public class LobbyLeagueBoardTests
 		Assert.True(GameRun.TapListItem(GameRun.Find<Popup_StageMap>().scrollList, 0));
 		run.Frames(60);
 		Popup_StageInfo stageInfo = GameRun.Find<Popup_StageInfo>();
-		for (int i = 0; i < 4 && (stageInfo.OnDownload_Episode || stageInfo.OnDownload_Stage); i++)
-		{
-			run.Tap("UI_DownloadAssetBundle.Click_BtnDownload");
-			run.RunUntil(() => !stageInfo.OnDownload_Episode && !stageInfo.OnDownload_Stage, 300);
-		}
+		run.DownloadStageBundles(stageInfo);
 		run.Frames(60);
 		Assert.True(run.Tap("UI_StageInfo.Click_BtnPlay"));
 		run.Frames(60);
-		Assert.True(run.Tap("Popup_ReadyToPlay.Click_BtnGameStart"));
-		run.Frames(30);
-		if (GameRun.Find<MessageBox_DemandSpec>() != null)
-			Assert.True(run.Tap("MessageBox_DemandSpec.Click_BtnPlay"));
-		GameRun.Check(run.RunUntil(() => GameManager.instance != null && Mng_Map.instance != null && Mng_Map.instance.mapSection != null, 600), "3_Play and the stage's map");
-		run.Frames(150);
-		run.Do("touch");
-		GameRun.Check(run.RunUntil(() => GameManager.gameState == GameState.Play, 300), "the match starts");
-	}
-
-	static Mng_Controller Controls
-	{
-		get { return Mng_Controller.instance; }
-	}
-
-	static bool OnEnemy()
-	{
-		Transform cam = Controls.CameraMain.transform;
-		RaycastHit hit;
-		return Physics.Raycast(cam.position, cam.forward, out hit, Mathf.Infinity, Manager_Layer.instance.layer_PlayerTarget)
-			&& hit.collider.GetComponent<EnemyPartCollider>() != null;
-	}
-
-	static Transform NearestEnemy()
-	{
-		EnemyPartCollider best = null;
-		foreach (EnemyPartCollider part in (EnemyPartCollider[])UnityEngine.Object.FindObjectsOfType(typeof(EnemyPartCollider)))
-		{
-			if (part.enemyPart != PartOfBody.Body || part.aiBase == null || part.aiBase.Dead || !part.aiBase.gameObject.activeInHierarchy
-				|| part.enemypartCollider == null || !part.enemypartCollider.enabled)
-				continue;
-			if (best == null || part.transform.position.z < best.transform.position.z)
-				best = part;
-		}
-		return best != null ? best.transform : null;
-	}
-
-	// A finger on the screen dragged in steps until the crosshair is on an enemy.
-	static bool Aim(GameRun run)
-	{
-		float degreesPerPixel = 0.02f;
-		bool down = false;
-		Vector2 finger = Vector2.zero;
-		for (int i = 0; i < 150; i++)
-		{
-			if (OnEnemy())
-				return true;
-			Transform target = NearestEnemy();
-			if (target == null)
-			{
-				run.Frames(1);
-				down = false;
-				continue;
-			}
-			Vector3 local = Controls.CameraMain.transform.InverseTransformPoint(target.position);
-			float dx = Mathf.Clamp(Mathf.Atan2(local.x, local.z) * Mathf.Rad2Deg / degreesPerPixel, -100f, 100f);
-			float dy = Mathf.Clamp(Mathf.Atan2(local.y, local.z) * Mathf.Rad2Deg / degreesPerPixel, -100f, 100f);
-			if (!down || Mathf.Abs(finger.x + dx) > 500f || Mathf.Abs(finger.y + dy) > 300f)
-			{
-				run.Do("touch");
-				run.Frames(1);
-				run.Do("drag 0 0");
-				finger = Vector2.zero;
-				down = true;
-			}
-			float before = Controls.Tf_CameraMainParent.eulerAngles.y;
-			run.Do("drag " + dx.ToString(CultureInfo.InvariantCulture) + " " + dy.ToString(CultureInfo.InvariantCulture));
-			finger += new Vector2(dx, dy);
-			float turned = Mathf.DeltaAngle(before, Controls.Tf_CameraMainParent.eulerAngles.y);
-			if (Mathf.Abs(dx) > 2f && Mathf.Abs(turned) > 0.01f && Mathf.Sign(turned) == Mathf.Sign(dx))
-				degreesPerPixel = Mathf.Clamp(turned / dx, 0.002f, 1f);
-		}
-		return OnEnemy();
-	}
-
-	// Reloaded when empty, zoomed in, aimed, one shot.
-	static void Shoot(GameRun run)
-	{
-		Player me = Controls.myPlayer;
-		if (me.GetCurrentBulletCount() <= 0)
-		{
-			run.Tap("Mng_Controller.Click_BtnReload");
-			run.RunUntil(() => !me.Reloading && !me.Hiding && me.GetCurrentBulletCount() > 0, 600);
-		}
-		if (!Controls.OnZoom)
-		{
-			run.Tap("Mng_Controller.Click_BtnZoom");
-			run.RunUntil(() => Controls.OnZoom && !Controls.OnAnimZoom, 120);
-		}
-		Assert.True(Aim(run), "the crosshair on an enemy");
-		run.Tap("Mng_Controller.Click_BtnFire");
-		run.RunUntil(() => GameManager.gameState != GameState.Play || (!me.Firing && !Controls.OnAnimFireDelay && !Controls.OnAnimZoom), 300);
+		PlayActions.StartStage(run);
 	}
 
 	#endregion
@@ -491,19 +363,19 @@ public class LobbyLeagueBoardTests
 			PlayNextStage(run);
 			int cash = GameData.user.Cash.get();
 			for (int i = 0; i < 40 && GameManager.gameState == GameState.Play; i++)
-				Shoot(run);
+				PlayActions.Shoot(run);
 			GameRun.Check(run.RunUntil(() => GameManager.gameState == GameState.End, 600), "the end of the match");
 			Assert.True(GameManager.instance.gameResult.IsWin.get());
 
 			// The result's tally ends with the level-up box: level 2 and its cash, paid and saved.
-			GameRun.Check(run.RunUntil(() => Active<MessageBox_LevelUp>() && GameRun.Find<MessageBox_LevelUp>().UI_Btn.activeSelf, 1800), "the level-up box");
+			GameRun.Check(run.RunUntil(() => GameRun.Active<MessageBox_LevelUp>() && GameRun.Find<MessageBox_LevelUp>().UI_Btn.activeSelf, 1800), "the level-up box");
 			MessageBox_LevelUp box = GameRun.Find<MessageBox_LevelUp>();
 			int reward = CVReward.RewardCashByLevelUp(1);
 			Assert.Equal(1, GameData.user.Level.get());
 			Assert.Equal(1, GameManager.instance.gameResult.IsLevelUp.get());
 			Assert.Equal(cash + reward, GameData.user.Cash.get());
-			Assert.Equal(cash + reward, Saved("U", "CS"));
-			Assert.Equal(1, Saved("U", "LV"));
+			Assert.Equal(cash + reward, SavedGame.Value("U", "CS"));
+			Assert.Equal(1, SavedGame.Value("U", "LV"));
 			AssertText("LV.2", box.UT_Level.Text);
 			AssertText("x" + reward, box.UT_Cash.Text);
 			AssertText("MAX", box.UT_Coin.Text);
@@ -512,7 +384,7 @@ public class LobbyLeagueBoardTests
 			run.Tap("MessageBox_LevelUp.HideWithAudio");
 			Popup_Result result = GameRun.Find<Popup_Result>();
 			GameRun.Check(run.RunUntil(() => result.CanClickBtn.get(), 600), "the result's buttons");
-			Assert.False(Active<MessageBox_LevelUp>());
+			Assert.False(GameRun.Active<MessageBox_LevelUp>());
 		}
 	}
 
@@ -527,38 +399,8 @@ public class LobbyLeagueBoardTests
 			run.Tap("MessageBox_HowToGetPower.GoToTargetUI", "1");
 			Assert.Equal(1, Mng_Scenes.instance.ReserveUIIndex.get());
 			Mng_MainUI before = Mng_MainUI.instance;
-			GameRun.Check(run.RunUntil(() => GameRun.Find<Mng_MainUI>() != before && Active<Popup_Characters>(), 900), "the lobby again, on the characters");
+			GameRun.Check(run.RunUntil(() => GameRun.Find<Mng_MainUI>() != before && GameRun.Active<Popup_Characters>(), 900), "the lobby again, on the characters");
 			Assert.Equal(0, Mng_Scenes.instance.ReserveUIIndex.get());
-		}
-	}
-
-	// Writes to the console and keeps a copy.
-	class Tee : TextWriter
-	{
-		readonly TextWriter a;
-		readonly TextWriter b;
-
-		public Tee(TextWriter a, TextWriter b)
-		{
-			this.a = a;
-			this.b = b;
-		}
-
-		public override Encoding Encoding
-		{
-			get { return a.Encoding; }
-		}
-
-		public override void Write(char value)
-		{
-			a.Write(value);
-			b.Write(value);
-		}
-
-		public override void WriteLine(string value)
-		{
-			a.WriteLine(value);
-			b.WriteLine(value);
 		}
 	}
 }

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.IO;
 using System.Linq;
-using System.Text;
 using System.Text.Json;
 using Facebook.Unity;
 using Procurios.Public;
@@ -24,19 +23,15 @@ public class LobbySocialTests
 
 		public Lobby(Action save = null, Action<string> server = null)
 		{
-			prefs = Path.GetTempFileName();
 			this.server = server;
-			EngineLoop.Reset();
-			EngineLoop.PlayerPrefsPath = prefs;
-			GameData.LoadGameData(string.Empty);
-			GameData.tutorial.SetAllValues(1);
-			GameData.user.NextStage.set(10);
-			GameData.eventdata.LastLoginTime = DateTime.Now.Date;
-			if (save != null)
-				save();
-			GameData.SaveGameData();
-			PlayerPrefs.SetInt("Language", (int)Language.English);
-			PlayerPrefData.SetStateMovieIntro(1);
+			prefs = SavedGame.Make(() =>
+			{
+				GameData.tutorial.SetAllValues(1);
+				GameData.user.NextStage.set(10);
+				GameData.eventdata.LastLoginTime = DateTime.Now.Date;
+				if (save != null)
+					save();
+			});
 			Environment.SetEnvironmentVariable("UNITY_RESOURCES_PATH", Path.Combine(GameRun.RepoRoot, "resources"));
 			Start();
 		}
@@ -50,9 +45,7 @@ public class LobbySocialTests
 			if (server != null)
 				server(ServerData);
 			Run.StartToTitleTouch();
-			Run.Do("touch");
-			GameRun.Check(Run.RunUntil(() => GameRun.SceneLoaded("2_MainMenu"), 600), "2_MainMenu");
-			Run.Frames(10);
+			Run.TouchToLobby(10);
 		}
 
 		public string ServerData
@@ -72,23 +65,6 @@ public class LobbySocialTests
 			Run.Dispose();
 			File.Delete(prefs);
 		}
-	}
-
-	// The save the game keeps in PlayerPrefs "GameData", decoded.
-	static Hashtable SavedGame()
-	{
-		return SavedGame(PlayerPrefs.GetString("GameData", string.Empty));
-	}
-
-	static Hashtable SavedGame(string base64)
-	{
-		string text = Encoding.UTF8.GetString(Convert.FromBase64String(base64));
-		return (Hashtable)JSON.JsonDecode(Mng_Encryption.instance.GetDecodeData(text));
-	}
-
-	static int Saved(string section, string key)
-	{
-		return Convert.ToInt32(((Hashtable)SavedGame()[section])[key]);
 	}
 
 	// The text of the message box on top, or null.
@@ -285,7 +261,7 @@ public class LobbySocialTests
 			int full = (int)(CVReward.GetGoldStage(episode, stage, false) * Manager_CV.FreeGoldRate.get());
 			run.Tap("Mng_Lobby.Click_BtnGetGold");
 			Assert.Equal(gold + full, GameData.user.Gold.get());
-			Assert.Equal(gold + full, Saved("U", "GD"));
+			Assert.Equal(gold + full, SavedGame.Value("U", "GD"));
 			// The idle time starts again now: a tap right after gives nothing.
 			run.Tap("Mng_Lobby.Click_BtnGetGold");
 			Assert.Equal(gold + full, GameData.user.Gold.get());
@@ -293,7 +269,7 @@ public class LobbySocialTests
 			int cash = GameData.user.Cash.get();
 			run.Tap("Mng_Lobby.Click_BtnFreeCash");
 			Assert.Equal(cash + 1, GameData.user.Cash.get());
-			Assert.Equal(1, Saved("U", "FCR"));
+			Assert.Equal(1, SavedGame.Value("U", "FCR"));
 			CloseReward(run);
 			// Today's free cash is taken.
 			run.Tap("Mng_Lobby.Click_BtnFreeCash");
@@ -303,8 +279,8 @@ public class LobbySocialTests
 
 			run.Tap("Mng_Lobby.Click_BtnFreeRandomGift");
 			Assert.Equal(1, GameData.user.FreeBox1.get());
-			Assert.Equal(0, Saved("U", "FRV"));
-			Assert.Equal(1, Saved("U", "FB1"));
+			Assert.Equal(0, SavedGame.Value("U", "FRV"));
+			Assert.Equal(1, SavedGame.Value("U", "FB1"));
 			CloseReward(run);
 			// The streak starts again.
 			run.Tap("Mng_Lobby.Click_BtnFreeRandomGift");
@@ -347,8 +323,8 @@ public class LobbySocialTests
 			GameRun.Check(run.RunUntil(() => GameData.eventdata.DailyGiftReward.get() == 0, 120), "the stamp's reward");
 			Assert.Equal(gold + dayOne, GameData.user.Gold.get());
 			Assert.Equal(1, GameData.eventdata.DailyGiftCount.get());
-			Assert.Equal(1, Saved("EV", "DC"));
-			Assert.Equal(0, Saved("EV", "DR"));
+			Assert.Equal(1, SavedGame.Value("EV", "DC"));
+			Assert.Equal(0, SavedGame.Value("EV", "DR"));
 			Assert.False(UIManager.instance.blockInput);
 			CloseReward(run);
 			run.Tap("Mng_PopupInLobby.HidePopup");
@@ -419,8 +395,8 @@ public class LobbySocialTests
 			GameRun.TapListItem(postBox.scrollList, 0);
 			Assert.Equal(cash + 5, GameData.user.Cash.get());
 			Assert.Null(GameData.GetGifts());
-			Assert.Equal(gold + 500, Saved("U", "GD"));
-			Assert.Equal(cash + 5, Saved("U", "CS"));
+			Assert.Equal(gold + 500, SavedGame.Value("U", "GD"));
+			Assert.Equal(cash + 5, SavedGame.Value("U", "CS"));
 			CloseReward(run);
 			run.Tap("Mng_PopupInLobby.HidePopup");
 
@@ -455,7 +431,7 @@ public class LobbySocialTests
 			Gift[] gifts = GameData.GetGifts();
 			Assert.Single(gifts);
 			Assert.Equal(GiftType.Cash, gifts[0].Type);
-			Assert.Single((ArrayList)((Hashtable)JSON.JsonDecode((string)SavedGame()["GT"]))["GT"]);
+			Assert.Single((ArrayList)((Hashtable)JSON.JsonDecode((string)SavedGame.Decoded()["GT"]))["GT"]);
 		}
 	}
 
@@ -470,7 +446,7 @@ public class LobbySocialTests
 			// WELCOME: 1000 gold and 10 cash.
 			Assert.Equal(gold + 1000, GameData.user.Gold.get());
 			Assert.Equal(cash + 10, GameData.user.Cash.get());
-			Assert.Equal(gold + 1000, Saved("U", "GD"));
+			Assert.Equal(gold + 1000, SavedGame.Value("U", "GD"));
 			Assert.Contains("WELCOME", lobby.ServerUser().GetProperty("UsedCoupons").EnumerateArray().Select(e => e.GetString()));
 			CloseReward(run);
 			CloseReward(run);
@@ -537,7 +513,7 @@ public class LobbySocialTests
 				run.Frames(2);
 				Assert.True(Manager_Facebook.instance.IsLogIn());
 				Assert.Equal(cash + CVInvite.FacebookLoginReward, GameData.user.Cash.get());
-				Assert.Equal(1, Saved("U", "RLF"));
+				Assert.Equal(1, SavedGame.Value("U", "RLF"));
 				Assert.Equal(FB.LocalUserId, lobby.ServerUser().GetProperty("Facebook").GetProperty("fb_ID").GetString());
 				CloseReward(run);
 
@@ -547,7 +523,7 @@ public class LobbySocialTests
 				Assert.True(Manager_Facebook.instance.OnInitGetFacebookFriend);
 				run.Tap("Mng_PopupInLobby.Show_PopupInvite");
 				Assert.Equal("friend-1", Assert.Single(GameData.invitefriend.listInviteInfo).ID);
-				Assert.Equal("friend-1", ((Hashtable)((ArrayList)((Hashtable)SavedGame()["IF"])["I"])[0])["I"]);
+				Assert.Equal("friend-1", ((Hashtable)((ArrayList)((Hashtable)SavedGame.Decoded()["IF"])["I"])[0])["I"]);
 
 				// The friend joined. The next start logs in again (no second reward) and finds the friend: the invite is done.
 				FB.TestFriends.Add("friend-1");
@@ -563,7 +539,7 @@ public class LobbySocialTests
 				run.Tap("Mng_PopupInLobby.Show_PopupInvite");
 				Assert.Empty(GameData.invitefriend.listInviteInfo);
 				Assert.Equal("friend-1", Assert.Single(GameData.invitefriend.listComplete));
-				Assert.Equal("friend-1", ((ArrayList)((Hashtable)SavedGame()["IF"])["C"])[0]);
+				Assert.Equal("friend-1", ((ArrayList)((Hashtable)SavedGame.Decoded()["IF"])["C"])[0]);
 			}
 		}
 		finally
@@ -586,7 +562,7 @@ public class LobbySocialTests
 			JsonElement user = lobby.ServerUser();
 			string uploaded = user.GetProperty("Save").GetProperty("Data").GetString();
 			Assert.Equal(PlayerPrefs.GetString("GameData", string.Empty), uploaded.Replace(CV.ReplaceKey, "="));
-			Assert.Equal(uploadedGold, Convert.ToInt32(((Hashtable)SavedGame(uploaded.Replace(CV.ReplaceKey, "="))["U"])["GD"]));
+			Assert.Equal(uploadedGold, Convert.ToInt32(((Hashtable)SavedGame.Decoded(uploaded.Replace(CV.ReplaceKey, "="))["U"])["GD"]));
 			Assert.Equal(uploadedGold.ToString(), user.GetProperty("Summary").GetProperty("gold").GetString());
 
 			// Saves within the interval are kept locally only.

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
-using System.Text;
 using Procurios.Public;
 using UnityEngine;
 using Xunit;
@@ -45,22 +44,16 @@ public class LobbyWalletTests : IClassFixture<LobbyWalletTests.Lobby>
 
 		private void Start(MarketType market)
 		{
-			prefs = Path.GetTempFileName();
-			EngineLoop.Reset();
-			EngineLoop.PlayerPrefsPath = prefs;
-			GameData.LoadGameData(string.Empty);
-			GameData.tutorial.AttackInTraining.set(1);
-			GameData.eventdata.LastLoginTime = DateTime.Now.Date.AddDays(-1);
-			GameData.SaveGameData();
-			PlayerPrefs.SetInt("Language", (int)Language.English);
-			PlayerPrefData.SetStateMovieIntro(1);
+			prefs = SavedGame.Make(() =>
+			{
+				GameData.tutorial.AttackInTraining.set(1);
+				GameData.eventdata.LastLoginTime = DateTime.Now.Date.AddDays(-1);
+			});
 
 			run = new GameRun(prefs);
 			AManager.instance.marketType = market;
 			run.StartToTitleTouch();
-			run.Do("touch");
-			GameRun.Check(run.RunUntil(() => GameRun.SceneLoaded("2_MainMenu"), 600), "2_MainMenu");
-			run.Frames(10);
+			run.TouchToLobby(10);
 		}
 
 		public void Dispose()
@@ -129,14 +122,6 @@ public class LobbyWalletTests : IClassFixture<LobbyWalletTests.Lobby>
 		return Localization.instance.Get(key);
 	}
 
-	// A value of the save in PlayerPrefs "GameData": section (e.g. "U" user, "PD" purchases, "RC" record) and key.
-	private static int Saved(string section, string key)
-	{
-		string blob = Encoding.UTF8.GetString(Convert.FromBase64String(PlayerPrefs.GetString("GameData")));
-		Hashtable save = (Hashtable)JSON.JsonDecode(Mng_Encryption.instance.GetDecodeData(blob));
-		return Convert.ToInt32(((Hashtable)save[section])[key]);
-	}
-
 	private string[] LogLines()
 	{
 		string file = Path.Combine(run.Folder, "gameserver", "log.txt");
@@ -184,8 +169,8 @@ public class LobbyWalletTests : IClassFixture<LobbyWalletTests.Lobby>
 
 		Assert.Equal(6000, GameData.user.Gold.get());
 		Assert.Equal(50, GameData.user.Cash.get());
-		Assert.Equal(6000, Saved("U", "GD"));
-		Assert.Equal(50, Saved("U", "CS"));
+		Assert.Equal(6000, SavedGame.Value("U", "GD"));
+		Assert.Equal(50, SavedGame.Value("U", "CS"));
 		Assert.NotNull(Shown<MessageBox_Reward>());
 		Assert.Single(ServerLog("Log_Purchase_Gold"));
 	}
@@ -242,8 +227,8 @@ public class LobbyWalletTests : IClassFixture<LobbyWalletTests.Lobby>
 
 		Assert.Equal(78, GameData.user.Gold.get());
 		Assert.Equal(20, GameData.user.Coin.get());
-		Assert.Equal(20, Saved("U", "CI"));
-		Assert.Equal(78, Saved("U", "GD"));
+		Assert.Equal(20, SavedGame.Value("U", "CI"));
+		Assert.Equal(78, SavedGame.Value("U", "GD"));
 		Assert.Single(ServerLog("Log_Purchase_Coin"));
 	}
 
@@ -294,7 +279,7 @@ public class LobbyWalletTests : IClassFixture<LobbyWalletTests.Lobby>
 
 		Assert.Equal(20, GameData.user.Cash.get());
 		Assert.Equal(points + 500, GameData.user.LeaguePoint.get());
-		Assert.Equal(20, Saved("U", "CS"));
+		Assert.Equal(20, SavedGame.Value("U", "CS"));
 		Assert.Single(ServerLog("Log_Purchase_LeaguePoint"));
 	}
 
@@ -344,8 +329,8 @@ public class LobbyWalletTests : IClassFixture<LobbyWalletTests.Lobby>
 			Assert.Equal(101, GameData.user.Cash.get());
 			Assert.Equal(coins + 2, GameData.user.Coin.get());
 			Assert.Equal(1, GameData.iapdata.Cash0.get());
-			Assert.Equal(101, Saved("U", "CS"));
-			Assert.Equal(1, Saved("PD", "C0"));
+			Assert.Equal(101, SavedGame.Value("U", "CS"));
+			Assert.Equal(1, SavedGame.Value("PD", "C0"));
 			Assert.Equal("paid", (string)ServerLog("checkreceipt")[0]["outcome"]);
 			CloseMessageBoxes();
 
@@ -411,7 +396,7 @@ public class LobbyWalletTests : IClassFixture<LobbyWalletTests.Lobby>
 
 		Assert.Equal(11, GameData.user.Cash.get());
 		Assert.Equal(10, GameData.record.VideoADCount_Cash.get());
-		Assert.Equal(10, Saved("RC", "VC"));
+		Assert.Equal(10, SavedGame.Value("RC", "VC"));
 		List<Hashtable> reports = ServerLog("reportAD");
 		Assert.Single(reports);
 		Hashtable fields = (Hashtable)reports[0]["fields"];
@@ -493,7 +478,7 @@ public class LobbyWalletTests : IClassFixture<LobbyWalletTests.Lobby>
 		Assert.Equal(0, GameData.user.FreeBox0.Get());
 		Assert.Equal(10, GameData.user.Cash.get());
 		AssertOneRewardOfBox(0, before, Holdings());
-		Assert.Equal(0, Saved("U", "FB0"));
+		Assert.Equal(0, SavedGame.Value("U", "FB0"));
 		GameRun.Check(run.RunUntil(() => popup.Btn_CloseResult.activeInHierarchy, 600), "the reveal ends");
 		run.Tap("Popup_PurchaseBox.Click_BtnCloseResult");
 		Assert.False(popup.UI_Result.activeInHierarchy);
@@ -505,7 +490,7 @@ public class LobbyWalletTests : IClassFixture<LobbyWalletTests.Lobby>
 		run.Tap("MessageBox_Purchase.Click_BtnOK");
 		Assert.Equal(3, GameData.user.Cash.get());
 		AssertOneRewardOfBox(0, before, Holdings());
-		Assert.Equal(3, Saved("U", "CS"));
+		Assert.Equal(3, SavedGame.Value("U", "CS"));
 		GameRun.Check(run.RunUntil(() => popup.Btn_CloseResult.activeInHierarchy, 600), "the bought box's reveal ends");
 	}
 }

@@ -1,11 +1,8 @@
 using System;
-using System.Collections;
-using System.Globalization;
 using System.IO;
-using System.Text;
-using Procurios.Public;
 using UnityEngine;
 using Xunit;
+using static PlayActions;
 
 // J3, J4: a campaign stage from the lobby to its result, and the help video after a failed stage, each from the program's
 // start on a save whose training is cleared; J6: the first run's training, from an empty save. All by the taps, touches and
@@ -16,18 +13,13 @@ public class PlayCampaignTests
 	// waits); `change` adds the rest.
 	static string Save(Action change)
 	{
-		string prefs = Path.GetTempFileName();
-		EngineLoop.Reset();
-		EngineLoop.PlayerPrefsPath = prefs;
-		GameData.LoadGameData(string.Empty);
-		GameData.tutorial.AttackInTraining.set(1);
-		GameData.eventdata.LastLoginTime = DateTime.Now.Date;
-		if (change != null)
-			change();
-		GameData.SaveGameData();
-		PlayerPrefs.SetInt("Language", (int)Language.English);
-		PlayerPrefData.SetStateMovieIntro(1);
-		return prefs;
+		return SavedGame.Make(() =>
+		{
+			GameData.tutorial.AttackInTraining.set(1);
+			GameData.eventdata.LastLoginTime = DateTime.Now.Date;
+			if (change != null)
+				change();
+		});
 	}
 
 	// From the lobby to the match of the map's next stage: the mission button, the first episode of the map, the
@@ -36,9 +28,7 @@ public class PlayCampaignTests
 	static void PlayNextStage(GameRun run)
 	{
 		run.StartToTitleTouch();
-		run.Do("touch");
-		GameRun.Check(run.RunUntil(() => GameRun.SceneLoaded("2_MainMenu"), 600), "2_MainMenu");
-		run.Frames(60);
+		run.TouchToLobby(60);
 
 		run.Tap("Mng_PopupInLobby.Show_PopupStageMap");
 		run.Frames(60);
@@ -46,71 +36,19 @@ public class PlayCampaignTests
 		run.Frames(60);
 		Popup_StageInfo stageInfo = GameRun.Find<Popup_StageInfo>();
 		Assert.True(stageInfo.gameObject.activeInHierarchy);
-		for (int i = 0; i < 4 && (stageInfo.OnDownload_Episode || stageInfo.OnDownload_Stage); i++)
-		{
-			run.Tap("UI_DownloadAssetBundle.Click_BtnDownload");
-			run.RunUntil(() => !stageInfo.OnDownload_Episode && !stageInfo.OnDownload_Stage, 300);
-		}
+		run.DownloadStageBundles(stageInfo);
 		Assert.Equal(GameData.user.NextStage.get(), stageInfo.CurrentStageIndex.get());
 		run.Frames(60);
 		Assert.True(run.Tap("UI_StageInfo.Click_BtnPlay"));
 		run.Frames(60);
 		Assert.True(GameRun.Find<Popup_ReadyToPlay>().gameObject.activeInHierarchy);
-		Assert.True(run.Tap("Popup_ReadyToPlay.Click_BtnGameStart"));
-		run.Frames(30);
-		if (GameRun.Find<MessageBox_DemandSpec>() != null)
-			Assert.True(run.Tap("MessageBox_DemandSpec.Click_BtnPlay"));
-
-		GameRun.Check(run.RunUntil(() => GameManager.instance != null && Mng_Map.instance != null && Mng_Map.instance.mapSection != null, 600), "3_Play and the stage's map");
-		run.Frames(150);
-		run.Do("touch");
-		GameRun.Check(run.RunUntil(() => GameManager.gameState == GameState.Play, 300), "the match starts");
-	}
-
-	// A value of the game saved in PlayerPrefs "GameData", by section and key.
-	static int Saved(string section, string key)
-	{
-		string text = Encoding.UTF8.GetString(Convert.FromBase64String(PlayerPrefs.GetString("GameData", string.Empty)));
-		Hashtable saved = (Hashtable)JSON.JsonDecode(Mng_Encryption.instance.GetDecodeData(text));
-		return Convert.ToInt32(((Hashtable)saved[section])[key]);
-	}
-
-	static Mng_Controller Controls
-	{
-		get { return Mng_Controller.instance; }
-	}
-
-	static Player Me
-	{
-		get { return Mng_Controller.instance.myPlayer; }
-	}
-
-	// What the crosshair is on (what the player sees in the scope), if anything.
-	static Collider UnderCrosshair()
-	{
-		Transform cam = Controls.CameraMain.transform;
-		RaycastHit hit;
-		if (Physics.Raycast(cam.position, cam.forward, out hit, Mathf.Infinity, Manager_Layer.instance.layer_PlayerTarget))
-			return hit.collider;
-		return null;
-	}
-
-	static bool OnEnemy()
-	{
-		Collider c = UnderCrosshair();
-		return c != null && c.GetComponent<EnemyPartCollider>() != null;
+		StartStage(run);
 	}
 
 	static bool OnTarget()
 	{
 		Collider c = UnderCrosshair();
 		return c != null && c.GetComponent<TargetTrainingCollider>() != null;
-	}
-
-	static Transform NearestEnemyBody()
-	{
-		EnemyPartCollider part = NearestEnemy();
-		return part != null ? part.transform : null;
 	}
 
 	// The lesson's dialogue on the screen, if any.
@@ -129,82 +67,6 @@ public class PlayCampaignTests
 			if (target.gameObject.activeInHierarchy && target.targetCollider != null && target.targetCollider.enabled)
 				return target.Tf_Head;
 		return null;
-	}
-
-	static EnemyPartCollider NearestEnemy()
-	{
-		EnemyPartCollider best = null;
-		foreach (EnemyPartCollider part in (EnemyPartCollider[])UnityEngine.Object.FindObjectsOfType(typeof(EnemyPartCollider)))
-		{
-			if (part.enemyPart != PartOfBody.Body || part.aiBase == null || part.aiBase.Dead || !part.aiBase.gameObject.activeInHierarchy
-				|| part.enemypartCollider == null || !part.enemypartCollider.enabled)
-				continue;
-			if (best == null || part.transform.position.z < best.transform.position.z)
-				best = part;
-		}
-		return best;
-	}
-
-	// A finger laid on the middle of the screen and moved in steps, until the crosshair is on what the player looks for
-	// (`mark`, the point aimed at, while `onIt` is false), as the player turns the aim while looking at the screen.
-	static bool Aim(GameRun run, Func<Transform> mark, Func<bool> onIt)
-	{
-		float degreesPerPixel = 0.02f;
-		bool down = false;
-		Vector2 finger = Vector2.zero;
-		for (int i = 0; i < 150; i++)
-		{
-			if (onIt())
-				return true;
-			Transform target = mark();
-			if (target == null)
-			{
-				run.Frames(1);
-				down = false;
-				continue;
-			}
-			Vector3 local = Controls.CameraMain.transform.InverseTransformPoint(target.position);
-			float dx = Mathf.Clamp(Mathf.Atan2(local.x, local.z) * Mathf.Rad2Deg / degreesPerPixel, -100f, 100f);
-			float dy = Mathf.Clamp(Mathf.Atan2(local.y, local.z) * Mathf.Rad2Deg / degreesPerPixel, -100f, 100f);
-			if (!down || Mathf.Abs(finger.x + dx) > 500f || Mathf.Abs(finger.y + dy) > 300f)
-			{
-				run.Do("touch");
-				run.Frames(1);
-				run.Do("drag 0 0");
-				finger = Vector2.zero;
-				down = true;
-			}
-			float before = Controls.Tf_CameraMainParent.eulerAngles.y;
-			run.Do("drag " + dx.ToString(CultureInfo.InvariantCulture) + " " + dy.ToString(CultureInfo.InvariantCulture));
-			finger += new Vector2(dx, dy);
-			float turned = Mathf.DeltaAngle(before, Controls.Tf_CameraMainParent.eulerAngles.y);
-			if (Mathf.Abs(dx) > 2f && Mathf.Abs(turned) > 0.01f && Mathf.Sign(turned) == Mathf.Sign(dx))
-				degreesPerPixel = Mathf.Clamp(turned / dx, 0.002f, 1f);
-		}
-		return onIt();
-	}
-
-	static bool Aim(GameRun run)
-	{
-		return Aim(run, NearestEnemyBody, OnEnemy);
-	}
-
-	// Zoomed in (reloading first when the magazine is empty), aimed, one shot; then the sniper's bolt is worked.
-	static void Shoot(GameRun run)
-	{
-		if (Me.GetCurrentBulletCount() <= 0)
-		{
-			run.Tap("Mng_Controller.Click_BtnReload");
-			run.RunUntil(() => !Me.Reloading && !Me.Hiding && Me.GetCurrentBulletCount() > 0, 600);
-		}
-		if (!Controls.OnZoom)
-		{
-			run.Tap("Mng_Controller.Click_BtnZoom");
-			run.RunUntil(() => Controls.OnZoom && !Controls.OnAnimZoom, 120);
-		}
-		Assert.True(Aim(run), "the crosshair on an enemy");
-		run.Tap("Mng_Controller.Click_BtnFire");
-		run.RunUntil(() => GameManager.gameState != GameState.Play || (!Me.Firing && !Controls.OnAnimFireDelay && !Controls.OnAnimZoom), 300);
 	}
 
 	[Fact]
@@ -297,8 +159,8 @@ public class PlayCampaignTests
 				Assert.InRange(result.StarCount.get(), 1, 3);
 				Assert.Equal(3, GameData.user.NextStage.get());
 				Assert.Equal(1u, GameData.record.PlayCount_Mission.get());
-				Assert.Equal(3, Saved("U", "NS"));
-				Assert.Equal(GameData.user.Gold.get(), Saved("U", "GD"));
+				Assert.Equal(3, SavedGame.Value("U", "NS"));
+				Assert.Equal(GameData.user.Gold.get(), SavedGame.Value("U", "GD"));
 				StageRecord record = StageRecords.GetStageRecord(0, 2);
 				Assert.Equal(result.StarCount.get(), record.Quest0 + record.Quest1 + record.Quest2);
 
@@ -413,38 +275,8 @@ public class PlayCampaignTests
 			run.Tap("DialogueInPlay.Click_Hide");
 			GameRun.Check(run.RunUntil(() => GameRun.SceneLoaded("2_MainMenu"), 900), "2_MainMenu after the lesson");
 			Assert.Equal(1, GameData.tutorial.AttackInTraining.get());
-			Assert.Equal(1, Saved("T", "AT"));
+			Assert.Equal(1, SavedGame.Value("T", "AT"));
 			Assert.Contains("\"TutorialType\":\"AttackInTraining\"", File.ReadAllText(Path.Combine(run.Folder, "gameserver", "log.txt")));
-		}
-	}
-
-	// Writes to the console and keeps a copy.
-	class Tee : TextWriter
-	{
-		readonly TextWriter a;
-		readonly TextWriter b;
-
-		public Tee(TextWriter a, TextWriter b)
-		{
-			this.a = a;
-			this.b = b;
-		}
-
-		public override Encoding Encoding
-		{
-			get { return a.Encoding; }
-		}
-
-		public override void Write(char value)
-		{
-			a.Write(value);
-			b.Write(value);
-		}
-
-		public override void WriteLine(string value)
-		{
-			a.WriteLine(value);
-			b.WriteLine(value);
 		}
 	}
 }

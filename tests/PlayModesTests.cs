@@ -1,9 +1,6 @@
 using System;
 using System.Collections;
 using System.IO;
-using System.Net.Http;
-using System.Text;
-using Procurios.Public;
 using UnityEngine;
 using Xunit;
 
@@ -19,24 +16,19 @@ public class PlayModesTests
 	// Mng_LoadingSceneToPlay). More can be set on GameData before it is saved.
 	static string Save(int nextEpisode, int nextStage, Action more = null)
 	{
-		string prefs = Path.GetTempFileName();
-		EngineLoop.Reset();
-		EngineLoop.PlayerPrefsPath = prefs;
-		GameData.LoadGameData(string.Empty);
-		GameData.tutorial.SetAllValues(1);
-		GameData.user.NextEpisode.set(nextEpisode);
-		GameData.user.NextStage.set(nextStage);
-		TrainingClearData training = new TrainingClearData();
-		training.EpisodeIndex.set(0);
-		training.ClearCount.set(0);
-		GameData.trainingcleardatas.Add(training);
-		GameData.eventdata.LastLoginTime = DateTime.Now.Date.AddDays(-1);
-		if (more != null)
-			more();
-		GameData.SaveGameData();
-		PlayerPrefs.SetInt("Language", (int)Language.English);
-		PlayerPrefData.SetStateMovieIntro(1);
-		return prefs;
+		return SavedGame.Make(() =>
+		{
+			GameData.tutorial.SetAllValues(1);
+			GameData.user.NextEpisode.set(nextEpisode);
+			GameData.user.NextStage.set(nextStage);
+			TrainingClearData training = new TrainingClearData();
+			training.EpisodeIndex.set(0);
+			training.ClearCount.set(0);
+			GameData.trainingcleardatas.Add(training);
+			GameData.eventdata.LastLoginTime = DateTime.Now.Date.AddDays(-1);
+			if (more != null)
+				more();
+		});
 	}
 
 	// The start up to 2_MainMenu; the day's first login shows the daily gift, which a touch takes, and the popup is
@@ -44,19 +36,12 @@ public class PlayModesTests
 	static void ToLobby(GameRun run)
 	{
 		run.StartToTitleTouch();
-		run.Do("touch");
-		GameRun.Check(run.RunUntil(() => GameRun.SceneLoaded("2_MainMenu"), 600), "2_MainMenu");
-		GameRun.Check(run.RunUntil(() => Active<Popup_DailyGift>(), 300), "the daily gift");
+		run.TouchToLobby(0);
+		GameRun.Check(run.RunUntil(() => GameRun.Active<Popup_DailyGift>(), 300), "the daily gift");
 		run.Do("touch");
 		GameRun.Check(run.RunUntil(() => GameData.eventdata.DailyGiftReward.get() == 0, 300), "the daily gift taken");
 		run.Tap("Mng_PopupInLobby.HidePopup");
 		run.Frames(5);
-	}
-
-	static bool Active<T>() where T : Component
-	{
-		T t = GameRun.Find<T>();
-		return t != null && t.gameObject.activeInHierarchy;
 	}
 
 	// The lobby's mission button, episode 0 on the stage map, and the downloads the stage info asks for.
@@ -73,18 +58,14 @@ public class PlayModesTests
 
 	static void DownloadAll(GameRun run, Popup_StageInfo stageInfo)
 	{
-		for (int i = 0; i < 4 && (stageInfo.OnDownload_Episode || stageInfo.OnDownload_Stage); i++)
-		{
-			run.Tap("UI_DownloadAssetBundle.Click_BtnDownload");
-			run.RunUntil(() => !stageInfo.OnDownload_Episode && !stageInfo.OnDownload_Stage, 300);
-		}
+		run.DownloadStageBundles(stageInfo);
 		run.Frames(10);
 	}
 
 	// The ready popup's start button (once its banner has slid in), the loading screen's touch, the match.
 	static void StartMatch(GameRun run)
 	{
-		GameRun.Check(run.RunUntil(() => Active<Popup_ReadyToPlay>() && UIManager.instance.inputLockCount == 0, 120), "the ready popup");
+		GameRun.Check(run.RunUntil(() => GameRun.Active<Popup_ReadyToPlay>() && UIManager.instance.inputLockCount == 0, 120), "the ready popup");
 		GameRun.Check(run.Tap("Popup_ReadyToPlay.Click_BtnGameStart"), "the start button");
 		GameRun.Check(run.RunUntil(() => GameManager.instance != null && Mng_Map.instance != null && Mng_Map.instance.mapSection != null, 900), "3_Play and its map");
 		run.Frames(150);
@@ -94,7 +75,7 @@ public class PlayModesTests
 
 	static Popup_Result WaitForResult(GameRun run, int frames)
 	{
-		GameRun.Check(run.RunUntil(() => Active<Popup_Result>() && GameRun.Find<Popup_Result>().CanClickBtn.get(), frames), "the result's buttons");
+		GameRun.Check(run.RunUntil(() => GameRun.Active<Popup_Result>() && GameRun.Find<Popup_Result>().CanClickBtn.get(), frames), "the result's buttons");
 		return GameRun.Find<Popup_Result>();
 	}
 
@@ -103,18 +84,6 @@ public class PlayModesTests
 		run.Tap("Popup_Result.GoToMainMenu");
 		GameRun.Check(run.RunUntil(() => GameRun.SceneLoaded("2_MainMenu"), 900), "2_MainMenu after the result");
 		run.Frames(30);
-	}
-
-	// The save in PlayerPrefs "GameData".
-	static Hashtable Saved()
-	{
-		string text = Encoding.UTF8.GetString(Convert.FromBase64String(PlayerPrefs.GetString("GameData")));
-		return (Hashtable)JSON.JsonDecode(Mng_Encryption.instance.GetDecodeData(text));
-	}
-
-	static int SavedUser(string key)
-	{
-		return Convert.ToInt32(((Hashtable)Saved()["U"])[key]);
 	}
 
 	#endregion
@@ -176,9 +145,8 @@ public class PlayModesTests
 	// The nearest collider a shot would hit is the target.
 	static bool OnCrosshair(Collider target)
 	{
-		Transform cam = Mng_Controller.instance.CameraMain.transform;
-		RaycastHit hit;
-		return Physics.Raycast(cam.position, cam.forward, out hit, Mathf.Infinity, Manager_Layer.instance.layer_PlayerTarget) && hit.collider == target;
+		Collider c = PlayActions.UnderCrosshair();
+		return c != null && c == target;
 	}
 
 	// A standing training target's board.
@@ -233,12 +201,7 @@ public class PlayModesTests
 			new PostDataSet("score", "100"),
 			new PostDataSet("season", "-1"),
 		};
-		string form = "pak=" + Uri.EscapeDataString(Mng_Encryption.instance.GetHash(dataset));
-		using (HttpClient client = new HttpClient())
-		{
-			HttpResponseMessage reply = client.PostAsync(Environment.GetEnvironmentVariable("GAME_SERVER_URL"), new StringContent(form, Encoding.ASCII, "application/x-www-form-urlencoded")).Result;
-			Assert.True(reply.IsSuccessStatusCode);
-		}
+		GameRun.PostAsDevice(dataset);
 	}
 
 	// The lobby's league button, the league's ready button, league stage 0 with the weapon and armor of its first slots,
@@ -249,15 +212,15 @@ public class PlayModesTests
 		run.Frames(10);
 		run.Tap("Popup_LeagueLobby.Click_BtnReady");
 		run.Frames(10);
-		Assert.True(Active<Popup_LeagueStageMap>());
+		Assert.True(GameRun.Active<Popup_LeagueStageMap>());
 		run.Tap("Popup_LeagueStageMap.Click_ScrollListItem", "0");
 		run.Tap("Popup_LeagueStageMap.Click_BtnWeapon0");
 		run.Tap("Popup_LeagueStageMap.Click_BtnArmor0");
 		run.Tap("Popup_LeagueStageMap.Click_BtnReady");
-		GameRun.Check(run.RunUntil(() => Active<Popup_ReadyToPlay>() && UIManager.instance.inputLockCount == 0, 120), "the ready popup");
+		GameRun.Check(run.RunUntil(() => GameRun.Active<Popup_ReadyToPlay>() && UIManager.instance.inputLockCount == 0, 120), "the ready popup");
 		Assert.Equal(PlayType.League, Mng_Scenes.instance.playData.playType);
 		GameRun.Check(run.Tap("Popup_ReadyToPlay.Click_BtnGameStart"), "the start button");
-		GameRun.Check(run.RunUntil(() => Active<Popup_LeagueReady>(), 60), "the league's ready popup");
+		GameRun.Check(run.RunUntil(() => GameRun.Active<Popup_LeagueReady>(), 60), "the league's ready popup");
 	}
 
 	static void FlagChosen()
@@ -301,7 +264,7 @@ public class PlayModesTests
 				Assert.Equal(gold + result.GetRewardGoldTotal(), GameData.user.Gold.get());
 				Assert.Equal(1, GameData.GetClearCountTraining(0));
 				Assert.Equal(1u, GameData.record.PlayCount_Training.get());
-				Assert.Equal(GameData.user.Gold.get(), SavedUser("GD"));
+				Assert.Equal(GameData.user.Gold.get(), SavedGame.Value("U", "GD"));
 
 				// Retry: the range again for one more coin; left to the clock, a loss gives nothing and no clear.
 				run.Tap("Popup_Result.Retry");
@@ -321,7 +284,7 @@ public class PlayModesTests
 
 				// Back to the lobby, which reopens the range's stage info.
 				BackToLobby(run);
-				Assert.True(Active<Popup_StageInfo>());
+				Assert.True(GameRun.Active<Popup_StageInfo>());
 				Assert.Equal(PlayType.Training, GameRun.Find<Popup_StageInfo>().CurrentPlayType);
 			}
 		}
@@ -353,11 +316,11 @@ public class PlayModesTests
 				OpenStageInfo(run);
 				run.Tap("Popup_StageInfo.Click_BtnRankEpisode");
 				run.Frames(10);
-				Assert.True(Active<Popup_RankEpisode>());
+				Assert.True(GameRun.Active<Popup_RankEpisode>());
 				run.Tap("Popup_RankEpisode.Click_ScrollListItem", "0");
 				run.Tap("Popup_RankEpisode.Click_BtnPlay");
 				run.Frames(5);
-				Assert.True(Active<MessageBox_EquipRankEpisode>());
+				Assert.True(GameRun.Active<MessageBox_EquipRankEpisode>());
 				run.Tap("MessageBox_EquipRankEpisode.Click_BtnWeapon0");
 				run.Tap("MessageBox_EquipRankEpisode.Click_BtnArmor0");
 				run.Tap("MessageBox_EquipRankEpisode.Click_BtnPlay");
@@ -383,12 +346,12 @@ public class PlayModesTests
 				Assert.Equal(score, run0.Score0.get());
 				Assert.Equal(Math.Max(100, score), run0.BestScore.get());
 				Assert.Equal(1u, GameData.record.PlayCount_RankEpisode.get());
-				Assert.Equal(score, Convert.ToInt32(((Hashtable)((ArrayList)Saved()["RE"])[0])["S0"]));
+				Assert.Equal(score, Convert.ToInt32(((Hashtable)((ArrayList)SavedGame.Decoded()["RE"])[0])["S0"]));
 
 				// No retry here: the way back is the lobby.
 				Assert.False(popup.Btn_Retry.gameObject.activeSelf);
 				BackToLobby(run);
-				Assert.True(Active<Popup_RankEpisode>());
+				Assert.True(GameRun.Active<Popup_RankEpisode>());
 			}
 		}
 		finally
@@ -432,7 +395,7 @@ public class PlayModesTests
 				Assert.Equal(gold + result.GetRewardGoldTotal(), GameData.user.Gold.get());
 				Assert.Equal(1, GameData.user.NewWeaponPlayToday.get());
 				Assert.Equal(1, GameData.user.NewWeaponDailyCount.get());
-				Assert.Equal(1, SavedUser("NWP"));
+				Assert.Equal(1, SavedGame.Value("U", "NWP"));
 
 				// No retry: back to the lobby, where the trial waits for tomorrow.
 				Assert.False(popup.Btn_Retry.gameObject.activeSelf);
@@ -440,8 +403,8 @@ public class PlayModesTests
 				Assert.Equal(PlayType.NewWeapon, GameRun.Find<Popup_StageInfo>().CurrentPlayType);
 				run.Tap("UI_StageInfo.Click_BtnPlay");
 				run.Frames(5);
-				Assert.True(Active<MessageBox_OK>());
-				Assert.False(Active<Popup_ReadyToPlay>());
+				Assert.True(GameRun.Active<MessageBox_OK>());
+				Assert.False(GameRun.Active<Popup_ReadyToPlay>());
 				Assert.Equal(1, GameData.user.NewWeaponDailyCount.get());
 			}
 		}
@@ -483,7 +446,7 @@ public class PlayModesTests
 				Assert.Equal(prize, GameData.user.LeaguePointWeekly.get());
 				Assert.Equal(1u, GameData.record.WinCount_League.get());
 				Assert.Equal(1u, GameData.record.PlayCount_League.get());
-				Assert.Equal(points - fee + prize, SavedUser("LP"));
+				Assert.Equal(points - fee + prize, SavedGame.Value("U", "LP"));
 
 				Assert.False(popup.Btn_Retry.gameObject.activeSelf);
 				BackToLobby(run);
@@ -515,7 +478,7 @@ public class PlayModesTests
 				System.Threading.Thread.Sleep(1000);
 				EngineLoop.SendApplicationPause(false);
 				run.Frames(5);
-				Assert.False(Active<MessageBox_OK>());
+				Assert.False(GameRun.Active<MessageBox_OK>());
 				Assert.Equal(GameState.Play, GameManager.gameState);
 
 				// Three seconds away: the duel is given up; the message leads back to the lobby, the fee is lost.
@@ -523,7 +486,7 @@ public class PlayModesTests
 				System.Threading.Thread.Sleep(3100);
 				EngineLoop.SendApplicationPause(false);
 				run.Frames(2);
-				Assert.True(Active<MessageBox_OK>());
+				Assert.True(GameRun.Active<MessageBox_OK>());
 				Assert.Equal(0f, Time.timeScale);
 				run.Tap("MessageBox_OK.HideWithAudio");
 				GameRun.Check(run.RunUntil(() => GameRun.SceneLoaded("2_MainMenu"), 900), "2_MainMenu after the forfeit");
@@ -567,8 +530,8 @@ public class PlayModesTests
 				run.Tap("Popup_RankEpisode.Click_ScrollListItem", "1");
 				run.Tap("Popup_RankEpisode.Click_BtnPlay");
 				run.Frames(5);
-				Assert.True(Active<MessageBox_OK>());
-				Assert.False(Active<MessageBox_EquipRankEpisode>());
+				Assert.True(GameRun.Active<MessageBox_OK>());
+				Assert.False(GameRun.Active<MessageBox_EquipRankEpisode>());
 				run.Tap("MessageBox_OK.HideWithAudio");
 				run.Frames(5);
 
@@ -586,7 +549,7 @@ public class PlayModesTests
 				run.Tap("MessageBox_EquipRankEpisode.Click_BtnWeapon1");
 				run.Frames(5);
 				Assert.Equal(0, equip.SelectedWeaponSlotIndex.get());
-				Assert.True(Active<Popup_Weapons>());
+				Assert.True(GameRun.Active<Popup_Weapons>());
 			}
 		}
 		finally
@@ -614,7 +577,7 @@ public class PlayModesTests
 				// No flag yet: the league asks for one; every flag is listed, five to a row.
 				Popup_Flags flags = GameRun.Find<Popup_Flags>();
 				Assert.True(flags.gameObject.activeInHierarchy);
-				Assert.False(Active<Popup_ReadyToPlay>());
+				Assert.False(GameRun.Active<Popup_ReadyToPlay>());
 				string[] all = Popup_Flags.GetFlagList();
 				Assert.Equal((all.Length + 4) / 5, flags.scrollList.Count);
 
@@ -624,14 +587,14 @@ public class PlayModesTests
 				Assert.True(slot.GetComponentInChildren<UIButton>().Tap());
 				Assert.Equal(all[1], GameData.user.FlagName.get());
 				Assert.Equal(1, GameData.user.SetFlagName.get());
-				Assert.Equal(all[1], ((Hashtable)Saved()["U"])["FN"].ToString());
+				Assert.Equal(all[1], ((Hashtable)SavedGame.Decoded()["U"])["FN"].ToString());
 
 				// With the flag, the league's ready button goes on to the ready popup.
 				run.Tap("Mng_PopupInLobby.HidePopup");
 				run.Frames(5);
 				run.Tap("Popup_LeagueStageMap.Click_BtnReady");
 				run.Frames(10);
-				Assert.True(Active<Popup_ReadyToPlay>());
+				Assert.True(GameRun.Active<Popup_ReadyToPlay>());
 				Assert.Equal(PlayType.League, Mng_Scenes.instance.playData.playType);
 			}
 		}

@@ -64,28 +64,21 @@ public class StartTests
 	[Fact]
 	public void SavedGameWithTrainingDoneGoesToTheLobby()
 	{
-		string prefs = Path.GetTempFileName();
-		try
+		// A save of a player who chose English, saw the intro, finished the training and last played yesterday.
+		string prefs = SavedGame.Make(() =>
 		{
-			// A save of a player who chose English, saw the intro, finished the training and last played yesterday.
-			EngineLoop.Reset();
-			EngineLoop.PlayerPrefsPath = prefs;
-			GameData.LoadGameData(string.Empty);
 			GameData.tutorial.AttackInTraining.set(1);
 			GameData.eventdata.LastLoginTime = DateTime.Now.Date.AddDays(-1);
-			GameData.SaveGameData();
-			PlayerPrefs.SetInt("Language", (int)Language.English);
-			PlayerPrefData.SetStateMovieIntro(1);
-
+		});
+		try
+		{
 			using (GameRun run = new GameRun(prefs))
 			{
 				run.StartToTitleTouch();
 				Assert.False(GameRun.SceneLoaded("15_Movie_Intro"));
 				Assert.Equal(1, GameData.tutorial.AttackInTraining.get());
 
-				run.Do("touch");
-				GameRun.Check(run.RunUntil(() => GameRun.SceneLoaded("2_MainMenu"), 600), "2_MainMenu");
-				run.Frames(10);
+				run.TouchToLobby(10);
 				// Mng_MainUI.Start ran: the day's first login was counted and the lobby's popups were closed.
 				Assert.Equal(GameServerManager.GetCurrentServerTime().Date, GameData.eventdata.LastLoginTime);
 				Assert.False(GameRun.Find<Popup_Setting>().gameObject.activeInHierarchy);

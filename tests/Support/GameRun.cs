@@ -2,7 +2,9 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
+using System.Net.Http;
 using System.Net.Sockets;
+using System.Text;
 using Host;
 using UnityEngine;
 
@@ -105,6 +107,13 @@ public sealed class GameRun : IDisposable
 		return (T)HostRunner.FindSceneObject(typeof(T));
 	}
 
+	// The scene has an object of the type, and it is shown.
+	public static bool Active<T>() where T : Component
+	{
+		T t = Find<T>();
+		return t != null && t.gameObject.activeInHierarchy;
+	}
+
 	// The start up to the title's "touch the screen": the language popup when no language is saved (English chosen),
 	// the intro when it was not seen (skipped), the login and, after the message box's OK, the download of the
 	// essential bundles; then the tables load.
@@ -129,6 +138,14 @@ public sealed class GameRun : IDisposable
 		if (Find<MessageBox_OK>() != null)
 			Tap("MessageBox_OK.HideWithAudio");
 		Check(RunUntil(TitleWaitsForTouch, 3000), "the title waits for a touch");
+	}
+
+	// The title's touch, 2_MainMenu, and the frames the caller lets run in the lobby.
+	public void TouchToLobby(int frames)
+	{
+		Do("touch");
+		Check(RunUntil(() => SceneLoaded("2_MainMenu"), 600), "2_MainMenu");
+		Frames(frames);
 	}
 
 	// The title's loading is done and it waits for a touch: its message is the (loaded) "Msg_Loading_Touch" text, in
@@ -181,10 +198,32 @@ public sealed class GameRun : IDisposable
 		throw new Xunit.Sdk.XunitException("row " + index + " of " + list.name + " holds no button");
 	}
 
+	// The stage info's download button, while the episode's or the stage's bundles are still to download.
+	public void DownloadStageBundles(Popup_StageInfo stageInfo)
+	{
+		for (int i = 0; i < 4 && (stageInfo.OnDownload_Episode || stageInfo.OnDownload_Stage); i++)
+		{
+			Tap("UI_DownloadAssetBundle.Click_BtnDownload");
+			RunUntil(() => !stageInfo.OnDownload_Episode && !stageInfo.OnDownload_Stage, 300);
+		}
+	}
+
 	// A player's tap on a control that names no handler (a sensor whose delegates act on it).
 	public static bool TapControl(AutoSpriteControlBase control)
 	{
 		return control.Tap();
+	}
+
+	// A request of another player's device to the stand-in game server (GAME_SERVER_URL), as the game sends its own:
+	// the fields hashed into "pak"; the server must take it.
+	public static void PostAsDevice(PostDataSet[] fields)
+	{
+		string form = "pak=" + Uri.EscapeDataString(Mng_Encryption.instance.GetHash(fields));
+		using (HttpClient client = new HttpClient())
+		{
+			HttpResponseMessage reply = client.PostAsync(Environment.GetEnvironmentVariable("GAME_SERVER_URL"), new StringContent(form, Encoding.ASCII, "application/x-www-form-urlencoded")).Result;
+			Xunit.Assert.True(reply.IsSuccessStatusCode);
+		}
 	}
 
 	private static int FreePort()
