@@ -1,6 +1,7 @@
 // The scene table: what each scene of the game holds, as Unity's build settings and scene files would. Loading a scene makes
 // one object per MonoBehaviour listed here; the engine stand-in fills the references the scene would wire in the inspector.
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace Host
@@ -187,6 +188,34 @@ namespace Host
 
 		// What the scene files hold beyond their objects: inspector values, the play scene under GameManager's object
 		// (which keeps it across the map's Single-mode load), and a map's Mng_Map listing the map's section.
+		// The lobby popups' types, as their scene objects set them in the inspector (the type names the popup's title and
+		// its analytics).
+		private static readonly Dictionary<Type, PopupType> PopupTypes = new Dictionary<Type, PopupType>
+		{
+			{ typeof(Popup_LeagueLobby), PopupType.LeagueLobby },
+			{ typeof(Popup_LeagueInfo), PopupType.LeagueInfo },
+			{ typeof(Popup_LeagueResult), PopupType.LeagueResult },
+			{ typeof(Popup_MyInfo), PopupType.MyInfo },
+			{ typeof(Popup_UserInfo), PopupType.UserInfo },
+			{ typeof(Popup_Weapons), PopupType.Weapons },
+			{ typeof(Popup_WeaponUpgrade), PopupType.WeaponUpgrade },
+			{ typeof(Popup_WeaponUpgradeSpecial), PopupType.WeaponUpgradeSpecial },
+			{ typeof(Popup_Armors), PopupType.Armors },
+			{ typeof(Popup_Characters), PopupType.Characters },
+			{ typeof(Popup_Bullets), PopupType.Bullets },
+			{ typeof(Popup_Runes), PopupType.Runes },
+			{ typeof(Popup_ComposeRunes), PopupType.ComposeRune },
+			{ typeof(Popup_ConsumableItems), PopupType.ConsumableItems },
+			{ typeof(Popup_Wallet), PopupType.Wallet },
+			{ typeof(Popup_WalletRecommand), PopupType.WalletRecommand },
+			{ typeof(Popup_WalletGold), PopupType.WalletGold },
+			{ typeof(Popup_WalletCash), PopupType.WalletCash },
+			{ typeof(Popup_WalletCoin), PopupType.WalletCoin },
+			{ typeof(Popup_WalletFreeCash), PopupType.WalletFreeCash },
+			{ typeof(Popup_WalletLeaguePoint), PopupType.WalletLeaguePoint },
+			{ typeof(Popup_PurchaseBox), PopupType.PurchaseBox },
+		};
+
 		private static void ArrangeScene(string sceneName, Component[] made)
 		{
 			if (sceneName == "0_CI")
@@ -253,10 +282,13 @@ namespace Host
 			}
 			else if (sceneName == "2_MainMenu")
 			{
+				PopupType type;
+				foreach (Component c in made)
+					if (c is Popup_Parent && PopupTypes.TryGetValue(c.GetType(), out type))
+						((Popup_Parent)c).popupType = type;
 				ArrangeLobbyGear(made);
 				ArrangeLobbyStage(made);
 				ArrangeLobbySocial(made);
-				ArrangeLobbyWallet(made);
 				ArrangeLobbyPlayModes(made);
 				ArrangeLobbyLeague(made);
 			}
@@ -325,12 +357,6 @@ namespace Host
 		// whose profile button calls the row's handler; the labels of the profile and own-stats popups.
 		private static void ArrangeLobbyLeague(Component[] made)
 		{
-			SetPopupType<Popup_LeagueLobby>(made, PopupType.LeagueLobby);
-			SetPopupType<Popup_LeagueInfo>(made, PopupType.LeagueInfo);
-			SetPopupType<Popup_LeagueResult>(made, PopupType.LeagueResult);
-			SetPopupType<Popup_MyInfo>(made, PopupType.MyInfo);
-			SetPopupType<Popup_UserInfo>(made, PopupType.UserInfo);
-
 			Popup_LeagueResult result = Find<Popup_LeagueResult>(made);
 			if (result != null)
 			{
@@ -757,15 +783,6 @@ namespace Host
 		// the popup's handler), a list object of its own for each list field, and a sensor button of its own per rune slot.
 		private static void ArrangeLobbyGear(Component[] made)
 		{
-			SetPopupType<Popup_Weapons>(made, PopupType.Weapons);
-			SetPopupType<Popup_WeaponUpgrade>(made, PopupType.WeaponUpgrade);
-			SetPopupType<Popup_WeaponUpgradeSpecial>(made, PopupType.WeaponUpgradeSpecial);
-			SetPopupType<Popup_Armors>(made, PopupType.Armors);
-			SetPopupType<Popup_Characters>(made, PopupType.Characters);
-			SetPopupType<Popup_Bullets>(made, PopupType.Bullets);
-			SetPopupType<Popup_Runes>(made, PopupType.Runes);
-			SetPopupType<Popup_ComposeRunes>(made, PopupType.ComposeRune);
-			SetPopupType<Popup_ConsumableItems>(made, PopupType.ConsumableItems);
 
 			Popup_Weapons weapons = Find<Popup_Weapons>(made);
 			if (weapons != null)
@@ -953,27 +970,6 @@ namespace Host
 			toggle.scriptWithMethodToInvoke = popup;
 			toggle.methodToInvoke = handler;
 			return toggle;
-		}
-
-		// The lobby's wallet popups (shops, offers, free cash, random boxes): their types.
-		private static void ArrangeLobbyWallet(Component[] made)
-		{
-			SetPopupType<Popup_Wallet>(made, PopupType.Wallet);
-			SetPopupType<Popup_WalletRecommand>(made, PopupType.WalletRecommand);
-			SetPopupType<Popup_WalletGold>(made, PopupType.WalletGold);
-			SetPopupType<Popup_WalletCash>(made, PopupType.WalletCash);
-			SetPopupType<Popup_WalletCoin>(made, PopupType.WalletCoin);
-			SetPopupType<Popup_WalletFreeCash>(made, PopupType.WalletFreeCash);
-			SetPopupType<Popup_WalletLeaguePoint>(made, PopupType.WalletLeaguePoint);
-			SetPopupType<Popup_PurchaseBox>(made, PopupType.PurchaseBox);
-		}
-
-		// The popup's type (its title and analytics name), an inspector value.
-		private static void SetPopupType<T>(Component[] made, PopupType type) where T : Popup_Parent
-		{
-			T popup = Find<T>(made);
-			if (popup != null)
-				popup.popupType = type;
 		}
 
 		// A scroll list of the popup's own whose rows report a tap to the popup's handler (none: a list only scrolled).
