@@ -139,7 +139,8 @@ namespace UnityEngine
 			go.isOwnedReference = true;
 		}
 
-		// Tests: destroys every object, forgets the scenes (loaded and registered), time back to 0, input cleared, QuitRequested false.
+		// Tests: destroys every object, forgets the scenes (loaded and registered), time back to 0, input cleared, the random
+		// sequence started anew, QuitRequested false.
 		public static void Reset()
 		{
 			EngineRuntime.ResetAll();
@@ -147,6 +148,7 @@ namespace UnityEngine
 			AssetBundle.ResetAll();
 			Input.ResetAll();
 			Screen.ResetAll();
+			Random.ResetAll();
 			QuitRequested = false;
 		}
 	}

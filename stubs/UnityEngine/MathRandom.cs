@@ -7,6 +7,12 @@ namespace UnityEngine
 	{
 		private static System.Random generator = new System.Random();
 
+		// EngineLoop.Reset starts the sequence anew, so a test run plays out the same way each time.
+		internal static void ResetAll()
+		{
+			generator = new System.Random(0);
+		}
+
 		// A float in [0, 1], both ends included.
 		public static float value
 		{
