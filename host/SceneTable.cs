@@ -45,7 +45,7 @@ namespace Host
 		};
 
 		// The map scenes holding more than one section (Mng_LoadingSceneToPlay's section indices); the others hold one.
-		private static readonly System.Collections.Generic.Dictionary<string, int> SectionsOfMap = new System.Collections.Generic.Dictionary<string, int> {
+		private static readonly Dictionary<string, int> SectionsOfMap = new Dictionary<string, int> {
 			{ "0_0", 2 }, { "0_2", 2 }, { "0_3", 2 }, { "0_4", 2 },
 			{ "1_0", 2 }, { "1_1", 3 }, { "1_2", 2 }, { "1_3", 2 },
 			{ "2_0", 3 }, { "2_1", 3 }, { "2_2", 2 }, { "2_3", 3 },
@@ -58,27 +58,16 @@ namespace Host
 		{
 			// Persistent managers of the first scene; Mng_Scenes is placed here too, as its cover button (Btn_Block) is
 			// a scene reference.
-			EngineLoop.RegisterScene("0_CI",
+			List<Type> ci = new List<Type> {
 				typeof(Mng_CI),
 				typeof(Popup_Language),
 				typeof(Mng_Scenes),
 				typeof(GameServerManager),
 				typeof(Mng_MessageBox),
 				typeof(Manager_BackGround),
-				typeof(Manager_Billing),
-				typeof(Manager_GameCenter),
-				typeof(Manager_GooglePlay),
-				typeof(Manager_IOS),
-				typeof(Manager_OneStore),
-				typeof(Manager_Notification),
-				typeof(Manager_AppLovin),
-				typeof(Manager_AdColony),
-				typeof(Manager_AdMob),
-				typeof(Manager_UnityAds),
-				typeof(Manager_TapJoy),
-				typeof(Manager_TapJoyPlacement),
-				typeof(Manager_Facebook),
-				typeof(Manager_Achievement));
+			};
+			ci.AddRange(PersistentInCI);
+			EngineLoop.RegisterScene("0_CI", ci.ToArray());
 
 			EngineLoop.RegisterScene("1_Title",
 				typeof(Mng_Title));
