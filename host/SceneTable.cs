@@ -253,6 +253,9 @@ namespace Host
 					controller.UT_ItemCount = Blank<UnityText>(controller, 3);
 					controller.Btn_Items = Blank<UIButton>(controller, 3);
 					controller.Tf_CameraMain = controller.CameraMain.transform;
+					// The user's player is the first of the players.
+					if (players != null)
+						controller.myPlayer = players.players[0];
 				}
 				ArrangePlayControls(made);
 			}

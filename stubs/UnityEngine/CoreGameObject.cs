@@ -26,8 +26,8 @@ namespace UnityEngine
 		internal bool isOwnedReference;
 		internal SceneData sceneData;
 		internal long serial;
-		// Placeholders made for the inspector references of the components in this (root) object's tree, by type.
-		internal Dictionary<Type, Object> placeholders;
+		// An object of the host's scene table (a scene's manager or popup): the one its type's references are wired to.
+		internal bool isSceneObject;
 
 		public GameObject() : this("New Game Object")
 		{

@@ -323,6 +323,7 @@ namespace UnityEngine.SceneManagement
 				foreach (Type t in types)
 				{
 					GameObject go = new GameObject(t.Name);
+					go.isSceneObject = true;
 					Component c = EngineRuntime.AddComponent(go, t, false);
 					if ((object)c != null)
 						made.Add(c);

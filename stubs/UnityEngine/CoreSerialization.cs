@@ -374,8 +374,11 @@ namespace UnityEngine
 					return null;
 				if (EngineLoop.LeftUnwired != null && EngineLoop.LeftUnwired(ft))
 					return null;
-				// Each GameObject or Transform reference (a panel, a button, a mark, a point, a parent) is an object of its
-				// own: showing, hiding or moving one touches no other.
+				// Each reference (a panel, a button, a label, a list, a mark, a point) is an object of its own, under the
+				// wired object (a row copied from a prefab copies its own): showing, hiding, moving or filling one touches no
+				// other. Only a manager or popup that the scene holds is shared; a field of a base type is left unset.
+				if (ft == typeof(MonoBehaviour) || ft == typeof(Behaviour) || ft == typeof(Component))
+					return null;
 				if (ft == typeof(GameObject))
 					return NewPlaceholderObject(f.Name, owner);
 				if (ft == typeof(Transform))
@@ -383,7 +386,7 @@ namespace UnityEngine
 				Component held = FindSceneComponent(ft, owner.sceneData);
 				if ((object)held != null)
 					return held;
-				return GetPlaceholder(ft, owner);
+				return NewPlaceholder(ft, f.Name, owner);
 			}
 			if (typeof(Object).IsAssignableFrom(ft))
 				return BlankAsset(f, ft);
@@ -409,15 +412,15 @@ namespace UnityEngine
 			return asset;
 		}
 
-		// A component of the type held by a (non-placeholder) object of the scene or of the DontDestroyOnLoad group; the
-		// DontDestroyOnLoad one first, as that is the one that lasts.
+		// A component of the type held by an object of the scene table (a manager or popup) in the scene or in the
+		// DontDestroyOnLoad group; the DontDestroyOnLoad one first, as that is the one that lasts.
 		internal static Component FindSceneComponent(Type type, SceneData scene)
 		{
 			SceneData ddol = SceneManagement.SceneManager.DontDestroyScene;
 			Component inScene = null;
 			foreach (GameObject go in EngineRuntime.gameObjects.ToArray())
 			{
-				if (go.destroyed || go.isAsset || go.isPlaceholder || go.isOwnedReference)
+				if (go.destroyed || !go.isSceneObject)
 					continue;
 				if (go.sceneData != scene && go.sceneData != ddol)
 					continue;
@@ -434,51 +437,25 @@ namespace UnityEngine
 			return inScene;
 		}
 
-		// A blank object for one GameObject reference, under the root of the owner's tree.
+		// A blank object for one GameObject reference, under the wired object.
 		private static GameObject NewPlaceholderObject(string field, GameObject owner)
 		{
-			GameObject root = owner.transformComponent.root.owner;
-			GameObject go = SceneManagement.SceneManager.CreateInScene(field + " (placeholder)", root.sceneData);
+			GameObject go = SceneManagement.SceneManager.CreateInScene(field + " (placeholder)", owner.sceneData);
 			go.isPlaceholder = true;
-			go.transformComponent.SetParent(root.transformComponent, false);
+			go.transformComponent.SetParent(owner.transformComponent, false);
 			return go;
 		}
 
-		// A blank placeholder for a reference of the type: one per type under the root object of the wired component (so it
-		// lives, moves to DontDestroyOnLoad and goes with that object), shared by every component in that object tree.
-		internal static Object GetPlaceholder(Type type, GameObject owner)
+		// A blank placeholder holding a component of the type for one reference (its own references filled in turn).
+		private static Object NewPlaceholder(Type type, string field, GameObject owner)
 		{
-			GameObject root = owner.transformComponent.root.owner;
-			if (root.placeholders == null)
-				root.placeholders = new Dictionary<Type, Object>();
-			Dictionary<Type, Object> byType = root.placeholders;
-			Object existing;
-			if (byType.TryGetValue(type, out existing) && !existing.destroyed)
-				return existing;
-			if (type != typeof(GameObject) && (type.IsAbstract || type.IsInterface || type.ContainsGenericParameters))
+			if (type.IsAbstract || type.IsInterface || type.ContainsGenericParameters)
 				return null;
-			GameObject go = SceneManagement.SceneManager.CreateInScene(type.Name + " (placeholder)", root.sceneData);
-			go.isPlaceholder = true;
-			go.transformComponent.SetParent(root.transformComponent, false);
-			if (type == typeof(GameObject))
-			{
-				byType[type] = go;
-				return go;
-			}
-			if (type == typeof(Transform))
-			{
-				byType[type] = go.transformComponent;
-				return go.transformComponent;
-			}
+			GameObject go = NewPlaceholderObject(field, owner);
 			if (type == typeof(RectTransform))
-			{
-				RectTransform rt = RectTransform.Ensure(go);
-				byType[type] = rt;
-				return rt;
-			}
+				return RectTransform.Ensure(go);
 			Component c = EngineRuntime.CreateComponentInstance(type);
 			EngineRuntime.Attach(go, c);
-			byType[type] = c;
 			Wire(c);
 			MonoBehaviour mb = c as MonoBehaviour;
 			if ((object)mb != null)
