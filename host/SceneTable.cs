@@ -876,12 +876,25 @@ namespace Host
 			if (stageInfo != null)
 			{
 				stageInfo.scrollList = List(stageInfo, null);
-				stageInfo.Prefab_LIC_StageButton = Row<UI_StageButton>(stageInfo);
+				// Each stage's row holds its stage button, which reports a tap to the row.
+				stageInfo.Prefab_LIC_StageButton = Row<UI_StageButton>(stageInfo, row => row.Btn_Stage = Button(row, row, "Click_BtnSensor"));
+				// The playable and locked views; in the locked one, a locked episode's four conditions, each with its check
+				// mark and value.
+				stageInfo.UI_CanPlay = Objects(stageInfo, 1);
+				stageInfo.UI_CanNotPlay = Objects(stageInfo, 1);
+				Transform locked = stageInfo.UI_CanNotPlay[0].transform;
+				stageInfo.UI_CanNotPlayByMaxEpisode = Objects(locked, 1)[0];
+				stageInfo.UI_CanNotPlayBySpec = Objects(locked, 1)[0];
+				stageInfo.PS_Checked = Objects(stageInfo.UI_CanNotPlayBySpec.transform, 4);
+				stageInfo.UT_CanNotPlayBySpecValue = Own<UnityText>(stageInfo.UI_CanNotPlayBySpec.transform, 4);
 				// The badge of another player shown on the stage, a button of its own.
 				stageInfo.Prefab_LIC_StageButton.UI_UserInfo = Button(stageInfo.Prefab_LIC_StageButton, stageInfo.Prefab_LIC_StageButton, "Click_BtnUser").gameObject;
 				// The stage's panel, whose ready button plays the stage.
 				stageInfo.popupStageInfo = Blank<UI_StageInfo>(stageInfo, 1)[0];
 				stageInfo.popupStageInfo.Btn_Ready = Button(stageInfo.popupStageInfo, stageInfo.popupStageInfo, "Click_BtnPlay");
+				// The stage's three quests.
+				stageInfo.popupStageInfo.QuestStates = new QuestState[3];
+				EngineLoop.Wire(stageInfo.popupStageInfo);
 			}
 			// The lobby's mission button opens the stage map; the ready popup's start button starts the match.
 			Mng_Lobby lobby = Find<Mng_Lobby>(made);
@@ -973,12 +986,14 @@ namespace Host
 			return list;
 		}
 
-		// A list row prefab (inactive, as prefabs are kept): the row's script, its list item and the row's button as its child.
-		private static T Row<T>(Component popup) where T : Component
+		// A list row prefab (inactive, as prefabs are kept): the row's script, its list item and the row's button as its child
+		// (`button` sets the row's own button field before the rest of the row is filled).
+		private static T Row<T>(Component popup, Action<T> button = null) where T : Component
 		{
-			T row = Own<T>(popup, 1)[0];
+			T row = Own<T>(popup, 1, button)[0];
 			row.gameObject.AddComponent<UIListItemContainer>();
-			Own<UIButton>(row, 1);
+			if (button == null)
+				Own<UIButton>(row, 1);
 			row.gameObject.SetActive(false);
 			return row;
 		}
@@ -1022,7 +1037,7 @@ namespace Host
 
 		// Like Blank, but each object belongs to its owner's reference before it is wired: no other reference of the scene
 		// takes it as the scene's object of its type (the lobby holds many labels, lists and buttons, each set on its own popup).
-		private static T[] Own<T>(Component owner, int n) where T : Component
+		private static T[] Own<T>(Component owner, int n, Action<T> arrange = null) where T : Component
 		{
 			T[] list = new T[n];
 			for (int i = 0; i < n; i++)
@@ -1031,10 +1046,18 @@ namespace Host
 				go.transform.SetParent(owner.transform, false);
 				EngineLoop.SetOwnedReference(go);
 				list[i] = typeof(T) == typeof(Transform) ? (T)(Component)go.transform : go.AddComponent<T>();
+				if (arrange != null)
+					arrange(list[i]);
 				if (typeof(T) != typeof(Transform))
 					EngineLoop.Wire(list[i]);
 			}
 			return list;
+		}
+
+		// Entries of an inspector array of objects (panels, marks): n objects of their own under the owner's object.
+		private static GameObject[] Objects(Component owner, int n)
+		{
+			return Array.ConvertAll(Own<Transform>(owner, n), t => t.gameObject);
 		}
 
 		// Loads the first scene, as the engine does at start, and keeps 0_CI's persistent managers.
