@@ -203,6 +203,20 @@ namespace Host
 			{ typeof(Popup_WalletFreeCash), PopupType.WalletFreeCash },
 			{ typeof(Popup_WalletLeaguePoint), PopupType.WalletLeaguePoint },
 			{ typeof(Popup_PurchaseBox), PopupType.PurchaseBox },
+			{ typeof(Popup_ReadyToPlay), PopupType.ReadyToPlay },
+			{ typeof(Popup_Achievement), PopupType.Achievement },
+			{ typeof(Popup_StageMap), PopupType.StageMap },
+			{ typeof(Popup_StageInfo), PopupType.StageInfo },
+			{ typeof(Popup_BossInfo), PopupType.BossInfo },
+			{ typeof(Popup_RankEpisode), PopupType.RankEpisode },
+			{ typeof(Popup_LeagueReady), PopupType.LeagueReady },
+			{ typeof(Popup_LeagueStageMap), PopupType.LeagueStageMap },
+			{ typeof(Popup_Setting), PopupType.Setting },
+			{ typeof(Popup_PostBox), PopupType.PostBox },
+			{ typeof(Popup_DailyGift), PopupType.DailyGift },
+			{ typeof(Popup_Tip), PopupType.Tip },
+			{ typeof(Popup_Language), PopupType.Language },
+			{ typeof(Popup_Flags), PopupType.Flags },
 		};
 
 		private static void ArrangeScene(string sceneName, Component[] made)
@@ -283,6 +297,7 @@ namespace Host
 				ArrangeLobbySocial(made);
 				ArrangeLobbyPlayModes(made);
 				ArrangeLobbyLeague(made);
+				ArrangeLobbyWallet(made);
 			}
 			else if (sceneName == "11_LoadingWithTips" || sceneName == "League")
 			{
@@ -634,6 +649,21 @@ namespace Host
 				box.UT_Coin = Child(prefab, "UT_Coin", Vector3.zero).gameObject.AddComponent<UnityText>();
 				return;
 			}
+			// The coupon box's OK button; the list of saves to restore, whose rows (each with its button) report a tap to
+			// the box.
+			if (name == "MessageBox_Coupon")
+			{
+				MessageBox_Coupon box = prefab.AddComponent<MessageBox_Coupon>();
+				box.Btn_Modify = Button(box, box, "Click_BtnOK");
+				return;
+			}
+			if (name == "MessageBox_LoadUserDataFromOSID")
+			{
+				MessageBox_LoadUserDataFromOSID box = prefab.AddComponent<MessageBox_LoadUserDataFromOSID>();
+				box.scrollList = List(box, "Click_ScrollListItem");
+				box.Prefab_LIC_LoadUserDataFromOSID = Row<LIC_LoadUserDataFromOSID>(box);
+				return;
+			}
 			if (name == "MessageBox_UserInfo")
 			{
 				MessageBox_UserInfo box = prefab.AddComponent<MessageBox_UserInfo>();
@@ -956,6 +986,7 @@ namespace Host
 			Popup_Achievement achievement = Find<Popup_Achievement>(made);
 			if (achievement != null)
 			{
+				achievement.Btn_GetReward = Button(achievement, achievement, "GetReward");
 				achievement.scrollList_Right = List(achievement, null);
 				achievement.Prefab_LIC_AchievementText = Row<LIC_AchievementText>(achievement);
 			}
@@ -990,12 +1021,66 @@ namespace Host
 		// (`button` sets the row's own button field before the rest of the row is filled).
 		private static T Row<T>(Component popup, Action<T> button = null) where T : Component
 		{
-			T row = Own<T>(popup, 1, button)[0];
-			row.gameObject.AddComponent<UIListItemContainer>();
-			if (button == null)
-				Own<UIButton>(row, 1);
+			T row = Item<T>(popup, button);
 			row.gameObject.SetActive(false);
 			return row;
+		}
+
+		// A row placed in the scene: the row's script, its list item and the row's button as its child.
+		private static T Item<T>(Component owner, Action<T> button = null) where T : Component
+		{
+			T row = Own<T>(owner, 1, button)[0];
+			if (row.GetComponent<UIListItemContainer>() == null)
+				row.gameObject.AddComponent<UIListItemContainer>();
+			if (button == null)
+				Own<UIButton>(row, 1);
+			return row;
+		}
+
+		// The wallet's popups: the offers' list with its rows (each its own, tapped to the popup's handler) and the three
+		// counts of the consumable set; each shop's list with its six tiers placed in the scene; the random boxes' list of box
+		// kinds (its rows from a row prefab) and the list of the rewards a box may hold.
+		private static void ArrangeLobbyWallet(Component[] made)
+		{
+			Popup_WalletRecommand offers = Find<Popup_WalletRecommand>(made);
+			if (offers != null)
+			{
+				offers.scrollList = List(offers, "Click_ScrollListItem");
+				offers.LIC_MonthVIP0 = Item<UIListItemContainer>(offers);
+				offers.LIC_MonthVIP1 = Item<UIListItemContainer>(offers);
+				offers.LIC_ConsumableSet = Item<UIListItemContainer>(offers);
+				offers.LIC_ItemSet = Item<UIListItemContainer>(offers);
+				offers.UT_ConsumableSet_Count = Own<UnityText>(offers, 3);
+			}
+			Popup_WalletGold gold = Find<Popup_WalletGold>(made);
+			if (gold != null)
+				gold.scrollList = Shop<LIC_WalletGold>(gold);
+			Popup_WalletCash cash = Find<Popup_WalletCash>(made);
+			if (cash != null)
+				cash.scrollList = Shop<LIC_WalletCash>(cash);
+			Popup_WalletCoin coin = Find<Popup_WalletCoin>(made);
+			if (coin != null)
+				coin.scrollList = Shop<LIC_WalletCoin>(coin);
+			Popup_WalletLeaguePoint leaguePoint = Find<Popup_WalletLeaguePoint>(made);
+			if (leaguePoint != null)
+				leaguePoint.scrollList = Shop<LIC_WalletLeaguePoint>(leaguePoint);
+			Popup_PurchaseBox boxes = Find<Popup_PurchaseBox>(made);
+			if (boxes != null)
+			{
+				boxes.scrollList_Left = List(boxes, "Click_ScrollListItem");
+				boxes.Prefab_LIC_Box = Row<LIC_Box>(boxes);
+				boxes.scrollList_Reward = List(boxes, null);
+			}
+		}
+
+		// A shop's list, tapped to the shop's handler, and its six tiers: rows of the shop's row type placed in the list.
+		private static UIScrollList Shop<T>(MonoBehaviour shop) where T : Component
+		{
+			UIScrollList list = List(shop, "Click_ScrollListItem");
+			list.sceneItems = new GameObject[6];
+			for (int i = 0; i < 6; i++)
+				list.sceneItems[i] = Item<T>(list).gameObject;
+			return list;
 		}
 
 		// Rune slots, each with a sensor button of its own.

@@ -122,7 +122,8 @@ public class UIScrollList : MonoBehaviour
 		InsertItem(item, items.Count);
 	}
 
-	// An item already in the list stays where it is. An item joins the list active (a pool's inactive item shows once added).
+	// An item already in the list stays where it is. An item joins the list hidden while it is placed, then shown in the
+	// view, as the list's clipping does (its OnEnable runs then; a pool's inactive item shows once added).
 	public void InsertItem(IUIListObject item, int position)
 	{
 		if (IsNull(item) || items.Contains(item))
@@ -131,13 +132,13 @@ public class UIScrollList : MonoBehaviour
 			position = 0;
 		if (position > items.Count)
 			position = items.Count;
+		item.gameObject.SetActive(false);
 		items.Insert(position, item);
 		item.List = this;
 		item.transform.parent = transform;
-		if (!item.gameObject.activeSelf)
-			item.gameObject.SetActive(true);
 		Reindex();
 		PositionItems();
+		item.gameObject.SetActive(true);
 	}
 
 	// A copy of the prefab, added at the end of the list.
