@@ -57,8 +57,9 @@ namespace Host
 		public static void Register()
 		{
 			// Persistent managers of the first scene; Mng_Scenes is placed here too, as its cover button (Btn_Block) is
-			// a scene reference.
+			// a scene reference. AManager holds the build's settings (the store build: see ArrangeScene).
 			List<Type> ci = new List<Type> {
+				typeof(AManager),
 				typeof(Mng_CI),
 				typeof(Popup_Language),
 				typeof(Mng_Scenes),
@@ -209,6 +210,8 @@ namespace Host
 		{
 			if (sceneName == "0_CI")
 			{
+				// The store build that players run, with its release-only paths (score posts, purchase tracking).
+				Find<AManager>(made).buildType = BuildType.Release;
 				GameServerManager server = Find<GameServerManager>(made);
 				if (server != null)
 				{

@@ -920,7 +920,7 @@ public class GameManager : MonoBehaviour
 
 		switch(playData.playType)
 		{
-			case PlayType.Mission:		SetResultMission(isWin, EpisodeIndex, StageIndex, BonusGold);	break;
+			case PlayType.Mission:		SetResultMission(isWin, EpisodeIndex, StageIndex, Data, BonusGold);	break;
 			case PlayType.Training:		SetResultTraining(isWin, EpisodeIndex, Data, BonusGold);		break;
 			case PlayType.RankEpisode:	SetResultRankEpisode(isWin, EpisodeIndex, Data, BonusGold);	break;
 			case PlayType.NewWeapon:	SetResultNewWeapon(isWin, EpisodeIndex, BonusGold);			break;
@@ -950,12 +950,15 @@ public class GameManager : MonoBehaviour
 		GameData.SaveGameData();
 	}
 
-	void SetResultMission(bool isWin, int EpisodeIndex, int StageIndex, int BonusGold)
+	void SetResultMission(bool isWin, int EpisodeIndex, int StageIndex, PlayerData Data, int BonusGold)
 	{
+		bool FirstClear = false;
+		int TryCount = GameData.user.TryCount.get();
+		int[] QuestStates = new int[3];
 		if(isWin)
 		{
 			// Everything that depends on the progress is read before the progress moves on.
-			bool FirstClear = (GameData.GetStageState(EpisodeIndex, StageIndex) == 1);
+			FirstClear = (GameData.GetStageState(EpisodeIndex, StageIndex) == 1);
 
 			gameResult.RewardGoldDefault.set(CVReward.GetGoldStage(EpisodeIndex, StageIndex, true));
 			int GoldBonus = BonusGold;
@@ -970,7 +973,6 @@ public class GameManager : MonoBehaviour
 			// the players and the controller.
 			StageQuest[] Quests = CVStageQuest.GetQuest(EpisodeIndex, StageIndex);
 			bool CanMeasure = (Mng_Players.instance != null && Mng_Players.instance.playerDatas != null && Mng_Players.instance.playerDatas.Length > 0 && Mng_Controller.instance != null);
-			int[] QuestStates = new int[3];
 			int StarCount = 0;
 			for(int i = 0; i < QuestStates.Length && i < Quests.Length; i++)
 			{
@@ -985,7 +987,15 @@ public class GameManager : MonoBehaviour
 			gameResult.StarCount.set(StarCount);
 			gameResult.ResultClass.set(3 - StarCount);
 
+			// A new star raises the total of the star leaderboard.
+			int StarsBefore = 0, StarsAfter = 0, StarsMax = 0;
+			StageRecords.SetStarCountData(ref StarsBefore, ref StarsMax);
 			SaveStageRecord(EpisodeIndex, StageIndex, QuestStates);
+			StageRecords.SetStarCountData(ref StarsAfter, ref StarsMax);
+			if(StarsAfter > StarsBefore)
+			{
+				GameServerManager.Instance.PostScoreStarCount(Mng_Scenes.instance.playData.MyUserPlayData.character.Type.get(), StarsAfter);
+			}
 
 			// A weapon part may drop, at the episode's rate.
 			float RateWeaponPart = CVReward.GetRateWeaponPart(EpisodeIndex);
@@ -1032,6 +1042,47 @@ public class GameManager : MonoBehaviour
 		}
 
 		GameData.record.PlayCount_Mission.Add(1);
+
+		SendPlayLogMission(isWin, EpisodeIndex, StageIndex, FirstClear, TryCount, QuestStates, Data);
+	}
+
+	/// <summary>
+	/// The stage log of this mission play. No measure of the play gives the damage totals or the
+	/// demand spec's waste rate, so they stay 0.
+	/// </summary>
+	void SendPlayLogMission(bool isWin, int EpisodeIndex, int StageIndex, bool FirstClear, int TryCount, int[] QuestStates, PlayerData Data)
+	{
+		PlayLogMission Log = new PlayLogMission();
+		Log.EpisodeIndex = EpisodeIndex;
+		Log.StageIndex = StageIndex;
+		Log.GoalType = (int)Mng_Scenes.instance.playData.playGoalType;
+		Log.IsClear = isWin ? 1 : 0;
+		Log.FirstClear = FirstClear ? 1 : 0;
+		Log.TryCount = TryCount;
+		Log.Star0 = QuestStates[0];
+		Log.Star1 = QuestStates[1];
+		Log.Star2 = QuestStates[2];
+		Log.Level = GameData.user.Level.get();
+		Log.TimeTotal = (int)Mng_Timer.TotalPlayTime;
+		Log.TimePlay = (int)Mng_Timer.ProgressTime;
+		Log.FireCountTotal = Data.FireCount_Total.get();
+		Log.FireCountValid = Data.FireCount_Valid.get();
+		Log.FireCountHead = Data.ShotCount_Head.get();
+		if(Mng_Controller.instance != null)
+		{
+			Log.TimeWaste = (int)Mng_Controller.instance.WasteTime;
+			Log.WasteTimeRateMySpec = (Mng_Timer.ProgressTime > 0f) ? (Mng_Controller.instance.WasteTime / Mng_Timer.ProgressTime * 100f) : 0f;
+			Log.Item0 = Mng_Controller.instance.UseCountItems[0].get();
+			Log.Item1 = Mng_Controller.instance.UseCountItems[1].get();
+			Log.Item2 = Mng_Controller.instance.UseCountItems[2].get();
+		}
+		if(Mng_Players.instance != null && Mng_Players.instance.players.Length > 0 && Mng_Players.instance.players[0].PA != null)
+		{
+			Log.Health_Max = (int)Mng_Players.instance.players[0].PA.MaxHealth;
+			Log.Health_Current = (int)Mng_Players.instance.players[0].CurrentHealth;
+		}
+
+		GameServerManager.Instance.Log_PlayStage(Log);
 	}
 
 	/// <summary>
@@ -1128,6 +1179,9 @@ public class GameManager : MonoBehaviour
 		if(TmpIndex >= 0)
 		{
 			GameData.rankepisodedatas[TmpIndex].SetScore(ScoreKill + ScoreTime);
+
+			// The episode's board ranks its best run, the total board the sum of the episodes' bests.
+			GameServerManager.Instance.PostScoreRankEpisode(EpisodeIndex, Mng_Scenes.instance.playData.MyUserPlayData.character.Type.get(), GameData.rankepisodedatas[TmpIndex].BestScore.get(), GameData.GetTotalScoreOfRankEpisodes(true));
 		}
 
 		if(isWin)
@@ -1243,6 +1297,14 @@ public class GameManager : MonoBehaviour
 			TmpRecord.LeagueMapIndex.set(LeagueMapIndex);
 			GameData.airecordInLeagues.Add(TmpRecord);
 		}
+
+		// The season's score on the league board, with the play data the match hands to opponents;
+		// the season and its score are kept for the season's reward.
+		int Season = GameData.game.Season.get();
+		user.LastSeason.set(Season);
+		user.LastLeaguePoint.set(user.LeaguePointWeekly.get());
+		UserPlayData MyData = playData.MyUserPlayData;
+		GameServerManager.Instance.PostScore(0, user.RankClass.get(), playData.LeagueStage.get(), LeagueMapIndex, MyData.character.Type.get(), MyData.GetJSON(), user.LeaguePointWeekly.get(), Season);
 	}
 
 	void SetRankClassState(bool IsCurrent)

@@ -18,6 +18,9 @@ public class GameManagerTests
 		Mng_Scenes.instance.playData.playType = PlayType.Mission;
 		Mng_Scenes.instance.playData.EpisodeIndex.set(ep);
 		Mng_Scenes.instance.playData.StageIndex.set(st);
+		// What the first scene and the ready popup leave for the match: the server's manager and the player's data.
+		new GameObject("GameServerManager").AddComponent<GameServerManager>();
+		Mng_Scenes.instance.playData.MyUserPlayData = GameData.GetMyUserPlayData(PlayType.Mission);
 		GameObject go = new GameObject("GameManager");
 		GameManager gm = go.AddComponent<GameManager>();
 		GameManager.gameState = GameState.Play;

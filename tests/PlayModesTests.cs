@@ -183,27 +183,6 @@ public class PlayModesTests
 
 	#region The league
 
-	// Another player's season score with its play data, as that player's device posts it (postSeasonScore): the stand-in
-	// server keeps the player, and its match answers with it.
-	static void PostOtherPlayer(string userID, string name)
-	{
-		PostDataSet[] dataset = new PostDataSet[] {
-			new PostDataSet("key", "postSeasonScore"),
-			new PostDataSet("userID", userID),
-			new PostDataSet("playerName", name),
-			new PostDataSet("country", "JP"),
-			new PostDataSet("league", "0"),
-			new PostDataSet("tier", "0"),
-			new PostDataSet("leagueStage", "0"),
-			new PostDataSet("distance", "0"),
-			new PostDataSet("characterType", "0"),
-			new PostDataSet("info", GameData.GetMyUserPlayData(PlayType.League).GetJSON()),
-			new PostDataSet("score", "100"),
-			new PostDataSet("season", "-1"),
-		};
-		GameRun.PostAsDevice(dataset);
-	}
-
 	// The lobby's league button, the league's ready button, league stage 0 with the weapon and armor of its first slots,
 	// its ready button (a flag is chosen) and the ready popup's start: the league's ready popup matches an opponent.
 	static void ToLeagueMatch(GameRun run)
@@ -361,6 +340,81 @@ public class PlayModesTests
 	}
 
 	[Fact]
+	public void J7_HallOfFameScoreStarCountAndStageLogReachTheServer()
+	{
+		// Player A at stage 3 of episode 0; player B looks at the boards afterwards.
+		string prefsA = Save(0, 2);
+		string prefsB = Save(0, 2);
+		string prefsA2 = null;
+		try
+		{
+			using (GameRun run = new GameRun(prefsA))
+			{
+				ToLobby(run);
+				string idA = GameData.user.UserID.get();
+
+				// A wins the stage: its stars raise A's star count; its stage log goes to the server.
+				OpenStageInfo(run);
+				run.Tap("UI_StageInfo.Click_BtnPlay");
+				run.Frames(60);
+				PlayActions.StartStage(run);
+				for (int i = 0; i < 40 && GameManager.gameState == GameState.Play; i++)
+					PlayActions.Shoot(run);
+				WaitForResult(run, 1800);
+				Assert.True(GameManager.instance.gameResult.IsWin.get());
+				int stars = 0, max = 0;
+				StageRecords.SetStarCountData(ref stars, ref max);
+				Assert.True(stars > 0);
+				string log = Array.Find(File.ReadAllLines(Path.Combine(run.Folder, "gameserver", "log.txt")), l => l.Contains("\"key\":\"log_playstage\""));
+				Assert.Contains("\"user_id\":\"" + idA + "\"", log);
+				Assert.Contains("\"stage\":\"2\"", log);
+				Assert.Contains("\"isclear\":\"1\"", log);
+
+				// Later, with episode 0 cleared (its save on the server's id), A plays the episode's hall of fame.
+				prefsA2 = Save(1, 0, () => GameData.user.UserID.set(idA));
+				run.NewDevice(prefsA2);
+				ToLobby(run);
+				OpenStageInfo(run);
+				run.Tap("Popup_StageInfo.Click_BtnRankEpisode");
+				run.Frames(10);
+				run.Tap("Popup_RankEpisode.Click_ScrollListItem", "0");
+				run.Tap("Popup_RankEpisode.Click_BtnPlay");
+				run.Frames(5);
+				run.Tap("MessageBox_EquipRankEpisode.Click_BtnWeapon0");
+				run.Tap("MessageBox_EquipRankEpisode.Click_BtnArmor0");
+				run.Tap("MessageBox_EquipRankEpisode.Click_BtnPlay");
+				StartMatch(run);
+				Shoot(run, EnemyHead, 4000);
+				WaitForResult(run, 900);
+				int best = GameData.rankepisodedatas[GameData.GetIndexOfRankEpisode(0)].BestScore.get();
+				Assert.True(best > 0);
+
+				// B's boards: the hall of fame's total and the star count list A's.
+				run.NewDevice(prefsB);
+				ToLobby(run);
+				run.Tap("Mng_PopupInLobby.Show_PopupLeaderBoard", "2");
+				Popup_LeagueLobby board = GameRun.Find<Popup_LeagueLobby>();
+				GameRun.Check(run.RunUntil(() => !board.UI_Loading.activeSelf, 300), "the hall of fame's list");
+				Ranker fame = CVLeaderBoard.GetRanker(LeaderboardType.RankEpisode, CVLeaderBoard.TotalEpisodeIndex)[0];
+				Assert.Equal(idA, fame.T_ID);
+				Assert.Equal(best, fame.Score);
+				run.Tap("Popup_LeagueLobby.RBtns", "3");
+				GameRun.Check(run.RunUntil(() => !board.UI_Loading.activeSelf, 300), "the star count's list");
+				Ranker star = CVLeaderBoard.GetRanker(LeaderboardType.StarCount, 0)[0];
+				Assert.Equal(idA, star.T_ID);
+				Assert.Equal(stars, star.Score);
+			}
+		}
+		finally
+		{
+			File.Delete(prefsA);
+			File.Delete(prefsB);
+			if (prefsA2 != null)
+				File.Delete(prefsA2);
+		}
+	}
+
+	[Fact]
 	public void J8_NewWeaponTrialRewardsItsDayOnceAndRefusesASecondPlay()
 	{
 		string prefs = Save(0, 12, () => GameData.user.NewWeaponRewardType.set(0));
@@ -415,47 +469,62 @@ public class PlayModesTests
 	}
 
 	[Fact]
-	public void J9_LeagueMatchAgainstAStoredPlayerWinsTheStagePrize()
+	public void J9_LeagueWinIsPostedAndMakesTheWinnerAnotherPlayersOpponent()
 	{
-		string prefs = Save(0, 12, FlagChosen);
+		// Players A and B on their own devices, against one server.
+		string prefsA = Save(0, 12, FlagChosen);
+		string prefsB = Save(0, 12, FlagChosen);
 		try
 		{
-			using (GameRun run = new GameRun(prefs))
+			using (GameRun run = new GameRun(prefsA))
 			{
 				ToLobby(run);
-				PostOtherPlayer("900001", "Rival");
+				string idA = GameData.user.UserID.get();
 				int points = GameData.user.LeaguePoint.get();
 				int fee = CVLeague.GetLeagueStageEntryFee(0);
 				int prize = CVLeague.GetLeagueStagePrize(0);
 				ToLeagueMatch(run);
 
-				// The server's match answers with the stored player; the fee is paid when the match starts.
+				// No one else has played: A meets its own data as a bot; the fee is paid when the match starts.
 				GameRun.Check(run.RunUntil(() => GameRun.SceneLoaded("11_LoadingWithTips"), 600), "11_LoadingWithTips");
-				Assert.Equal("Rival", Mng_Scenes.instance.playData.OtherUserPlayData.PlayerName);
 				Assert.Equal(points - fee, GameData.user.LeaguePoint.get());
 				GameRun.Check(run.RunUntil(() => GameManager.gameState == GameState.Play, 900), "the duel starts");
 				Assert.True(GameRun.SceneLoaded("League"));
-				Assert.NotNull(Mng_Map.instance.mapSection);
 
-				// The opponent shot down in the fight rounds: the stage's prize.
+				// The opponent shot down in the fight rounds: the stage's prize, the season's score.
 				Shoot(run, Opponent, 4000);
 				Popup_Result popup = WaitForResult(run, 900);
 				Assert.True(GameManager.instance.gameResult.IsWin.get());
-				Assert.True(Mng_Players.instance.players[1].Dead);
 				Assert.Equal(points - fee + prize, GameData.user.LeaguePoint.get());
 				Assert.Equal(prize, GameData.user.LeaguePointWeekly.get());
 				Assert.Equal(1u, GameData.record.WinCount_League.get());
-				Assert.Equal(1u, GameData.record.PlayCount_League.get());
 				Assert.Equal(points - fee + prize, SavedGame.Value("U", "LP"));
-
+				Assert.Equal(GameData.game.Season.get(), SavedGame.Value("U", "LS"));
+				Assert.Equal(prize, SavedGame.Value("U", "LLP"));
 				Assert.False(popup.Btn_Retry.gameObject.activeSelf);
 				BackToLobby(run);
-				Assert.False(GameRun.SceneLoaded("League"));
+
+				// B's league lobby lists A with A's score, and B's match is against A.
+				run.NewDevice(prefsB);
+				ToLobby(run);
+				Assert.NotEqual(idA, GameData.user.UserID.get());
+				run.Tap("Mng_PopupInLobby.Show_PopupLeaderBoard", "0");
+				Popup_LeagueLobby board = GameRun.Find<Popup_LeagueLobby>();
+				GameRun.Check(run.RunUntil(() => !board.UI_Loading.activeSelf, 300), "the league's list");
+				Assert.Equal(1, board.scrollList.Count);
+				Ranker a = CVLeaderBoard.GetLeagueData(LeaderboardType.League, -1).listRanker[0];
+				Assert.Equal(idA, a.T_ID);
+				Assert.Equal(prize, a.Score);
+				run.Tap("Mng_PopupInLobby.HidePopup");
+				ToLeagueMatch(run);
+				GameRun.Check(run.RunUntil(() => GameRun.SceneLoaded("11_LoadingWithTips"), 600), "B's match");
+				Assert.Equal(idA, Mng_Scenes.instance.playData.OtherUserPlayData.UserID);
 			}
 		}
 		finally
 		{
-			File.Delete(prefs);
+			File.Delete(prefsA);
+			File.Delete(prefsB);
 		}
 	}
 

@@ -15,7 +15,7 @@ public sealed class GameRun : IDisposable
 {
 	public readonly int Port;
 	public readonly string Folder;
-	public readonly string PrefsPath;
+	public string PrefsPath { get; private set; }
 	private Process server;
 
 	// prefsPath: a PlayerPrefs file to run on (a save made beforehand); an empty one when null.
@@ -23,7 +23,6 @@ public sealed class GameRun : IDisposable
 	{
 		Folder = Path.Combine(Path.GetTempPath(), "gamerun-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(Folder);
-		PrefsPath = prefsPath ?? Path.Combine(Folder, "PlayerPrefs.txt");
 		Port = FreePort();
 
 		string dll = Path.Combine(RepoRoot, "stubs", "GameServer", "bin", "Debug", "net10.0", "GameServer.dll");
@@ -46,9 +45,15 @@ public sealed class GameRun : IDisposable
 
 		Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:" + Port + "/game");
 		Environment.SetEnvironmentVariable("ASSETBUNDLE_URL", "http://127.0.0.1:" + Port + "/cdn/");
-		Environment.SetEnvironmentVariable("UNITY_CACHE_PATH", Path.Combine(Folder, "cache"));
+		NewDevice(prefsPath ?? Path.Combine(Folder, "PlayerPrefs.txt"));
+	}
 
-		// A new process: no objects, no game data in memory (the statics a test before may have left).
+	// The game on a device of its own (its PlayerPrefs file and bundle cache) against the same server: a new process, with
+	// no objects and no game data in memory (the statics a run before may have left). Start() starts it.
+	public void NewDevice(string prefsPath)
+	{
+		PrefsPath = prefsPath;
+		Environment.SetEnvironmentVariable("UNITY_CACHE_PATH", Path.Combine(Folder, "cache-" + Path.GetFileName(prefsPath)));
 		EngineLoop.Reset();
 		EngineLoop.PlayerPrefsPath = Path.Combine(Folder, "blank.txt");
 		GameData.ResetGameData();
