@@ -194,6 +194,9 @@ public class LobbyLeagueBoardTests
 			List<Ranker> league = CVLeaderBoard.GetLeagueData(LeaderboardType.League, -1).listRanker;
 			Assert.Equal(new[] { "800001", MyID, "800002" }, league.ConvertAll(r => r.T_ID).ToArray());
 			Assert.Equal("40%", board.LIC_MyRankerLeague.UT_Rank.Text);
+			// Each row shows its own player's score.
+			Assert.Equal("300", board.scrollList.GetItem(0).gameObject.GetComponent<LIC_Ranker>().UT_Score.Text);
+			Assert.Equal("200", board.scrollList.GetItem(2).gameObject.GetComponent<LIC_Ranker>().UT_Score.Text);
 			string stamp = PlayerPrefs.GetString("Time_Now_League_1");
 			Assert.NotEqual(string.Empty, stamp);
 

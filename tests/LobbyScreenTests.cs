@@ -120,4 +120,126 @@ public class LobbyScreenTests
 		}
 		NoException(log);
 	}
+
+	[Fact]
+	public void AnItemSetOnSaleIsOfferedBesideTheVipWithItsOwnLabelsAndItsRowOpensItsBox()
+	{
+		StringWriter log = Log();
+		// Stage 8 of the first episode started a sale of the item set.
+		using (GameRun run = Lobby(9, () =>
+		{
+			GameData.iapdata.ItemSet_On.set(1);
+			GameData.iapdata.ItemSet_Class.set(0);
+			GameData.iapdata.ItemSet_EndTime.set(DateTime.Now.AddHours(5).ToString("yyyyMMddHHmmss"));
+		}))
+		{
+			run.Tap("Mng_PopupInLobby.Show_PopupWalletRecommand");
+			Popup_WalletRecommand offers = Shown<Popup_WalletRecommand>();
+			Assert.NotNull(offers);
+			run.Frames(60);
+			// The VIP and the item set, each its own row and labels; the set's timer counts down.
+			Assert.Equal(2, offers.scrollList.Count);
+			Assert.Same(offers.LIC_ItemSet, offers.scrollList.GetItem(1));
+			Assert.False(offers.LIC_ConsumableSet.gameObject.activeSelf);
+			Assert.Equal(Manager_Billing.Instance.GetLocalizedPrice(7), offers.UT_MonthVIP0_Price.Text);
+			Assert.Equal(Manager_Billing.Instance.GetLocalizedPrice(9), offers.UT_ItemSet_Price.Text);
+			Assert.Matches("^0[45]:[0-5][0-9]:[0-5][0-9]$", offers.UT_ItemSet_Timer.Text);
+
+			Assert.True(run.Tap("Popup_WalletRecommand.Click_ScrollListItem", "1"));
+			run.Frames(2);
+			Assert.NotNull(Shown<MessageBox_WalletRecommand>());
+		}
+		NoException(log);
+	}
+
+	[Fact]
+	public void TheShopsListTheirTiersWithTheirPricesAndTheTopBarAndPriceLabelsAreEachTheirOwn()
+	{
+		StringWriter log = Log();
+		using (GameRun run = Lobby(9, () =>
+		{
+			GameData.user.Gold.set(1234);
+			GameData.user.Cash.set(150);
+			GameData.record.Earning_Gold.set(1234);
+			GameData.record.Earning_Cash.set(150);
+		}))
+		{
+			Assert.Equal("1,234", Mng_MainUI.instance.UT_Gold.Text);
+			Assert.Equal("150", Mng_MainUI.instance.UT_Cash.Text);
+
+			// The gold shop's six tiers, the first for 100 cash, the last for 3,000; a row's tap asks to buy it.
+			run.Tap("Mng_PopupInLobby.Show_PopupWalletGold");
+			Popup_WalletGold gold = Shown<Popup_WalletGold>();
+			Assert.Equal(6, gold.scrollList.Count);
+			Assert.Equal("100", gold.scrollList.GetItem(0).gameObject.GetComponent<LIC_WalletGold>().UI_Price.Text);
+			Assert.Equal("3,000", gold.scrollList.GetItem(5).gameObject.GetComponent<LIC_WalletGold>().UI_Price.Text);
+			Assert.True(run.Tap("Popup_WalletGold.Click_ScrollListItem", "0"));
+			MessageBox_Purchase box = Shown<MessageBox_Purchase>();
+			Assert.NotNull(box);
+			Assert.False(box.UI_Price_Gold.gameObject.activeSelf);
+			Assert.Equal("100", box.UI_Price_Cash.Text);
+			box.Hide();
+			run.Frames(2);
+
+			// Coins for gold: the box shows the gold price alone.
+			run.Tap("Mng_PopupInLobby.Show_PopupWalletCoin");
+			Popup_WalletCoin coin = Shown<Popup_WalletCoin>();
+			Assert.Equal(6, coin.scrollList.Count);
+			Assert.True(run.Tap("Popup_WalletCoin.Click_ScrollListItem", "0"));
+			box = Shown<MessageBox_Purchase>();
+			Assert.True(box.UI_Price_Gold.gameObject.activeSelf);
+			Assert.Equal("10", box.UI_Price_Gold.Text);
+			Assert.False(box.UI_Price_Cash.gameObject.activeSelf);
+			box.Hide();
+
+			// The cash and league point shops hold their tiers too.
+			run.Tap("Mng_PopupInLobby.Show_PopupWalletCash");
+			Assert.Equal(6, Shown<Popup_WalletCash>().scrollList.Count);
+			Assert.Equal(Manager_Billing.Instance.GetLocalizedPrice(5), Shown<Popup_WalletCash>().scrollList.GetItem(5).gameObject.GetComponent<LIC_WalletCash>().UT_Price.Text);
+			run.Tap("Mng_PopupInLobby.Show_PopupWalletLeaguePoint");
+			Assert.Equal(6, Shown<Popup_WalletLeaguePoint>().scrollList.Count);
+		}
+		NoException(log);
+	}
+
+	[Fact]
+	public void TheSecondKindOfBoxIsChosenFromItsRowWithItsPricesAndItsRewards()
+	{
+		StringWriter log = Log();
+		using (GameRun run = Lobby(9))
+		{
+			run.Tap("Mng_PopupInLobby.Click_BtnPurchaseBox");
+			Popup_PurchaseBox popup = Shown<Popup_PurchaseBox>();
+			Assert.Equal(2, popup.scrollList_Left.Count);
+			Assert.Equal(CVBox.GetListBoxReward(0).Count, popup.scrollList_Reward.Count);
+
+			Assert.True(run.Tap("Popup_PurchaseBox.Click_ScrollListItem", "1"));
+			Assert.Equal(2, popup.scrollList_Left.Count);
+			Assert.Equal(Localization.instance.Get("BoxName1"), popup.UT_BoxName.Text, ignoreCase: true);
+			int priceGold = 0, priceCash = 0;
+			PriceData.SetPriceOfPurchaseBox(1, 0, ref priceGold, ref priceCash);
+			Assert.Equal((priceGold > 0 ? priceGold : priceCash).ToString("N0"), popup.UIPrice_One.Text);
+			PriceData.SetPriceOfPurchaseBox(1, 1, ref priceGold, ref priceCash);
+			Assert.NotEqual(popup.UIPrice_One.Text, popup.UIPrice_Ten.Text);
+			Assert.Equal(CVBox.GetListBoxReward(1).Count, popup.scrollList_Reward.Count);
+		}
+		NoException(log);
+	}
+
+	[Fact]
+	public void TheHallOfFameListsEachEpisodeWithItsOwnLock()
+	{
+		StringWriter log = Log();
+		using (GameRun run = Lobby(0, () => GameData.user.NextEpisode.set(1)))
+		{
+			run.Tap("Mng_PopupInLobby.Show_PopupRankEpisode", "0");
+			Popup_RankEpisode popup = Shown<Popup_RankEpisode>();
+			Assert.NotNull(popup);
+			LIC_RankEpisode first = popup.scrollList_Episode.GetItem(0).gameObject.GetComponent<LIC_RankEpisode>();
+			LIC_RankEpisode second = popup.scrollList_Episode.GetItem(1).gameObject.GetComponent<LIC_RankEpisode>();
+			Assert.False(first.PS_Locked.activeSelf);
+			Assert.True(second.PS_Locked.activeSelf);
+		}
+		NoException(log);
+	}
 }

@@ -380,6 +380,7 @@ public class LobbySocialTests
 			Assert.False(GameData.IsExistInGiftCode("OVER"));
 			run.Tap("Mng_PopupInLobby.Show_PopupPostBox");
 			Popup_PostBox postBox = GameRun.Find<Popup_PostBox>();
+			Assert.Equal(Localization.instance.Get("Popup_PostBox"), Mng_MainUI.instance.UT_PopupTitle.Text, ignoreCase: true);
 			Assert.Equal(2, postBox.scrollList.Count);
 			Gift[] gifts = GameData.GetGifts();
 			Assert.Equal(DateTime.Now.Date.AddDays(30).ToString("yyyyMMddHHmmss"), gifts[0].EndTime);
