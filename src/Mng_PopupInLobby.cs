@@ -38,6 +38,7 @@ public class Mng_PopupInLobby : MonoBehaviour
 	public	Popup_PurchaseBox		popupPurchaseBox;
 	public	Popup_EquipRunes		popupEquipRunes;
 	public	Popup_Runes				popupRunes;
+	public	Popup_ComposeRunes		popupComposeRunes;
 	public	Popup_Armors			popupArmors;
 	public	Popup_Bullets			popupBullets;
 	public	Popup_Achievement		popupAchievement;
@@ -358,6 +359,11 @@ public class Mng_PopupInLobby : MonoBehaviour
 	{
 		popupRunes.Init(runeCode);
 		popupRunes.ShowPopup(true);
+	}
+	public void Show_PopupComposeRunes()
+	{
+		popupComposeRunes.Reset();
+		popupComposeRunes.ShowPopup(true);
 	}
 
 	void Click_BtnBullet()

@@ -417,8 +417,8 @@ public class LobbyGearTests : IClassFixture<LobbyGearTests.Lobby>
 			GameData.equipstate.SetRuneCode(i, -1);
 		Give(500 - GameData.user.Gold.get(), 0);
 
-		// Nothing in this source opens the compose popup: the host shows it as the scene's button would.
-		run.Tap("Popup_ComposeRunes.ShowPopup", "1");
+		// The lobby's compose button.
+		run.Tap("Mng_PopupInLobby.Show_PopupComposeRunes");
 		Popup_ComposeRunes compose = GameRun.Find<Popup_ComposeRunes>();
 		Assert.True(compose.gameObject.activeInHierarchy);
 
