@@ -879,14 +879,15 @@ namespace Host
 				stageInfo.popupStageInfo = Blank<UI_StageInfo>(stageInfo, 1)[0];
 				stageInfo.popupStageInfo.Btn_Ready = Button(stageInfo.popupStageInfo, stageInfo.popupStageInfo, "Click_BtnPlay");
 			}
-			// The lobby's mission button opens the stage map, its compose button the compose popup; the ready popup's start
-			// button starts the match.
+			// The lobby's mission button opens the stage map, its compose and invite buttons their popups; the ready popup's
+			// start button starts the match.
 			Mng_Lobby lobby = Find<Mng_Lobby>(made);
 			Mng_PopupInLobby popups = Find<Mng_PopupInLobby>(made);
 			if (lobby != null && popups != null)
 			{
 				lobby.Btn_Mission = Button(lobby, popups, "Show_PopupStageMap");
 				Button(lobby, popups, "Show_PopupComposeRunes");
+				Button(lobby, popups, "Show_PopupInvite");
 			}
 			Popup_ReadyToPlay ready = Find<Popup_ReadyToPlay>(made);
 			if (ready != null)

@@ -599,8 +599,8 @@ public class Mng_PopupInLobby : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Sends an invite when logged in and the friend list is loaded. Otherwise it fetches friends,
-	/// or logs in first, so the invite needs another tap.
+	/// Opens the invite popup when logged in (it fetches the friends; its own button invites).
+	/// Otherwise it asks to log in first, so the popup needs another tap.
 	/// </summary>
 	public void Show_PopupInvite()
 	{
@@ -608,14 +608,7 @@ public class Mng_PopupInLobby : MonoBehaviour
 		{
 			if(Manager_Facebook.instance.IsLogIn())
 			{
-				if(Manager_Facebook.instance.OnInitGetFacebookFriend)
-				{
-					Manager_Facebook.instance.Invite();
-				}
-				else
-				{
-					Manager_Facebook.instance.GetFriends();
-				}
+				popupInvite.ShowPopup(true);
 			}
 			else
 			{

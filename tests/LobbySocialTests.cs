@@ -498,7 +498,7 @@ public class LobbySocialTests
 	}
 
 	[Fact]
-	public void J35_FacebookLoginRewardAndAnInvitedFriendWhoJoins()
+	public void J35_FacebookLoginRewardThenTheInvitePopupListsPendingAndJoinedFriends()
 	{
 		try
 		{
@@ -517,27 +517,33 @@ public class LobbySocialTests
 				Assert.Equal(FB.LocalUserId, lobby.ServerUser().GetProperty("Facebook").GetProperty("fb_ID").GetString());
 				CloseReward(run);
 
-				// Then the button fetches the friends, then opens the invite dialog; the player invites a friend.
-				FB.TestInvitees.Add("friend-1");
+				// Logged in, the button opens the invite popup, which fetches the friends; its own button invites two.
+				FB.TestInvitees.AddRange(new[] { "friend-1", "friend-2" });
 				run.Tap("Mng_PopupInLobby.Show_PopupInvite");
+				Popup_Invite invite = GameRun.Find<Popup_Invite>();
+				Assert.True(invite.gameObject.activeInHierarchy);
 				Assert.True(Manager_Facebook.instance.OnInitGetFacebookFriend);
-				run.Tap("Mng_PopupInLobby.Show_PopupInvite");
-				Assert.Equal("friend-1", Assert.Single(GameData.invitefriend.listInviteInfo).ID);
+				run.Tap("Popup_Invite.Click_BtnInvite");
+				Assert.Equal(new[] { "friend-1", "friend-2" }, GameData.invitefriend.listInviteInfo.Select(i => i.ID));
 				Assert.Equal("friend-1", ((Hashtable)((ArrayList)((Hashtable)SavedGame.Decoded()["IF"])["I"])[0])["I"]);
+				Assert.Equal(2, invite.scrollList.Count);
 
-				// The friend joined. The next start logs in again (no second reward) and finds the friend: the invite is done.
+				// friend-1 joined. The next start logs in again (no second reward); the popup lists friend-2 waiting, then
+				// friend-1 done.
 				FB.TestFriends.Add("friend-1");
 				lobby.Start();
 				run = lobby.Run;
-				cash = GameData.user.Cash.get();
 				Assert.False(Manager_Facebook.instance.IsLogIn());
 				run.Tap("Mng_PopupInLobby.Show_PopupInvite");
 				AssertText("QLoginFacebook", GameRun.Find<MessageBox_OKCancel>().UT_Message.Text);
 				run.Tap("MessageBox_OKCancel.Click_BtnOK");
 				run.Frames(2);
-				Assert.Equal(cash, GameData.user.Cash.get());
+				Assert.Equal(1, SavedGame.Value("U", "RLF"));
 				run.Tap("Mng_PopupInLobby.Show_PopupInvite");
-				Assert.Empty(GameData.invitefriend.listInviteInfo);
+				invite = GameRun.Find<Popup_Invite>();
+				Assert.Equal(new[] { "friend-2", "friend-1" }, Enumerable.Range(0, invite.scrollList.Count)
+					.Select(i => ((Component)invite.scrollList.GetItem(i)).GetComponent<LIC_Friends>().FBID));
+				Assert.Equal("friend-2", Assert.Single(GameData.invitefriend.listInviteInfo).ID);
 				Assert.Equal("friend-1", Assert.Single(GameData.invitefriend.listComplete));
 				Assert.Equal("friend-1", ((ArrayList)((Hashtable)SavedGame.Decoded()["IF"])["C"])[0]);
 			}
