@@ -483,6 +483,23 @@ public class Manager_Facebook : MonoBehaviour
 					}
 				}
 
+				// Each friend who joined pays the base reward, and each tier whose goal the completed
+				// count has just reached pays its gift.
+				if(RewardValue > 0)
+				{
+					GameData.GetReward(GiftType.Cash, CVInvite.FacebookInviteDefault * RewardValue, true);
+					int CompleteCount = GameData.invitefriend.listComplete.Count;
+					for(int i=0; CVInvite.GetInviteRewardSet(i).Goal.get() > 0; i++)
+					{
+						InviteRewardSet TmpInviteRewardSet = CVInvite.GetInviteRewardSet(i);
+						int Goal = TmpInviteRewardSet.Goal.get();
+						if(CompleteCount >= Goal && CompleteCount - RewardValue < Goal)
+						{
+							GameData.GetReward(TmpInviteRewardSet.GetGiftType(), TmpInviteRewardSet.giftValue.get(), true);
+						}
+					}
+				}
+
 				if(IsReward)
 				{
 					GameData.SaveGameData();

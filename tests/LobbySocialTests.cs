@@ -556,6 +556,47 @@ public class LobbySocialTests
 	}
 
 	[Fact]
+	public void J35_AFriendWhoJoinsPaysCashAndTheFirstTierPaysOnce()
+	{
+		try
+		{
+			// Logged in to Facebook before (its reward taken), two invites wait; friend-1 has joined.
+			using (Lobby lobby = new Lobby(() =>
+			{
+				GameData.user.RewardLoginFacebook.set(1);
+				GameData.invitefriend.Add(false, "friend-1");
+				GameData.invitefriend.Add(false, "friend-2");
+			}))
+			{
+				GameRun run = lobby.Run;
+				FB.TestFriends.Add("friend-1");
+				run.Tap("Mng_PopupInLobby.Show_PopupInvite");
+				run.Tap("MessageBox_OKCancel.Click_BtnOK");
+				run.Frames(2);
+				int cash = GameData.user.Cash.get();
+
+				// The popup finds friend-1: 5 cash for the friend and 4 for the first tier (1 friend).
+				run.Tap("Mng_PopupInLobby.Show_PopupInvite");
+				Assert.Equal(cash + CVInvite.FacebookInviteDefault + 4, GameData.user.Cash.get());
+				Assert.Equal(cash + 9, SavedGame.Value("U", "CS"));
+				CloseReward(run);
+				CloseReward(run);
+
+				// friend-2 joins too: 5 cash, and the first tier is not paid again.
+				FB.TestFriends.Add("friend-2");
+				run.Tap("Mng_PopupInLobby.HidePopup");
+				run.Tap("Mng_PopupInLobby.Show_PopupInvite");
+				Assert.Equal(2, GameData.invitefriend.listComplete.Count);
+				Assert.Equal(cash + 14, GameData.user.Cash.get());
+			}
+		}
+		finally
+		{
+			FB.TestFriends.Clear();
+		}
+	}
+
+	[Fact]
 	public void J36_TheSaveUploadedToTheServerComesBackThroughLoadUserData()
 	{
 		using (Lobby lobby = new Lobby(() => GameData.user.FreeGoldTime.set(DateTime.Now.AddHours(-7).ToString("yyyyMMddHHmmss"))))
