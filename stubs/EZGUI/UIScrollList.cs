@@ -272,7 +272,7 @@ public class UIScrollList : MonoBehaviour
 		}
 	}
 
-	// An item's size along the list: the widest (or tallest) sprite in it.
+	// An item's size along the list: the widest (or tallest) sprite or control collider in it.
 	private float ExtentOf(IUIListObject item)
 	{
 		if (IsNull(item))
@@ -282,6 +282,13 @@ public class UIScrollList : MonoBehaviour
 		for (int i = 0; i < sprites.Length; ++i)
 		{
 			float e = orientation == ORIENTATION.HORIZONTAL ? sprites[i].width : sprites[i].height;
+			if (e > extent)
+				extent = e;
+		}
+		BoxCollider[] boxes = item.gameObject.GetComponentsInChildren<BoxCollider>(true);
+		for (int i = 0; i < boxes.Length; ++i)
+		{
+			float e = orientation == ORIENTATION.HORIZONTAL ? boxes[i].size.x : boxes[i].size.y;
 			if (e > extent)
 				extent = e;
 		}

@@ -51,7 +51,7 @@ namespace UnityEngine
 			SceneManager.Load(sceneName, LoadSceneMode.Single);
 		}
 
-		// One frame: pending scene loads, Start, FixedUpdate (at fixedDeltaTime steps), Update, Invoke, coroutines, LateUpdate,
+		// One frame: pending scene loads, Start, FixedUpdate and OnTriggerEnter (at fixedDeltaTime steps), Update, Invoke, coroutines, LateUpdate,
 		// OnGUI, destroys, end-of-frame yields.
 		public static void Frame()
 		{

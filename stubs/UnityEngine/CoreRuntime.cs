@@ -473,6 +473,7 @@ namespace UnityEngine
 				{
 					RunStarts();
 					RunPhase("FixedUpdate");
+					Physics.SendTriggerEnters();
 					EngineCoroutines.ResumeAfterFixedUpdate();
 				}
 				finally

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Collider, BoxCollider, SphereCollider and CapsuleCollider: shapes placed by their transform, answering ray and sphere queries for Physics (no simulation).
+// Stand-in for Unity's UnityEngine.Collider, BoxCollider, SphereCollider and CapsuleCollider: shapes placed by their transform, answering ray and sphere queries and their world bounds for Physics (no simulation).
 using System;
 
 namespace UnityEngine
@@ -33,6 +33,28 @@ namespace UnityEngine
 		internal virtual bool OverlapsSphere(Vector3 center, float radius)
 		{
 			return false;
+		}
+
+		// The shape's world axis-aligned bounds; false for a shape without one.
+		internal virtual bool WorldBounds(out Vector3 min, out Vector3 max)
+		{
+			min = max = Vector3.zero;
+			return false;
+		}
+
+		// The rigidbody on the collider's object or on the nearest of its parents, as Unity attaches it.
+		internal Rigidbody AttachedRigidbody
+		{
+			get
+			{
+				for (Transform t = transform; t != null; t = t.parent)
+				{
+					Rigidbody body = t.GetComponent<Rigidbody>();
+					if (body != null)
+						return body;
+				}
+				return null;
+			}
 		}
 
 		// World placement of a local point and the world lengths of the local unit axes.
@@ -178,6 +200,20 @@ namespace UnityEngine
 			return true;
 		}
 
+		internal override bool WorldBounds(out Vector3 min, out Vector3 max)
+		{
+			Vector3 c;
+			Vector3[] axes = new Vector3[3];
+			float[] ext = new float[3];
+			GetWorldBox(out c, axes, ext);
+			Vector3 half = Vector3.zero;
+			for (int i = 0; i < 3; i++)
+				half += new Vector3(Math.Abs(axes[i].x), Math.Abs(axes[i].y), Math.Abs(axes[i].z)) * ext[i];
+			min = c - half;
+			max = c + half;
+			return true;
+		}
+
 		internal override bool OverlapsSphere(Vector3 center, float radius)
 		{
 			Vector3 c;
@@ -235,6 +271,16 @@ namespace UnityEngine
 			float r;
 			GetWorldSphere(out c, out r);
 			return (center - c).sqrMagnitude <= (r + radius) * (r + radius);
+		}
+
+		internal override bool WorldBounds(out Vector3 min, out Vector3 max)
+		{
+			Vector3 c;
+			float r;
+			GetWorldSphere(out c, out r);
+			min = c - Vector3.one * r;
+			max = c + Vector3.one * r;
+			return true;
 		}
 	}
 
@@ -365,6 +411,16 @@ namespace UnityEngine
 			float r;
 			GetWorldCapsule(out a, out b, out r);
 			return (ClosestOnSegment(a, b, center) - center).sqrMagnitude <= (r + radius) * (r + radius);
+		}
+
+		internal override bool WorldBounds(out Vector3 min, out Vector3 max)
+		{
+			Vector3 a, b;
+			float r;
+			GetWorldCapsule(out a, out b, out r);
+			min = new Vector3(Math.Min(a.x, b.x), Math.Min(a.y, b.y), Math.Min(a.z, b.z)) - Vector3.one * r;
+			max = new Vector3(Math.Max(a.x, b.x), Math.Max(a.y, b.y), Math.Max(a.z, b.z)) + Vector3.one * r;
+			return true;
 		}
 	}
 }

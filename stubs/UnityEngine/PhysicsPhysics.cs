@@ -1,4 +1,5 @@
-// Stand-in for Unity's UnityEngine.Physics: Raycast, RaycastAll and CheckSphere answered from the placed colliders of active objects (no simulation).
+// Stand-in for Unity's UnityEngine.Physics: Raycast, RaycastAll and CheckSphere answered from the placed colliders of active objects, and
+// OnTriggerEnter sent when a trigger starts to overlap another collider (bounds of the placed colliders; no simulation).
 using System;
 using System.Collections.Generic;
 
@@ -85,6 +86,56 @@ namespace UnityEngine
 				}
 			}
 			return hits;
+		}
+
+		// The trigger pairs overlapping at the last physics step.
+		private static HashSet<KeyValuePair<Collider, Collider>> overlapping = new HashSet<KeyValuePair<Collider, Collider>>();
+
+		// After each FixedUpdate: OnTriggerEnter, once, to the scripts of both objects (and of their rigidbodies' objects) of
+		// a trigger and a collider whose world bounds start to overlap, when one of the two has a rigidbody and not the same.
+		internal static void SendTriggerEnters()
+		{
+			List<Collider> all = new List<Collider>(ActiveColliders(AllLayers));
+			HashSet<KeyValuePair<Collider, Collider>> now = new HashSet<KeyValuePair<Collider, Collider>>();
+			List<KeyValuePair<Collider, Collider>> entered = new List<KeyValuePair<Collider, Collider>>();
+			foreach (Collider trigger in all)
+			{
+				Vector3 tMin, tMax;
+				if (!trigger.isTrigger || !trigger.WorldBounds(out tMin, out tMax))
+					continue;
+				Rigidbody tBody = trigger.AttachedRigidbody;
+				foreach (Collider other in all)
+				{
+					Vector3 oMin, oMax;
+					if (other == trigger || (other.isTrigger && other.GetInstanceID() < trigger.GetInstanceID()) || !other.WorldBounds(out oMin, out oMax))
+						continue;
+					Rigidbody oBody = other.AttachedRigidbody;
+					if ((tBody == null && oBody == null) || tBody == oBody)
+						continue;
+					if (tMin.x > oMax.x || oMin.x > tMax.x || tMin.y > oMax.y || oMin.y > tMax.y || tMin.z > oMax.z || oMin.z > tMax.z)
+						continue;
+					KeyValuePair<Collider, Collider> pair = new KeyValuePair<Collider, Collider>(trigger, other);
+					now.Add(pair);
+					if (!overlapping.Contains(pair))
+						entered.Add(pair);
+				}
+			}
+			overlapping = now;
+			foreach (KeyValuePair<Collider, Collider> pair in entered)
+			{
+				SendTriggerEnter(pair.Key, pair.Value);
+				SendTriggerEnter(pair.Value, pair.Key);
+			}
+		}
+
+		private static void SendTriggerEnter(Collider to, Collider other)
+		{
+			if (to == null || other == null)
+				return;
+			Rigidbody body = to.AttachedRigidbody;
+			EngineMessages.Send(to.gameObject, "OnTriggerEnter", other, true, SendMessageOptions.DontRequireReceiver);
+			if (body != null && body.gameObject != to.gameObject)
+				EngineMessages.Send(body.gameObject, "OnTriggerEnter", other, true, SendMessageOptions.DontRequireReceiver);
 		}
 
 		private static IEnumerable<Collider> ActiveColliders(int layerMask)
