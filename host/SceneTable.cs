@@ -327,6 +327,8 @@ namespace Host
 			{
 				leagueStageMap.scrollList = List(leagueStageMap, "Click_ScrollListItem");
 				leagueStageMap.Prefab_LIC_LeagueStageMap = Row<LIC_LeagueStageMap>(leagueStageMap);
+				leagueStageMap.Prefab_LIC_LeagueStageMap.Btn_BG = RowButton(leagueStageMap.Prefab_LIC_LeagueStageMap, 150f, null).gameObject;
+				leagueStageMap.SLCP = Sensor<ScrollListCollider_LeagueStageMap>(leagueStageMap.scrollList);
 			}
 			Popup_Flags flags = Find<Popup_Flags>(made);
 			if (flags != null)
@@ -791,6 +793,9 @@ namespace Host
 				upgrade.UT_AbilitiesOption = Own<UnityText>(upgrade, 3);
 				upgrade.abilitiesSlots = Own<WeaponUpgradeSlot>(upgrade, 3);
 				upgrade.Prefab_WeaponUpgradeSlot = Row<WeaponUpgradeSlot>(upgrade);
+				upgrade.scrollList = List(upgrade, null);
+				upgrade.Prefab_WeaponUpgradeSlot.Btn_BG = RowButton(upgrade.Prefab_WeaponUpgradeSlot, 100f, "Click_BtnBG");
+				upgrade.SLCP = Sensor<ScrollListCollider_WeaponUpgrade>(upgrade.scrollList);
 			}
 			Popup_WeaponUpgradeSpecial special = Find<Popup_WeaponUpgradeSpecial>(made);
 			if (special != null)
@@ -868,12 +873,16 @@ namespace Host
 			{
 				stageMap.scrollList = List(stageMap, "Click_ScrollListItem");
 				stageMap.Prefab_LIC_StageMap = Row<LIC_StageMap>(stageMap);
+				stageMap.Prefab_LIC_StageMap.Btn_BG = RowButton(stageMap.Prefab_LIC_StageMap, 150f, null).gameObject;
+				stageMap.SLCP = Sensor<ScrollListCollider_StageMap>(stageMap.scrollList);
 			}
 			Popup_StageInfo stageInfo = Find<Popup_StageInfo>(made);
 			if (stageInfo != null)
 			{
 				stageInfo.scrollList = List(stageInfo, null);
 				stageInfo.Prefab_LIC_StageButton = Row<UI_StageButton>(stageInfo);
+				stageInfo.Prefab_LIC_StageButton.Btn_Stage = RowButton(stageInfo.Prefab_LIC_StageButton, 150f, "Click_BtnSensor");
+				stageInfo.SLCP = Sensor<ScrollListCollider_StageList>(stageInfo.scrollList);
 				// The badge of another player shown on the stage, a button of its own.
 				stageInfo.Prefab_LIC_StageButton.UI_UserInfo = Button(stageInfo.Prefab_LIC_StageButton, stageInfo.Prefab_LIC_StageButton, "Click_BtnUser").gameObject;
 				// The stage's panel, whose ready button plays the stage.
@@ -942,6 +951,9 @@ namespace Host
 			{
 				achievement.scrollList_Right = List(achievement, null);
 				achievement.Prefab_LIC_AchievementText = Row<LIC_AchievementText>(achievement);
+				achievement.Prefab_LIC_AchievementText.Btn_BG = RowButton(achievement.Prefab_LIC_AchievementText, 60f, "Click_BtnBG").gameObject;
+				achievement.scrollList_Right.orientation = UIScrollList.ORIENTATION.VERTICAL;
+				achievement.SLCP = Sensor<ScrollListCollider_Achievement>(achievement.scrollList_Right);
 			}
 			Popup_Invite invite = Find<Popup_Invite>(made);
 			if (invite != null)
@@ -978,6 +990,32 @@ namespace Host
 			Own<UIButton>(row, 1);
 			row.gameObject.SetActive(false);
 			return row;
+		}
+
+		// A list row's button (the row prefab's own, which the code names by the row's index), calling the row's handler when
+		// one is given, with its collider as EZ GUI sizes it: the row's size, which spaces the rows along the list.
+		private static UIButton RowButton(Component row, float size, string handler)
+		{
+			UIButton button = row.transform.GetChild(0).GetComponent<UIButton>();
+			button.gameObject.AddComponent<BoxCollider>().size = new Vector3(size, size, 1f);
+			if (handler != null)
+			{
+				button.scriptWithMethodToInvoke = (MonoBehaviour)row;
+				button.methodToInvoke = handler;
+			}
+			return button;
+		}
+
+		// A list's centre sensor (the popup's SLCP): the script that selects the row it meets, on a small trigger at the
+		// list's centre with a kinematic body, so it meets the rows' colliders as they pass.
+		private static T Sensor<T>(UIScrollList list) where T : ScrollListCollider_Parent
+		{
+			T sensor = Own<T>(list, 1)[0];
+			BoxCollider box = sensor.gameObject.AddComponent<BoxCollider>();
+			box.isTrigger = true;
+			box.size = new Vector3(10f, 10f, 10f);
+			sensor.gameObject.AddComponent<Rigidbody>().isKinematic = true;
+			return sensor;
 		}
 
 		// Rune slots, each with a sensor button of its own.

@@ -336,9 +336,8 @@ public class LobbySocialTests
 			Popup_Achievement achievement = GameRun.Find<Popup_Achievement>();
 			Assert.True(achievement.gameObject.activeInHierarchy);
 			Assert.Equal(Manager_Achievement.GetListAchievementInfos().Count, achievement.listLIC_AchievementText.Count);
-			// The list scrolls to the claimable achievement; its collider selects it (the stand-in has no trigger physics,
-			// so the selection is called as the collider does).
-			run.Tap("Popup_Achievement.RenewSelectedAchievement", ((int)AchievementType.DailyReward).ToString());
+			// The list scrolls to the claimable achievement; the list's centre sensor selects it, which enables the claim.
+			GameRun.Check(run.RunUntil(() => achievement.Btn_GetReward.controlState == UIButton.CONTROL_STATE.NORMAL, 60), "the claimable achievement selected");
 			int cash = GameData.user.Cash.get();
 			run.Tap("Popup_Achievement.GetReward");
 			Assert.Equal(cash + 1, GameData.user.Cash.get());

@@ -44,12 +44,19 @@ public class PlayModesTests
 		run.Frames(5);
 	}
 
-	// The lobby's mission button, episode 0 on the stage map, and the downloads the stage info asks for.
+	// The lobby's mission button, episode 0 on the stage map (a first tap brings it to the centre when the map opens on a
+	// later episode; a tap on the centred one opens it), and the downloads the stage info asks for.
 	static Popup_StageInfo OpenStageInfo(GameRun run)
 	{
 		run.Tap("Mng_PopupInLobby.Show_PopupStageMap");
 		run.Frames(10);
-		GameRun.Check(GameRun.TapListItem(GameRun.Find<Popup_StageMap>().scrollList, 0), "episode 0 on the stage map");
+		Popup_StageMap map = GameRun.Find<Popup_StageMap>();
+		if (map.SelectedIndex.get() != 0)
+		{
+			GameRun.TapListItem(map.scrollList, 0);
+			GameRun.Check(run.RunUntil(() => map.SelectedIndex.get() == 0, 60), "episode 0 in the centre");
+		}
+		GameRun.Check(GameRun.TapListItem(map.scrollList, 0), "episode 0 on the stage map");
 		run.Frames(10);
 		Popup_StageInfo stageInfo = GameRun.Find<Popup_StageInfo>();
 		DownloadAll(run, stageInfo);
@@ -550,6 +557,74 @@ public class PlayModesTests
 				run.Frames(5);
 				Assert.Equal(0, equip.SelectedWeaponSlotIndex.get());
 				Assert.True(GameRun.Active<Popup_Weapons>());
+			}
+		}
+		finally
+		{
+			File.Delete(prefs);
+		}
+	}
+
+	// Issue #16: the stage list's centre sensor selects the stage a tap scrolls to; a stage not reached shows the locked
+	// view, whose play button scrolls back to the next stage.
+	[Fact]
+	public void StageIsChosenFromTheStageListThroughItsSensor()
+	{
+		string prefs = Save(0, 2);
+		try
+		{
+			using (GameRun run = new GameRun(prefs))
+			{
+				ToLobby(run);
+				Popup_StageInfo stageInfo = OpenStageInfo(run);
+				Assert.Equal(2, stageInfo.CurrentStageIndex.get());
+
+				Assert.True(GameRun.TapListItem(stageInfo.scrollList, 1));
+				GameRun.Check(run.RunUntil(() => stageInfo.CurrentStageIndex.get() == 1, 60), "stage 1-2 selected");
+				DownloadAll(run, stageInfo);
+				Assert.True(run.Tap("UI_StageInfo.Click_BtnPlay"));
+				GameRun.Check(run.RunUntil(() => GameRun.Active<Popup_ReadyToPlay>(), 60), "the ready popup of stage 1-2");
+				Assert.Equal(1, Mng_Scenes.instance.playData.SelectedSummeryStage.Stage);
+				run.Tap("Mng_PopupInLobby.HidePopup");
+				run.Frames(5);
+
+				Assert.True(GameRun.TapListItem(stageInfo.scrollList, 4));
+				GameRun.Check(run.RunUntil(() => stageInfo.CurrentStageIndex.get() == 4, 60), "stage 1-5 selected");
+				Assert.True(stageInfo.popupStageInfo.UI_Hide.activeSelf);
+				Assert.True(run.Tap("UI_StageInfo.Click_BtnPlay"));
+				GameRun.Check(run.RunUntil(() => stageInfo.CurrentStageIndex.get() == 2, 60), "back to stage 1-3");
+				Assert.False(GameRun.Active<Popup_ReadyToPlay>());
+			}
+		}
+		finally
+		{
+			File.Delete(prefs);
+		}
+	}
+
+	// Issue #16: the league's stage list selects the stage a tap scrolls to through its sensor; its fee is then asked.
+	[Fact]
+	public void LeagueStageIsChosenThroughItsSensor()
+	{
+		string prefs = Save(0, 12, () => { FlagChosen(); GameData.user.LeaguePoint.set(50); });
+		try
+		{
+			using (GameRun run = new GameRun(prefs))
+			{
+				ToLobby(run);
+				run.Tap("Mng_PopupInLobby.Show_PopupLeaderBoard", "0");
+				run.Frames(10);
+				run.Tap("Popup_LeagueLobby.Click_BtnReady");
+				run.Frames(10);
+				Popup_LeagueStageMap map = GameRun.Find<Popup_LeagueStageMap>();
+				Assert.Equal(0, map.SelectedIndex.get());
+
+				Assert.True(GameRun.TapListItem(map.scrollList, 1));
+				GameRun.Check(run.RunUntil(() => map.SelectedIndex.get() == 1, 60), "league stage 2 selected");
+				run.Tap("Popup_LeagueStageMap.Click_BtnReady");
+				run.Frames(5);
+				Assert.Equal(Localization.instance.Get("NotEnoughLeaguePoint"), GameRun.Find<MessageBox_OKCancel>().UT_Message.Text, true);
+				Assert.False(GameRun.Active<Popup_ReadyToPlay>());
 			}
 		}
 		finally
