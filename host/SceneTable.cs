@@ -253,6 +253,16 @@ namespace Host
 					controller.UT_ItemCount = Blank<UnityText>(controller, 3);
 					controller.Btn_Items = Blank<UIButton>(controller, 3);
 					controller.Tf_CameraMain = controller.CameraMain.transform;
+					// The trigger over the enemies' fight zone ahead (tag "EnemyTag", not hit by shots): a soldier entering it
+					// shows its marker, and a boss its close-up.
+					controller.EnemyTagCollider = Own<Transform>(controller, 1)[0].gameObject;
+					controller.EnemyTagCollider.name = "EnemyTagCollider";
+					controller.EnemyTagCollider.tag = "EnemyTag";
+					controller.EnemyTagCollider.layer = 2;
+					controller.EnemyTagCollider.transform.localPosition = new Vector3(0f, 0f, EnemyDistance);
+					BoxCollider zone = controller.EnemyTagCollider.AddComponent<BoxCollider>();
+					zone.isTrigger = true;
+					zone.size = new Vector3(30f, 20f, 30f);
 				}
 				ArrangePlayControls(made);
 			}
@@ -726,10 +736,13 @@ namespace Host
 			return go.transform;
 		}
 
-		// A soldier's own transform, which its code reads its position from.
+		// A soldier's own transform, which its code reads its position from, and its body (through which its hit colliders meet
+		// triggers).
 		private static void Soldier(AIBase soldier)
 		{
 			soldier.TfMy = soldier.transform;
+			soldier.rigidBody = soldier.gameObject.AddComponent<Rigidbody>();
+			soldier.rigidBody.isKinematic = true;
 		}
 
 		// The player's final bullet, which the camera follows to its target: the bullet under its parent (which flies), its

@@ -137,6 +137,8 @@ public class LobbyGearTests : IClassFixture<LobbyGearTests.Lobby>
 		Assert.Equal(string.Empty, weapon.EndTimePoint.get());
 		Assert.Equal(5000 - instantCost, GameData.user.Gold.get());
 		run.Frames(60);
+		// The list scrolls to the next level, and its centre sensor selects that row.
+		Assert.Equal(5, popup.SelectedSlotIndex.get());
 
 		// Level 5 -> 6 takes two minutes: the gold is paid and the end time set.
 		run.Tap("Popup_WeaponUpgrade.Click_BtnUpgrade");
@@ -147,6 +149,7 @@ public class LobbyGearTests : IClassFixture<LobbyGearTests.Lobby>
 		Assert.InRange((end - GameServerManager.GetCurrentServerTime()).TotalSeconds, 100, 121);
 		Assert.Equal(weapon.EndTimePoint.get(), WeaponSaved(0)["E"]);
 		Assert.Contains("\"key\":\"Log_Upgrade_Weapon_Level\"", ServerLog());
+		Assert.True(popup.UI_PurchaseTime.activeSelf);
 
 		// Finishing now costs 2 cash a minute left.
 		run.Tap("Popup_WeaponUpgrade.Click_BtnPurchaseTime");

@@ -49,9 +49,9 @@ namespace UnityEngine
 			{
 				for (Transform t = transform; t != null; t = t.parent)
 				{
-					Rigidbody body = t.GetComponent<Rigidbody>();
-					if (body != null)
-						return body;
+					Rigidbody[] bodies = t.gameObject.GetComponents<Rigidbody>();
+					if (bodies.Length > 0)
+						return bodies[0];
 				}
 				return null;
 			}
