@@ -272,6 +272,16 @@ namespace Host
 					// The user's player is the first of the players.
 					if (players != null)
 						controller.myPlayer = players.players[0];
+					// The trigger over the enemies' fight zone ahead (tag "EnemyTag", not hit by shots): a soldier entering it
+					// shows its marker, and a boss its close-up.
+					controller.EnemyTagCollider = Own<Transform>(controller, 1)[0].gameObject;
+					controller.EnemyTagCollider.name = "EnemyTagCollider";
+					controller.EnemyTagCollider.tag = "EnemyTag";
+					controller.EnemyTagCollider.layer = 2;
+					controller.EnemyTagCollider.transform.localPosition = new Vector3(0f, 0f, EnemyDistance);
+					BoxCollider zone = controller.EnemyTagCollider.AddComponent<BoxCollider>();
+					zone.isTrigger = true;
+					zone.size = new Vector3(30f, 20f, 30f);
 				}
 				ArrangePlayControls(made);
 			}
@@ -346,7 +356,8 @@ namespace Host
 			if (leagueStageMap != null)
 			{
 				leagueStageMap.scrollList = List(leagueStageMap, "Click_ScrollListItem");
-				leagueStageMap.Prefab_LIC_LeagueStageMap = Row<LIC_LeagueStageMap>(leagueStageMap);
+				leagueStageMap.Prefab_LIC_LeagueStageMap = Row<LIC_LeagueStageMap>(leagueStageMap, row => row.Btn_BG = RowButton(row, 150f, null).gameObject);
+				leagueStageMap.SLCP = Sensor<ScrollListCollider_LeagueStageMap>(leagueStageMap.scrollList);
 			}
 			Popup_Flags flags = Find<Popup_Flags>(made);
 			if (flags != null)
@@ -759,10 +770,13 @@ namespace Host
 			return go.transform;
 		}
 
-		// A soldier's own transform, which its code reads its position from.
+		// A soldier's own transform, which its code reads its position from, and its body (through which its hit colliders meet
+		// triggers).
 		private static void Soldier(AIBase soldier)
 		{
 			soldier.TfMy = soldier.transform;
+			soldier.rigidBody = soldier.gameObject.AddComponent<Rigidbody>();
+			soldier.rigidBody.isKinematic = true;
 		}
 
 		// The player's final bullet, which the camera follows to its target: the bullet under its parent (which flies), its
@@ -825,7 +839,9 @@ namespace Host
 				upgrade.UT_AbilitiesValue = Own<UnityText>(upgrade, 3);
 				upgrade.UT_AbilitiesOption = Own<UnityText>(upgrade, 3);
 				upgrade.abilitiesSlots = Own<WeaponUpgradeSlot>(upgrade, 3);
-				upgrade.Prefab_WeaponUpgradeSlot = Row<WeaponUpgradeSlot>(upgrade);
+				upgrade.Prefab_WeaponUpgradeSlot = Row<WeaponUpgradeSlot>(upgrade, row => row.Btn_BG = RowButton(row, 100f, "Click_BtnBG"));
+				upgrade.scrollList = List(upgrade, null);
+				upgrade.SLCP = Sensor<ScrollListCollider_WeaponUpgrade>(upgrade.scrollList);
 			}
 			Popup_WeaponUpgradeSpecial special = Find<Popup_WeaponUpgradeSpecial>(made);
 			if (special != null)
@@ -902,14 +918,16 @@ namespace Host
 			if (stageMap != null)
 			{
 				stageMap.scrollList = List(stageMap, "Click_ScrollListItem");
-				stageMap.Prefab_LIC_StageMap = Row<LIC_StageMap>(stageMap);
+				stageMap.Prefab_LIC_StageMap = Row<LIC_StageMap>(stageMap, row => row.Btn_BG = RowButton(row, 150f, null).gameObject);
+				stageMap.SLCP = Sensor<ScrollListCollider_StageMap>(stageMap.scrollList);
 			}
 			Popup_StageInfo stageInfo = Find<Popup_StageInfo>(made);
 			if (stageInfo != null)
 			{
 				stageInfo.scrollList = List(stageInfo, null);
 				// Each stage's row holds its stage button, which reports a tap to the row.
-				stageInfo.Prefab_LIC_StageButton = Row<UI_StageButton>(stageInfo, row => row.Btn_Stage = Button(row, row, "Click_BtnSensor"));
+				stageInfo.Prefab_LIC_StageButton = Row<UI_StageButton>(stageInfo, row => row.Btn_Stage = RowButton(row, 150f, "Click_BtnSensor"));
+				stageInfo.SLCP = Sensor<ScrollListCollider_StageList>(stageInfo.scrollList);
 				// The playable and locked views; in the locked one, a locked episode's four conditions, each with its check
 				// mark and value.
 				stageInfo.UI_CanPlay = Objects(stageInfo, 1);
@@ -995,7 +1013,9 @@ namespace Host
 			{
 				achievement.Btn_GetReward = Button(achievement, achievement, "GetReward");
 				achievement.scrollList_Right = List(achievement, null);
-				achievement.Prefab_LIC_AchievementText = Row<LIC_AchievementText>(achievement);
+				achievement.Prefab_LIC_AchievementText = Row<LIC_AchievementText>(achievement, row => row.Btn_BG = RowButton(row, 60f, "Click_BtnBG").gameObject);
+				achievement.scrollList_Right.orientation = UIScrollList.ORIENTATION.VERTICAL;
+				achievement.SLCP = Sensor<ScrollListCollider_Achievement>(achievement.scrollList_Right);
 			}
 			Popup_Invite invite = Find<Popup_Invite>(made);
 			if (invite != null)
@@ -1088,6 +1108,32 @@ namespace Host
 			for (int i = 0; i < 6; i++)
 				list.sceneItems[i] = Item<T>(list).gameObject;
 			return list;
+		}
+
+		// A list row's button (the row prefab's own, which the code names by the row's index), calling the row's handler when
+		// one is given, with its collider as EZ GUI sizes it: the row's size, which spaces the rows along the list.
+		private static UIButton RowButton(Component row, float size, string handler)
+		{
+			UIButton button = Own<UIButton>(row, 1)[0];
+			button.gameObject.AddComponent<BoxCollider>().size = new Vector3(size, size, 1f);
+			if (handler != null)
+			{
+				button.scriptWithMethodToInvoke = (MonoBehaviour)row;
+				button.methodToInvoke = handler;
+			}
+			return button;
+		}
+
+		// A list's centre sensor (the popup's SLCP): the script that selects the row it meets, on a small trigger at the
+		// list's centre with a kinematic body, so it meets the rows' colliders as they pass.
+		private static T Sensor<T>(UIScrollList list) where T : ScrollListCollider_Parent
+		{
+			T sensor = Own<T>(list, 1)[0];
+			BoxCollider box = sensor.gameObject.AddComponent<BoxCollider>();
+			box.isTrigger = true;
+			box.size = new Vector3(10f, 10f, 10f);
+			sensor.gameObject.AddComponent<Rigidbody>().isKinematic = true;
+			return sensor;
 		}
 
 		// Rune slots, each with a sensor button of its own.
