@@ -19,7 +19,10 @@ public class GameManagerTests
 		Mng_Scenes.instance.playData.EpisodeIndex.set(ep);
 		Mng_Scenes.instance.playData.StageIndex.set(st);
 		// What the first scene and the ready popup leave for the match: the server's manager and the player's data.
-		new GameObject("GameServerManager").AddComponent<GameServerManager>();
+		GameObject server = new GameObject("GameServerManager");
+		server.SetActive(false);
+		EngineLoop.Wire(server.AddComponent<GameServerManager>());
+		server.SetActive(true);
 		Mng_Scenes.instance.playData.MyUserPlayData = GameData.GetMyUserPlayData(PlayType.Mission);
 		GameObject go = new GameObject("GameManager");
 		GameManager gm = go.AddComponent<GameManager>();
