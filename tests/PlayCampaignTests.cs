@@ -219,64 +219,108 @@ public class PlayCampaignTests
 		}
 	}
 
+	// The first run's lesson on the training range, from the start to 2_MainMenu, by the player's reads, drags and taps.
+	static void PlayLesson(GameRun run)
+	{
+		// An empty save: after the title's touch the training range, with its lesson.
+		run.StartToTitleTouch();
+		run.Do("touch");
+		GameRun.Check(run.RunUntil(() => GameManager.instance != null && Mng_Map.instance != null && Mng_Map.instance.mapSection != null, 900), "3_Play and the range");
+		Assert.Equal(PlayType.Training, Mng_Scenes.instance.playData.playType);
+		Assert.Equal(TrainingType.TrainingCenter, Mng_Scenes.instance.playData.trainingType);
+		run.Frames(150);
+		run.Do("touch");
+		GameRun.Check(run.RunUntil(() => GameManager.gameState == GameState.Play, 300), "the lesson starts");
+		Assert.True(GameManager.instance.OnTutorial);
+
+		// The team leader's three pages, each read and tapped away; then the aim marker is shown and the aim freed.
+		for (int i = 0; i < 3; i++)
+		{
+			GameRun.Check(run.RunUntil(() => Dialogue() != null && Dialogue().listDialogueContent.Count == 2 - i && !Dialogue().OnReadText, 300), "page " + i);
+			run.Tap("DialogueInPlay.Click_Hide");
+		}
+		GameRun.Check(run.RunUntil(() => !Controls.OnStopJoystick, 900), "the aim freed");
+
+		// Three targets: each aimed at by drags, the zoom, the shot; the second also asks for the zoom slider pulled up;
+		// after the first two, the player takes cover.
+		for (int k = 0; k < 3; k++)
+		{
+			GameRun.Check(run.RunUntil(() => TrainingTarget() != null, 600), "target " + k);
+			Assert.True(Aim(run, TrainingTarget, OnTarget), "the crosshair on target " + k);
+			run.Frames(5);
+			run.Tap("Mng_Controller.Click_BtnZoom");
+			GameRun.Check(run.RunUntil(() => Controls.OnZoom && !Controls.OnAnimZoom, 120), "zoomed");
+			if (k == 1)
+			{
+				run.Frames(5);
+				Controls.SD_Zoom.Drag(1f);
+				run.Frames(5);
+			}
+			Assert.True(Aim(run, TrainingTarget, OnTarget), "the crosshair on target " + k);
+			run.Tap("Mng_Controller.Click_BtnFire");
+			GameRun.Check(run.RunUntil(() => Mng_TargetTraining.instance.CountOfTargetTrainingFix <= 0, 300), "target " + k + " down");
+			if (k < 2)
+			{
+				run.Frames(60);
+				run.Tap("Mng_Controller.Click_BtnHide");
+				GameRun.Check(run.RunUntil(() => Me.OnHide && !Me.Hiding, 300), "in cover");
+			}
+		}
+
+		// The lesson reloads the rifle, the leader's closing words are read, and the cleared lesson is saved on the
+		// way to the lobby.
+		GameRun.Check(run.RunUntil(() => Dialogue() != null && Dialogue().OnBlockHide && !Dialogue().OnReadText, 900), "the closing words");
+		run.Tap("DialogueInPlay.Click_Hide");
+		GameRun.Check(run.RunUntil(() => GameRun.SceneLoaded("2_MainMenu"), 900), "2_MainMenu after the lesson");
+	}
+
 	[Fact]
 	public void FirstRunTrainingTeachesTheControlsAndEndsInTheLobby()
 	{
 		using (GameRun run = new GameRun())
 		{
-			// An empty save: after the title's touch the training range, with its lesson.
-			run.StartToTitleTouch();
-			run.Do("touch");
-			GameRun.Check(run.RunUntil(() => GameManager.instance != null && Mng_Map.instance != null && Mng_Map.instance.mapSection != null, 900), "3_Play and the range");
-			Assert.Equal(PlayType.Training, Mng_Scenes.instance.playData.playType);
-			Assert.Equal(TrainingType.TrainingCenter, Mng_Scenes.instance.playData.trainingType);
-			run.Frames(150);
-			run.Do("touch");
-			GameRun.Check(run.RunUntil(() => GameManager.gameState == GameState.Play, 300), "the lesson starts");
-			Assert.True(GameManager.instance.OnTutorial);
-
-			// The team leader's three pages, each read and tapped away; then the aim marker is shown and the aim freed.
-			for (int i = 0; i < 3; i++)
-			{
-				GameRun.Check(run.RunUntil(() => Dialogue() != null && Dialogue().listDialogueContent.Count == 2 - i && !Dialogue().OnReadText, 300), "page " + i);
-				run.Tap("DialogueInPlay.Click_Hide");
-			}
-			GameRun.Check(run.RunUntil(() => !Controls.OnStopJoystick, 900), "the aim freed");
-
-			// Three targets: each aimed at by drags, the zoom, the shot; the second also asks for the zoom slider pulled up;
-			// after the first two, the player takes cover.
-			for (int k = 0; k < 3; k++)
-			{
-				GameRun.Check(run.RunUntil(() => TrainingTarget() != null, 600), "target " + k);
-				Assert.True(Aim(run, TrainingTarget, OnTarget), "the crosshair on target " + k);
-				run.Frames(5);
-				run.Tap("Mng_Controller.Click_BtnZoom");
-				GameRun.Check(run.RunUntil(() => Controls.OnZoom && !Controls.OnAnimZoom, 120), "zoomed");
-				if (k == 1)
-				{
-					run.Frames(5);
-					Controls.SD_Zoom.Drag(1f);
-					run.Frames(5);
-				}
-				Assert.True(Aim(run, TrainingTarget, OnTarget), "the crosshair on target " + k);
-				run.Tap("Mng_Controller.Click_BtnFire");
-				GameRun.Check(run.RunUntil(() => Mng_TargetTraining.instance.CountOfTargetTrainingFix <= 0, 300), "target " + k + " down");
-				if (k < 2)
-				{
-					run.Frames(60);
-					run.Tap("Mng_Controller.Click_BtnHide");
-					GameRun.Check(run.RunUntil(() => Me.OnHide && !Me.Hiding, 300), "in cover");
-				}
-			}
-
-			// The lesson reloads the rifle, the leader's closing words are read, and the cleared lesson is saved on the
-			// way to the lobby.
-			GameRun.Check(run.RunUntil(() => Dialogue() != null && Dialogue().OnBlockHide && !Dialogue().OnReadText, 900), "the closing words");
-			run.Tap("DialogueInPlay.Click_Hide");
-			GameRun.Check(run.RunUntil(() => GameRun.SceneLoaded("2_MainMenu"), 900), "2_MainMenu after the lesson");
+			PlayLesson(run);
 			Assert.Equal(1, GameData.tutorial.AttackInTraining.get());
 			Assert.Equal(1, SavedGame.Value("T", "AT"));
 			Assert.Contains("\"TutorialType\":\"AttackInTraining\"", File.ReadAllText(Path.Combine(run.Folder, "gameserver", "log.txt")));
 		}
+	}
+
+	[Fact]
+	public void ASecondDeviceRestoresTheFirstDevicesSaveInTheLessonAndReachesTheLobbyAsThatPlayer()
+	{
+		StringWriter log = new StringWriter();
+		TextWriter console = Console.Out;
+		using (GameRun run = new GameRun())
+		{
+			PlayLesson(run);
+			string first = GameData.user.UserID.get();
+
+			// The second device, on the same account: its lesson offers the first device's save.
+			run.NewDevice(Path.Combine(run.Folder, "device2.txt"));
+			Console.SetOut(new Tee(console, log));
+			run.StartToTitleTouch();
+			run.Do("touch");
+			GameRun.Check(run.RunUntil(() => GameRun.SceneLoaded("3_Play") && GameManager.instance != null, 900), "3_Play");
+			run.Frames(150);
+			run.Do("touch");
+			GameRun.Check(run.RunUntil(() => GameRun.Active<MessageBox_LoadUserDataFromOSID>(), 600), "the restore box");
+			MessageBox_LoadUserDataFromOSID box = GameRun.Find<MessageBox_LoadUserDataFromOSID>();
+			Assert.Equal(1, box.scrollList.Count);
+			Assert.Equal("ID : " + first, box.scrollList.GetItem(0).gameObject.GetComponent<LIC_LoadUserDataFromOSID>().UT_UserID.Text);
+			Assert.True(run.Tap("MessageBox_LoadUserDataFromOSID.Click_ScrollListItem", "0"));
+			run.Frames(2);
+			run.Tap("MessageBox_OKCancel.Click_BtnOK");
+			GameRun.Check(run.RunUntil(() => GameRun.Active<MessageBox_OK>(), 300), "the restored save's message");
+			run.Tap("MessageBox_OK.HideWithAudio");
+
+			// Back at the title, its prompt; a touch reaches the lobby as the first device's player.
+			GameRun.Check(run.RunUntil(GameRun.TitleWaitsForTouch, 3000), "the title's prompt");
+			run.TouchToLobby(30);
+			Assert.Equal(first, GameData.user.UserID.get());
+			Assert.Equal(1, GameData.tutorial.AttackInTraining.get());
+		}
+		Console.SetOut(console);
+		Assert.DoesNotContain("Exception: ", log.ToString());
 	}
 }
