@@ -246,13 +246,13 @@ namespace Host
 				Mng_Players players = Find<Mng_Players>(made);
 				if (players != null)
 				{
-					players.players = Blank<Player>(players, 2);
+					players.players = Own<Player>(players, 2);
 					// A player's character takes its player's layer (Player.Init): the opponent is shot at it.
 					foreach (Player player in players.players)
 						player.gameObject.layer = LayerPlayerPart;
 					players.playerUI = new PlayerUI[] { new PlayerUI(), new PlayerUI() };
 					foreach (PlayerUI ui in players.playerUI)
-						ui.runeSlots = Blank<RuneSlot>(players, CV.CountOfRuneSlots);
+						ui.runeSlots = Own<RuneSlot>(players, CV.CountOfRuneSlots);
 				}
 				ArrangePlayLayers(made);
 				ArrangeResult(Find<Popup_Result>(made));
@@ -261,13 +261,13 @@ namespace Host
 				if (controller != null)
 				{
 					// The main camera sits under its parent, which the controller turns and moves.
-					controller.Tf_ControlPointParent = Blank<Transform>(controller, 1)[0];
-					controller.Tf_ControlPoint = Blank<Transform>(controller.Tf_ControlPointParent, 1)[0];
-					controller.Tf_CameraMainParent = Blank<Transform>(controller, 1)[0];
-					controller.CameraMain = Blank<Camera>(controller.Tf_CameraMainParent, 1)[0];
-					controller.Prg_Items = Blank<UIProgressBar>(controller, 3);
-					controller.UT_ItemCount = Blank<UnityText>(controller, 3);
-					controller.Btn_Items = Blank<UIButton>(controller, 3);
+					controller.Tf_ControlPointParent = Own<Transform>(controller, 1)[0];
+					controller.Tf_ControlPoint = Own<Transform>(controller.Tf_ControlPointParent, 1)[0];
+					controller.Tf_CameraMainParent = Own<Transform>(controller, 1)[0];
+					controller.CameraMain = Own<Camera>(controller.Tf_CameraMainParent, 1)[0];
+					controller.Prg_Items = Own<UIProgressBar>(controller, 3);
+					controller.UT_ItemCount = Own<UnityText>(controller, 3);
+					controller.Btn_Items = Own<UIButton>(controller, 3);
 					controller.Tf_CameraMain = controller.CameraMain.transform;
 					// The user's player is the first of the players.
 					if (players != null)
@@ -326,12 +326,12 @@ namespace Host
 				MapSection[] sections = new MapSection[SectionsOfMap.TryGetValue(sceneName, out count) ? count : 1];
 				sections[0] = section;
 				for (int i = 1; i < sections.Length; i++)
-					sections[i] = Blank<MapSection>(map, 1)[0];
+					sections[i] = Own<MapSection>(map, 1)[0];
 				map.mapSections = sections;
 				foreach (MapSection each in sections)
 				{
 					each.transform.SetParent(map.transform, false);
-					each.Tf_PlayerPos = Blank<Transform>(each, 2);
+					each.Tf_PlayerPos = Own<Transform>(each, 2);
 					ArrangeMapSection(each);
 				}
 				if (Array.IndexOf(LeagueMapScenes, sceneName) >= 0)
@@ -940,7 +940,7 @@ namespace Host
 				// The badge of another player shown on the stage, a button of its own.
 				stageInfo.Prefab_LIC_StageButton.UI_UserInfo = Button(stageInfo.Prefab_LIC_StageButton, stageInfo.Prefab_LIC_StageButton, "Click_BtnUser").gameObject;
 				// The stage's panel, whose ready button plays the stage.
-				stageInfo.popupStageInfo = Blank<UI_StageInfo>(stageInfo, 1)[0];
+				stageInfo.popupStageInfo = Own<UI_StageInfo>(stageInfo, 1)[0];
 				stageInfo.popupStageInfo.Btn_Ready = Button(stageInfo.popupStageInfo, stageInfo.popupStageInfo, "Click_BtnPlay");
 				// The stage's three quests.
 				stageInfo.popupStageInfo.QuestStates = new QuestState[3];
@@ -970,8 +970,7 @@ namespace Host
 		// A button of its own under the owner, calling the handler of the script when tapped.
 		private static UIButton Button(Component owner, MonoBehaviour script, string handler)
 		{
-			UIButton button = Blank<UIButton>(owner, 1)[0];
-			EngineLoop.SetOwnedReference(button.gameObject);
+			UIButton button = Own<UIButton>(owner, 1)[0];
 			button.name = handler;
 			button.scriptWithMethodToInvoke = script;
 			button.methodToInvoke = handler;
@@ -1144,7 +1143,6 @@ namespace Host
 			{
 				GameObject go = new GameObject("RuneSlot " + i);
 				go.transform.SetParent(popup.transform, false);
-				EngineLoop.SetOwnedReference(go);
 				slots[i] = go.AddComponent<RuneSlot>();
 				slots[i].Btn_Sensor = Own<UIButton>(slots[i], 1)[0];
 				EngineLoop.Wire(slots[i]);
@@ -1157,24 +1155,8 @@ namespace Host
 			return (T)Array.Find(made, c => c is T);
 		}
 
-		// Entries of an inspector array: n blank objects under the owner's object, each holding a component of the
-		// element type (its own references filled as the scene's are).
-		private static T[] Blank<T>(Component owner, int n) where T : Component
-		{
-			T[] list = new T[n];
-			for (int i = 0; i < n; i++)
-			{
-				GameObject go = new GameObject(typeof(T).Name + " " + i);
-				go.transform.SetParent(owner.transform, false);
-				list[i] = typeof(T) == typeof(Transform) ? (T)(Component)go.transform : go.AddComponent<T>();
-				if (typeof(T) != typeof(Transform))
-					EngineLoop.Wire(list[i]);
-			}
-			return list;
-		}
-
-		// Like Blank, but each object belongs to its owner's reference before it is wired: no other reference of the scene
-		// takes it as the scene's object of its type (the lobby holds many labels, lists and buttons, each set on its own popup).
+		// Entries of an inspector array: n blank objects of their own under the owner's object, each holding a component of
+		// the element type (`arrange` sets its own fields before the rest are filled as the scene's are).
 		private static T[] Own<T>(Component owner, int n, Action<T> arrange = null) where T : Component
 		{
 			T[] list = new T[n];
@@ -1182,7 +1164,6 @@ namespace Host
 			{
 				GameObject go = new GameObject(typeof(T).Name + " " + i);
 				go.transform.SetParent(owner.transform, false);
-				EngineLoop.SetOwnedReference(go);
 				list[i] = typeof(T) == typeof(Transform) ? (T)(Component)go.transform : go.AddComponent<T>();
 				if (arrange != null)
 					arrange(list[i]);

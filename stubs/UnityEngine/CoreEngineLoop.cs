@@ -132,13 +132,6 @@ namespace UnityEngine
 			EngineWiring.Wire(c);
 		}
 
-		// The object belongs to one owner's reference (a button of its own, set by the host): wiring never gives it to
-		// another component's reference of its type.
-		public static void SetOwnedReference(GameObject go)
-		{
-			go.isOwnedReference = true;
-		}
-
 		// Tests: destroys every object, forgets the scenes (loaded and registered), time back to 0, input cleared, the random
 		// sequence started anew, QuitRequested false.
 		public static void Reset()

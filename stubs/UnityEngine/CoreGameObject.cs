@@ -22,8 +22,6 @@ namespace UnityEngine
 		internal bool isAsset;
 		// A blank placeholder: GetComponent of a component type it lacks adds that component.
 		internal bool isPlaceholder;
-		// Wiring gives it to no reference but its owner's (EngineLoop.SetOwnedReference).
-		internal bool isOwnedReference;
 		internal SceneData sceneData;
 		internal long serial;
 		// An object of the host's scene table (a scene's manager or popup): the one its type's references are wired to.

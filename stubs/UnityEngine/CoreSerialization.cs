@@ -246,7 +246,6 @@ namespace UnityEngine
 			dst.tagName = src.tagName;
 			dst.layerIndex = src.layerIndex;
 			dst.isPlaceholder = src.isPlaceholder;
-			dst.isOwnedReference = src.isOwnedReference;
 			map[src] = dst;
 			Transform st = src.transformComponent;
 			RectTransform srt = st as RectTransform;
