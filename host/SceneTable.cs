@@ -374,7 +374,7 @@ namespace Host
 		// The lobby's league and profile popups: the league result's rows of lights, its reward icon with its label and
 		// shock wave, and its rank label; the leaderboard's four tabs, its list and the player's own two rows (IsMine, as
 		// their inspector sets); the league info's two pages and its list of rank classes; the leaderboards' row prefabs,
-		// whose profile button calls the row's handler; the labels of the profile and own-stats popups.
+		// whose profile button calls the row's handler.
 		private static void ArrangeLobbyLeague(Component[] made)
 		{
 			Popup_LeagueResult result = Find<Popup_LeagueResult>(made);
@@ -407,22 +407,6 @@ namespace Host
 				info.RBtns = Own<UIRadioBtn>(info, 2);
 				info.scrollList_RankClass = List(info, null);
 				info.Prefab_LIC_RankClassInfo = Row<LIC_RankClassInfo>(info);
-			}
-			Popup_UserInfo userInfo = Find<Popup_UserInfo>(made);
-			if (userInfo != null)
-			{
-				userInfo.UT_WinCount = Own<UnityText>(userInfo, 1)[0];
-				userInfo.UT_FireCountTotal = Own<UnityText>(userInfo, 1)[0];
-				userInfo.UT_FinalMission = Own<UnityText>(userInfo, 1)[0];
-			}
-			Popup_MyInfo myInfo = Find<Popup_MyInfo>(made);
-			if (myInfo != null)
-			{
-				myInfo.UT_UserLevel = Own<UnityText>(myInfo, 1)[0];
-				myInfo.UT_PlayCountMission = Own<UnityText>(myInfo, 1)[0];
-				myInfo.UT_WinCount = Own<UnityText>(myInfo, 1)[0];
-				myInfo.UT_WinRate = Own<UnityText>(myInfo, 1)[0];
-				myInfo.UT_FinalMission = Own<UnityText>(myInfo, 1)[0];
 			}
 		}
 
@@ -652,16 +636,6 @@ namespace Host
 			case "Effect_Bullet_Bazooka": prefab.AddComponent<Bullet_Bazooka>().Speed = 30f; return;
 			case "Effect_Bullet_Helicopter": prefab.AddComponent<Bullet_Helicopter>().Speed = 150f; return;
 			}
-			// The level-up box and the box of a player shown on the stage map: their labels, each its own.
-			if (name == "MessageBox_LevelUp")
-			{
-				MessageBox_LevelUp box = prefab.AddComponent<MessageBox_LevelUp>();
-				box.UT_LevelUp = Child(prefab, "UT_LevelUp", Vector3.zero).gameObject.AddComponent<UnityText>();
-				box.UT_Level = Child(prefab, "UT_Level", Vector3.zero).gameObject.AddComponent<UnityText>();
-				box.UT_Cash = Child(prefab, "UT_Cash", Vector3.zero).gameObject.AddComponent<UnityText>();
-				box.UT_Coin = Child(prefab, "UT_Coin", Vector3.zero).gameObject.AddComponent<UnityText>();
-				return;
-			}
 			// The coupon box's OK button; the list of saves to restore, whose rows (each with its button) report a tap to
 			// the box.
 			if (name == "MessageBox_Coupon")
@@ -675,13 +649,6 @@ namespace Host
 				MessageBox_LoadUserDataFromOSID box = prefab.AddComponent<MessageBox_LoadUserDataFromOSID>();
 				box.scrollList = List(box, "Click_ScrollListItem");
 				box.Prefab_LIC_LoadUserDataFromOSID = Row<LIC_LoadUserDataFromOSID>(box);
-				return;
-			}
-			if (name == "MessageBox_UserInfo")
-			{
-				MessageBox_UserInfo box = prefab.AddComponent<MessageBox_UserInfo>();
-				box.UT_Name = Child(prefab, "UT_Name", Vector3.zero).gameObject.AddComponent<UnityText>();
-				box.UT_FlagName = Child(prefab, "UT_FlagName", Vector3.zero).gameObject.AddComponent<UnityText>();
 				return;
 			}
 			// A training target: its script and the child it raises; its board, with its hit collider.
