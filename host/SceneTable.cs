@@ -805,10 +805,16 @@ namespace Host
 				upgrade.UT_AbilitiesName = Own<UnityText>(upgrade, 3);
 				upgrade.UT_AbilitiesValue = Own<UnityText>(upgrade, 3);
 				upgrade.UT_AbilitiesOption = Own<UnityText>(upgrade, 3);
-				upgrade.abilitiesSlots = Own<WeaponUpgradeSlot>(upgrade, 3);
+				// The two tabs' panels, one shown at a time: the level list with its sensor and the level label, and the three
+				// ability slots.
+				upgrade.UI_UpgradeLevel = Objects(upgrade, 1);
+				upgrade.UI_UpgradeAbilities = Objects(upgrade, 1);
+				upgrade.abilitiesSlots = Own<WeaponUpgradeSlot>(upgrade.UI_UpgradeAbilities[0].transform, 3);
 				upgrade.Prefab_WeaponUpgradeSlot = Row<WeaponUpgradeSlot>(upgrade, row => row.Btn_BG = RowButton(row, 100f, "Click_BtnBG"));
 				upgrade.scrollList = List(upgrade, null);
+				upgrade.scrollList.transform.SetParent(upgrade.UI_UpgradeLevel[0].transform, false);
 				upgrade.SLCP = Sensor<ScrollListCollider_WeaponUpgrade>(upgrade.scrollList);
+				upgrade.UT_Level = Own<UnityText>(upgrade.UI_UpgradeLevel[0].transform, 1)[0];
 			}
 			Popup_WeaponUpgradeSpecial special = Find<Popup_WeaponUpgradeSpecial>(made);
 			if (special != null)

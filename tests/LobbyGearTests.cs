@@ -208,13 +208,16 @@ public class LobbyGearTests : IClassFixture<LobbyGearTests.Lobby>
 		OwnOnly(0);
 		Weapon weapon = GameData.weapons[0];
 		GameData.pieces.Clear();
-		// Eight damage parts of class 0: 7 exp each, 56 for the first point of a class-0 weapon.
-		GameData.AddPiece(PieceCategory.WeaponPart, (int)Popup_WeaponUpgrade.UpgradeAbilityTypes.Damage, 0, 8);
+		// Eight critical-rate parts of class 0: 7 exp each, 56 for the first point of a class-0 weapon.
+		GameData.AddPiece(PieceCategory.WeaponPart, (int)Popup_WeaponUpgrade.UpgradeAbilityTypes.CriticalRate, 0, 8);
 
 		run.Tap("Mng_PopupInLobby.Click_BtnWeaponParts");
 		Popup_WeaponUpgrade upgrade = GameRun.Find<Popup_WeaponUpgrade>();
 		Assert.Equal(1, upgrade.SelectedUpgradeType.get());
-		Assert.Equal(0, upgrade.SelectedSlotIndex.get());
+		// The parts tab chooses the slot that has parts, and the level list's sensor, hidden with its panel, leaves it so.
+		run.Frames(60);
+		Assert.Equal(1, upgrade.SelectedSlotIndex.get());
+		Assert.False(upgrade.scrollList.gameObject.activeInHierarchy);
 		run.Tap("Popup_WeaponUpgrade.Click_BtnGetExp");
 		Popup_WeaponUpgradeSpecial special = GameRun.Find<Popup_WeaponUpgradeSpecial>();
 		Assert.True(special.gameObject.activeInHierarchy);
@@ -233,11 +236,11 @@ public class LobbyGearTests : IClassFixture<LobbyGearTests.Lobby>
 
 		run.Tap("Popup_WeaponUpgradeSpecial.Click_BtnGetExp");
 		run.Tap("MessageBox_OKCancel.Click_BtnOK");
-		Assert.Equal(56, weapon.Ability_Exp[0].get());
-		Assert.Equal(1, weapon.Ability_Point[0].get());
+		Assert.Equal(56, weapon.Ability_Exp[1].get());
+		Assert.Equal(1, weapon.Ability_Point[1].get());
 		Assert.Empty(GameData.pieces);
 		Hashtable saved = WeaponSaved(0);
-		Assert.Equal(1, Convert.ToInt32(saved["AP0"]));
+		Assert.Equal(1, Convert.ToInt32(saved["AP1"]));
 		Assert.Null(SavedGame.Decoded()["PI"]);
 		Assert.Contains("\"key\":\"Log_Upgrade_Weapon_Special\"", ServerLog());
 
@@ -245,6 +248,13 @@ public class LobbyGearTests : IClassFixture<LobbyGearTests.Lobby>
 		GameRun.Check(run.RunUntil(() => !special.gameObject.activeInHierarchy, 300), "the parts popup closes");
 		Assert.True(upgrade.gameObject.activeInHierarchy);
 		Assert.Equal(0, UIManager.instance.inputLockCount);
+
+		// The level tab shows its list again, where a tapped level row is chosen by the sensor.
+		Assert.True(run.Tap("Popup_WeaponUpgrade.RBtn_UpgradeType", "0"));
+		Assert.True(upgrade.scrollList.gameObject.activeInHierarchy);
+		Assert.False(upgrade.abilitiesSlots[0].gameObject.activeInHierarchy);
+		Assert.True(GameRun.TapListItem(upgrade.scrollList, 2));
+		GameRun.Check(run.RunUntil(() => upgrade.SelectedSlotIndex.get() == 2, 90), "level row 2 chosen");
 	}
 
 	// ---------------------------------------------------------------------------------------------------------------
