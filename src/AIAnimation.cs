@@ -193,8 +193,8 @@ public class AIAnimation : AnimationParent {
     public float PlayAnim_Search()
     {
         float searchAniLength = 0;
-        // A non-null but empty array makes Random.Range return 0 and the indexing throw.
-        if (AC_Search != null)
+        // A non-null but empty array is skipped, since Random.Range would return 0 and the indexing throw.
+        if (AC_Search != null && AC_Search.Length > 0)
         {
             int i = Random.Range(0, AC_Search.Length);
             AnimationController.CrossFade(AC_Search[i].name);
