@@ -314,91 +314,91 @@ public class AIRecordInLeague
     }
 
     /// <summary>
-    /// Merges by keeping the lower time per field. The comparison uses raw values, so a -1 in the
-    /// given record is lower than any real time and is copied over it. Fields are taken separately,
+    /// Merges by keeping the lower time per field. A -1 in the given record counts as empty and
+    /// never replaces a value held here. Fields are taken separately,
     /// so a First and its Second may come from different records.
     /// </summary>
     public void CopyBest(AIRecordInLeague airecordInLeague)
     {
         // Example: ours 1.2 and theirs 1.0 gives 1.0. Ours -1 and theirs 1.4 gives 1.4. Ours 1.2
-        // and theirs -1 gives -1.
-        if (TargetingTime_LineIntervalCount_Min_First_1.get() < 0 || airecordInLeague.TargetingTime_LineIntervalCount_Min_First_1.get() < TargetingTime_LineIntervalCount_Min_First_1.get())
+        // and theirs -1 gives 1.2.
+        if (airecordInLeague.TargetingTime_LineIntervalCount_Min_First_1.get() >= 0 && (TargetingTime_LineIntervalCount_Min_First_1.get() < 0 || airecordInLeague.TargetingTime_LineIntervalCount_Min_First_1.get() < TargetingTime_LineIntervalCount_Min_First_1.get()))
         {
             TargetingTime_LineIntervalCount_Min_First_1.set(airecordInLeague.TargetingTime_LineIntervalCount_Min_First_1.get());
         }
-        if (TargetingTime_LineIntervalCount_Min_First_2.get() < 0 || airecordInLeague.TargetingTime_LineIntervalCount_Min_First_2.get() < TargetingTime_LineIntervalCount_Min_First_2.get())
+        if (airecordInLeague.TargetingTime_LineIntervalCount_Min_First_2.get() >= 0 && (TargetingTime_LineIntervalCount_Min_First_2.get() < 0 || airecordInLeague.TargetingTime_LineIntervalCount_Min_First_2.get() < TargetingTime_LineIntervalCount_Min_First_2.get()))
         {
             TargetingTime_LineIntervalCount_Min_First_2.set(airecordInLeague.TargetingTime_LineIntervalCount_Min_First_2.get());
         }
-        if (TargetingTime_LineIntervalCount_Min_First_3.get() < 0 || airecordInLeague.TargetingTime_LineIntervalCount_Min_First_3.get() < TargetingTime_LineIntervalCount_Min_First_3.get())
+        if (airecordInLeague.TargetingTime_LineIntervalCount_Min_First_3.get() >= 0 && (TargetingTime_LineIntervalCount_Min_First_3.get() < 0 || airecordInLeague.TargetingTime_LineIntervalCount_Min_First_3.get() < TargetingTime_LineIntervalCount_Min_First_3.get()))
         {
             TargetingTime_LineIntervalCount_Min_First_3.set(airecordInLeague.TargetingTime_LineIntervalCount_Min_First_3.get());
         }
-        if (TargetingTime_LineIntervalCount_Min_First_4.get() < 0 || airecordInLeague.TargetingTime_LineIntervalCount_Min_First_4.get() < TargetingTime_LineIntervalCount_Min_First_4.get())
+        if (airecordInLeague.TargetingTime_LineIntervalCount_Min_First_4.get() >= 0 && (TargetingTime_LineIntervalCount_Min_First_4.get() < 0 || airecordInLeague.TargetingTime_LineIntervalCount_Min_First_4.get() < TargetingTime_LineIntervalCount_Min_First_4.get()))
         {
             TargetingTime_LineIntervalCount_Min_First_4.set(airecordInLeague.TargetingTime_LineIntervalCount_Min_First_4.get());
         }
-        if (TargetingTime_LineIntervalCount_Min_Second_1.get() < 0 || airecordInLeague.TargetingTime_LineIntervalCount_Min_Second_1.get() < TargetingTime_LineIntervalCount_Min_Second_1.get())
+        if (airecordInLeague.TargetingTime_LineIntervalCount_Min_Second_1.get() >= 0 && (TargetingTime_LineIntervalCount_Min_Second_1.get() < 0 || airecordInLeague.TargetingTime_LineIntervalCount_Min_Second_1.get() < TargetingTime_LineIntervalCount_Min_Second_1.get()))
         {
             TargetingTime_LineIntervalCount_Min_Second_1.set(airecordInLeague.TargetingTime_LineIntervalCount_Min_Second_1.get());
         }
-        if (TargetingTime_LineIntervalCount_Min_Second_2.get() < 0 || airecordInLeague.TargetingTime_LineIntervalCount_Min_Second_2.get() < TargetingTime_LineIntervalCount_Min_Second_2.get())
+        if (airecordInLeague.TargetingTime_LineIntervalCount_Min_Second_2.get() >= 0 && (TargetingTime_LineIntervalCount_Min_Second_2.get() < 0 || airecordInLeague.TargetingTime_LineIntervalCount_Min_Second_2.get() < TargetingTime_LineIntervalCount_Min_Second_2.get()))
         {
             TargetingTime_LineIntervalCount_Min_Second_2.set(airecordInLeague.TargetingTime_LineIntervalCount_Min_Second_2.get());
         }
-        if (TargetingTime_LineIntervalCount_Min_Second_3.get() < 0 || airecordInLeague.TargetingTime_LineIntervalCount_Min_Second_3.get() < TargetingTime_LineIntervalCount_Min_Second_3.get())
+        if (airecordInLeague.TargetingTime_LineIntervalCount_Min_Second_3.get() >= 0 && (TargetingTime_LineIntervalCount_Min_Second_3.get() < 0 || airecordInLeague.TargetingTime_LineIntervalCount_Min_Second_3.get() < TargetingTime_LineIntervalCount_Min_Second_3.get()))
         {
             TargetingTime_LineIntervalCount_Min_Second_3.set(airecordInLeague.TargetingTime_LineIntervalCount_Min_Second_3.get());
         }
-        if (TargetingTime_LineIntervalCount_Min_Second_4.get() < 0 || airecordInLeague.TargetingTime_LineIntervalCount_Min_Second_4.get() < TargetingTime_LineIntervalCount_Min_Second_4.get())
+        if (airecordInLeague.TargetingTime_LineIntervalCount_Min_Second_4.get() >= 0 && (TargetingTime_LineIntervalCount_Min_Second_4.get() < 0 || airecordInLeague.TargetingTime_LineIntervalCount_Min_Second_4.get() < TargetingTime_LineIntervalCount_Min_Second_4.get()))
         {
             TargetingTime_LineIntervalCount_Min_Second_4.set(airecordInLeague.TargetingTime_LineIntervalCount_Min_Second_4.get());
         }
-        if (FireFirstTime_LineIntervalCount_Min_First_0.get() < 0 || airecordInLeague.FireFirstTime_LineIntervalCount_Min_First_0.get() < FireFirstTime_LineIntervalCount_Min_First_0.get())
+        if (airecordInLeague.FireFirstTime_LineIntervalCount_Min_First_0.get() >= 0 && (FireFirstTime_LineIntervalCount_Min_First_0.get() < 0 || airecordInLeague.FireFirstTime_LineIntervalCount_Min_First_0.get() < FireFirstTime_LineIntervalCount_Min_First_0.get()))
         {
             FireFirstTime_LineIntervalCount_Min_First_0.set(airecordInLeague.FireFirstTime_LineIntervalCount_Min_First_0.get());
         }
-        if (FireFirstTime_LineIntervalCount_Min_First_1.get() < 0 || airecordInLeague.FireFirstTime_LineIntervalCount_Min_First_1.get() < FireFirstTime_LineIntervalCount_Min_First_1.get())
+        if (airecordInLeague.FireFirstTime_LineIntervalCount_Min_First_1.get() >= 0 && (FireFirstTime_LineIntervalCount_Min_First_1.get() < 0 || airecordInLeague.FireFirstTime_LineIntervalCount_Min_First_1.get() < FireFirstTime_LineIntervalCount_Min_First_1.get()))
         {
             FireFirstTime_LineIntervalCount_Min_First_1.set(airecordInLeague.FireFirstTime_LineIntervalCount_Min_First_1.get());
         }
-        if (FireFirstTime_LineIntervalCount_Min_First_2.get() < 0 || airecordInLeague.FireFirstTime_LineIntervalCount_Min_First_2.get() < FireFirstTime_LineIntervalCount_Min_First_2.get())
+        if (airecordInLeague.FireFirstTime_LineIntervalCount_Min_First_2.get() >= 0 && (FireFirstTime_LineIntervalCount_Min_First_2.get() < 0 || airecordInLeague.FireFirstTime_LineIntervalCount_Min_First_2.get() < FireFirstTime_LineIntervalCount_Min_First_2.get()))
         {
             FireFirstTime_LineIntervalCount_Min_First_2.set(airecordInLeague.FireFirstTime_LineIntervalCount_Min_First_2.get());
         }
-        if (FireFirstTime_LineIntervalCount_Min_First_3.get() < 0 || airecordInLeague.FireFirstTime_LineIntervalCount_Min_First_3.get() < FireFirstTime_LineIntervalCount_Min_First_3.get())
+        if (airecordInLeague.FireFirstTime_LineIntervalCount_Min_First_3.get() >= 0 && (FireFirstTime_LineIntervalCount_Min_First_3.get() < 0 || airecordInLeague.FireFirstTime_LineIntervalCount_Min_First_3.get() < FireFirstTime_LineIntervalCount_Min_First_3.get()))
         {
             FireFirstTime_LineIntervalCount_Min_First_3.set(airecordInLeague.FireFirstTime_LineIntervalCount_Min_First_3.get());
         }
-        if (FireFirstTime_LineIntervalCount_Min_First_4.get() < 0 || airecordInLeague.FireFirstTime_LineIntervalCount_Min_First_4.get() < FireFirstTime_LineIntervalCount_Min_First_4.get())
+        if (airecordInLeague.FireFirstTime_LineIntervalCount_Min_First_4.get() >= 0 && (FireFirstTime_LineIntervalCount_Min_First_4.get() < 0 || airecordInLeague.FireFirstTime_LineIntervalCount_Min_First_4.get() < FireFirstTime_LineIntervalCount_Min_First_4.get()))
         {
             FireFirstTime_LineIntervalCount_Min_First_4.set(airecordInLeague.FireFirstTime_LineIntervalCount_Min_First_4.get());
         }
-        if (FireFirstTime_LineIntervalCount_Min_Second_0.get() < 0 || airecordInLeague.FireFirstTime_LineIntervalCount_Min_Second_0.get() < FireFirstTime_LineIntervalCount_Min_Second_0.get())
+        if (airecordInLeague.FireFirstTime_LineIntervalCount_Min_Second_0.get() >= 0 && (FireFirstTime_LineIntervalCount_Min_Second_0.get() < 0 || airecordInLeague.FireFirstTime_LineIntervalCount_Min_Second_0.get() < FireFirstTime_LineIntervalCount_Min_Second_0.get()))
         {
             FireFirstTime_LineIntervalCount_Min_Second_0.set(airecordInLeague.FireFirstTime_LineIntervalCount_Min_Second_0.get());
         }
-        if (FireFirstTime_LineIntervalCount_Min_Second_1.get() < 0 || airecordInLeague.FireFirstTime_LineIntervalCount_Min_Second_1.get() < FireFirstTime_LineIntervalCount_Min_Second_1.get())
+        if (airecordInLeague.FireFirstTime_LineIntervalCount_Min_Second_1.get() >= 0 && (FireFirstTime_LineIntervalCount_Min_Second_1.get() < 0 || airecordInLeague.FireFirstTime_LineIntervalCount_Min_Second_1.get() < FireFirstTime_LineIntervalCount_Min_Second_1.get()))
         {
             FireFirstTime_LineIntervalCount_Min_Second_1.set(airecordInLeague.FireFirstTime_LineIntervalCount_Min_Second_1.get());
         }
-        if (FireFirstTime_LineIntervalCount_Min_Second_2.get() < 0 || airecordInLeague.FireFirstTime_LineIntervalCount_Min_Second_2.get() < FireFirstTime_LineIntervalCount_Min_Second_2.get())
+        if (airecordInLeague.FireFirstTime_LineIntervalCount_Min_Second_2.get() >= 0 && (FireFirstTime_LineIntervalCount_Min_Second_2.get() < 0 || airecordInLeague.FireFirstTime_LineIntervalCount_Min_Second_2.get() < FireFirstTime_LineIntervalCount_Min_Second_2.get()))
         {
             FireFirstTime_LineIntervalCount_Min_Second_2.set(airecordInLeague.FireFirstTime_LineIntervalCount_Min_Second_2.get());
         }
-        if (FireFirstTime_LineIntervalCount_Min_Second_3.get() < 0 || airecordInLeague.FireFirstTime_LineIntervalCount_Min_Second_3.get() < FireFirstTime_LineIntervalCount_Min_Second_3.get())
+        if (airecordInLeague.FireFirstTime_LineIntervalCount_Min_Second_3.get() >= 0 && (FireFirstTime_LineIntervalCount_Min_Second_3.get() < 0 || airecordInLeague.FireFirstTime_LineIntervalCount_Min_Second_3.get() < FireFirstTime_LineIntervalCount_Min_Second_3.get()))
         {
             FireFirstTime_LineIntervalCount_Min_Second_3.set(airecordInLeague.FireFirstTime_LineIntervalCount_Min_Second_3.get());
         }
-        if (FireFirstTime_LineIntervalCount_Min_Second_4.get() < 0 || airecordInLeague.FireFirstTime_LineIntervalCount_Min_Second_4.get() < FireFirstTime_LineIntervalCount_Min_Second_4.get())
+        if (airecordInLeague.FireFirstTime_LineIntervalCount_Min_Second_4.get() >= 0 && (FireFirstTime_LineIntervalCount_Min_Second_4.get() < 0 || airecordInLeague.FireFirstTime_LineIntervalCount_Min_Second_4.get() < FireFirstTime_LineIntervalCount_Min_Second_4.get()))
         {
             FireFirstTime_LineIntervalCount_Min_Second_4.set(airecordInLeague.FireFirstTime_LineIntervalCount_Min_Second_4.get());
         }
-        if (FireRetryTime_First.get() < 0 || airecordInLeague.FireRetryTime_First.get() < FireRetryTime_First.get())
+        if (airecordInLeague.FireRetryTime_First.get() >= 0 && (FireRetryTime_First.get() < 0 || airecordInLeague.FireRetryTime_First.get() < FireRetryTime_First.get()))
         {
             FireRetryTime_First.set(airecordInLeague.FireRetryTime_First.get());
         }
-        if (FireRetryTime_Second.get() < 0 || airecordInLeague.FireRetryTime_Second.get() < FireRetryTime_Second.get())
+        if (airecordInLeague.FireRetryTime_Second.get() >= 0 && (FireRetryTime_Second.get() < 0 || airecordInLeague.FireRetryTime_Second.get() < FireRetryTime_Second.get()))
         {
             FireRetryTime_Second.set(airecordInLeague.FireRetryTime_Second.get());
         }
