@@ -353,7 +353,7 @@ public class AITargetTraining : PoolingObject
 			return;
 		}
 
-		if (State == TargetTrainingState.Die)
+		if (State == TargetTrainingState.Die || State == TargetTrainingState.Hide)
 		{
 			return;
 		}
