@@ -222,8 +222,8 @@ public class AManager : MonoBehaviour {
 		
 		DeltaTimeForPlay += Time.deltaTime;
 
-		if (DeltaTimeForPlay >= 1) {
-			DeltaTimeForPlay = 0;
+		if (DeltaTimeForPlay >= 60f) {
+			DeltaTimeForPlay -= 60f;
 
 			GameData.user.PlayMinute++;
 		}
