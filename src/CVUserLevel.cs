@@ -54,12 +54,13 @@ public static class CVUserLevel
 	public static int GetExpStage(int Episode) {
 		// Episodes past index 2 give episode 2 reward. Reward halves for every episode the player
 		// is ahead, e.g. base 20 with a gap of 2 becomes 5, before the gain rate applies.
+		int ClearedEpisode = Episode;
 		if(Episode >= 3) {
 			Episode = 2;
 		}
 		int EpisodeIndex = Episode + 1;
 		int value = EpisodeIndex * 10;
-		int StageGap = GameData.user.NextEpisode.get() - Episode;
+		int StageGap = GameData.user.NextEpisode.get() - ClearedEpisode;
 		if(StageGap > 0) {
 			value = (int)((float)value * Mathf.Pow(0.5f, (float)StageGap));
 		}
