@@ -105,10 +105,12 @@ public class DialogueInPlay : MonoBehaviour {
 				}
 
 				if (PS_Character != null) {
+					PS_Character.gameObject.SetActive (true);
 					PS_Character.PlayAnim (TmpAnim);
 				}
 
 				if (UT_CharacterName != null) {
+					UT_CharacterName.gameObject.SetActive (true);
 					UT_CharacterName.Text = Localization.instance.Get (TmpName);
 				}
 
