@@ -240,8 +240,10 @@ public class EnemyLevelSheet
         }
 
         
-        // These counts and maxima are not reset here, so calling SetAbilities twice adds to the
-        // earlier totals; they also ignore the filter flags.
+        // These counts and maxima are reset here, so each call starts from zero; they ignore the
+        // filter flags.
+        EnemyCount_Colt = EnemyCount_Lamington = EnemyCount_MP40 = EnemyCount_AK47 = EnemyCount_M24SWS = EnemyCount_Bazooka0 = EnemyCount_Gatling0 = 0;
+        MaxHealth_Colt = MaxHealth_Lamington = MaxHealth_MP40 = MaxHealth_AK47 = MaxHealth_M24SWS = MaxHealth_Bazooka0 = MaxHealth_Gatling0 = 0;
         for (int i = 0; i < listEnemies.Count; i++)
         {
             switch (listEnemies[i].enemyCategory)
