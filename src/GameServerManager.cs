@@ -81,6 +81,24 @@ public class GameServerManager : MonoBehaviour {
 	public int RetryCount;
 	
 	private List<SendDataInfo> senddataInfos = new List<SendDataInfo>();
+	private Dictionary<string, int> sendFailCounts = new Dictionary<string, int>();
+
+	private bool IsLastSendFailure(DataPack dataPack)
+	{
+		if( IsExistSendDataInfo(dataPack.Key, dataPack.iTime) == false ) return false;
+		string id = dataPack.Key + dataPack.iTime;
+		int count;
+		sendFailCounts.TryGetValue(id, out count);
+		count++;
+		if( count < RetryCount )
+		{
+			sendFailCounts[id] = count;
+			return false;
+		}
+		sendFailCounts.Remove(id);
+		RemoveSendDataInfo(dataPack.Key, dataPack.iTime);
+		return true;
+	}
 
 	public string GetGameServerURL()
 	{
@@ -1292,6 +1310,7 @@ public class GameServerManager : MonoBehaviour {
 		else
 		{
 			DebugMan.Log(dataPack.Key, www.error, "red");
+			if( IsLastSendFailure(dataPack) ) HideBlock();
 		}
 		www.Dispose();
 	}
@@ -1581,6 +1600,7 @@ public class GameServerManager : MonoBehaviour {
 		else
 		{
 			DebugMan.Log(dataPack.Key, www.error, "red");
+			if( IsLastSendFailure(dataPack) ) HideBlock();
 		}
 		www.Dispose();
 	}
