@@ -145,6 +145,7 @@ public class Localization : MonoBehaviour
         }
 
         // Default.txt 가 있다면 우선 로드
+        mDictionary.Clear();
         LoadTextAssetDefault();
 
         LoadTextAsset();
