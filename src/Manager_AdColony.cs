@@ -94,6 +94,7 @@ public class Manager_AdColony : MonoBehaviour
                 try
                 {
                     Debug.Log("Thunder AdColony.Ads.OnRequestInterstitialFailed called");
+                    Ad = null;
                     IsAdAvailable = false;
                 }
                 catch{}
@@ -114,6 +115,7 @@ public class Manager_AdColony : MonoBehaviour
                 try
                 {
                     Debug.Log("Thunder AdColony.Ads.OnClosed called, expired: " + ad_.Expired);
+                    Ad = null;
                     IsAdAvailable = false;
                     // Preloads the next video once the current one closes, so one stays ready.
                     RequestAd(zoneId_V4VC);
