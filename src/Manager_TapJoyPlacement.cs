@@ -10,6 +10,9 @@ public class Manager_TapJoyPlacement : MonoBehaviour
 	public TJPlacement offerwallPlacement;
 
 	private float GetRewardTime;
+
+	// True from a spend request until the ad network answers it.
+	private bool spendPending;
 	/// <summary>
 	/// Does nothing until OnEnable has created or been given a placement.
 	/// </summary>
@@ -36,6 +39,8 @@ public class Manager_TapJoyPlacement : MonoBehaviour
 	/// </summary>
 	void OnEnable()
 	{
+		spendPending = false;
+
 		TJPlacement.OnRequestSuccess += HandlePlacementRequestSuccess;
 
 		TJPlacement.OnRequestFailure += HandlePlacementRequestFailure;
@@ -200,7 +205,7 @@ public class Manager_TapJoyPlacement : MonoBehaviour
     /// </summary>
     public void HandleGetCurrencyBalanceResponse(string currencyName, int balance)
     {
-        if (balance > 0)
+        if (balance > 0 && !spendPending)
         {
             // The 0.1 s window keeps a second balance response arriving right after a payout from
             // paying again; GetRewardTime starts at 0, so the first positive balance always pays.
@@ -213,6 +218,7 @@ public class Manager_TapJoyPlacement : MonoBehaviour
 
             // Spend runs even when the payout was skipped, so the ad network's balance is emptied
             // and the same amount is not reported again on the next query.
+            spendPending = true;
             Tapjoy.SpendCurrency(balance);
         }
     }
@@ -227,12 +233,14 @@ public class Manager_TapJoyPlacement : MonoBehaviour
 
     public void HandleSpendCurrencyResponse(string currencyName, int balance)
     {
+        spendPending = false;
     }
 
 
 
     public void HandleSpendCurrencyResponseFailure(string error)
     {
+        spendPending = false;
     }
 
 
