@@ -522,13 +522,18 @@ public class Manager_UIInPlay : MonoBehaviour
         float DeltaTime = 0.0f;
 
         // Alpha is set to 0 before the loop, then driven from 1 to 0 over 0.1 s, and the object is
-        // deactivated at the end.
+        // deactivated at the end unless the alert is requested again meanwhile.
         Color TmpColor = PS_AlertBazooka.Color;
         TmpColor.a = 0.0f;
         PS_AlertBazooka.Color = TmpColor;
 
         while (true)
         {
+            if (AlertCountBazooka > 0)
+            {
+                yield break;
+            }
+
             DeltaTime += Time.deltaTime;
             float Rate = (DeltaTime / AnimTime);
             if (Rate > 1.0f)
