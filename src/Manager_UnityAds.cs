@@ -73,7 +73,7 @@ public class Manager_UnityAds : MonoBehaviour {
 		if(AManager.instance.marketType == MarketType.OneStore) {
 		} else {
 			if(Advertisement.isInitialized) {
-				if(Advertisement.IsReady()) {
+				if(Advertisement.IsReady(GetZoneID(TmpADRewardType))) {
 					available = true;
 				}
 			}

@@ -35,7 +35,7 @@ namespace UnityEngine.Advertisements
 			Debug.Log("[Advertisement] Initialize " + gameId + (testMode ? " (test mode)" : ""));
 		}
 
-		public static bool IsReady()
+		public static bool IsReady(string placementId)
 		{
 			return true;
 		}
