@@ -174,9 +174,9 @@ public class MapSection : MonoBehaviour {
 					if( !Physics.CheckSphere( Pos + new Vector3( 0, 1.05f, 0 ), 0.35f, (int)Mng_Effect.instance.layerEnemies ) ){
 						break;
 					}
-					tryCount ++;
 				}
 			}
+			tryCount ++;
 			// After 25 counted tries the last candidate is returned, even if it is occupied or off
 			// the ground.
 			if( tryCount >= 25 ){
@@ -319,9 +319,9 @@ public class MapSection : MonoBehaviour {
 							break;
 						}
 					}
-					tryCount ++;
 				}
 			}
+			tryCount ++;
 			if( tryCount >= tryLimit ){
 				break;
 			}
@@ -524,13 +524,13 @@ public class MapSection : MonoBehaviour {
 	
 	//----------------------------------------------------------------------------------------------------
 	public void ResetMyHidePosIndex( int areaIndex, bool IsEnemy ){
-		if( hideArea != null ){
+		if( IsEnemy && hideArea != null ){
 			if( areaIndex >= 0 && areaIndex < hideArea.Count ){
 				hideArea[areaIndex].AIIndex = -1;
 			}
 		}
 		
-		if( myteamhideArea != null ){
+		if( !IsEnemy && myteamhideArea != null ){
 			if( areaIndex >= 0 && areaIndex < myteamhideArea.Count ){
 				myteamhideArea[areaIndex].AIIndex = -1;
 			}
