@@ -48,6 +48,7 @@ public class Mng_Audios : MonoBehaviour
 	private bool OnInit = false;
 	private int MaxAudioCount = 0;
 	public AudioSource AS_BGM = null;
+	private Coroutine FadeBGMCoroutine = null;
 	public AudioSource AS_Ambience = null;
 	public BGMType LastPlayBGM;
 	public AmbienceType LastAmbienceType;
@@ -153,7 +154,7 @@ public class Mng_Audios : MonoBehaviour
 			GetOneShotAudio = Instantiate(Pf_OneShotAudio, CVPlay.GetPositionOfPoolingObjects(), Quaternion.identity) as OneShot_Audio;
 			GetOneShotAudio.transform.parent = transform;
 			GetOneShotAudio.name = Mng_Text.CombineString(new string[] {"Audio_Kill_", listPooledOneShotAudioKill.Count.ToString()});
-			listPooledOneShotAudioKill.Add(GetOneShotAudio);
+			listPooledOneShotAudioKill.Insert(0, GetOneShotAudio);
 
 			// Pre-created players are stopped at once so they start out inactive and free for
 			// reuse.
@@ -581,6 +582,12 @@ public class Mng_Audios : MonoBehaviour
 	{
 		LastPlayBGM = BGMType.Off;
 
+		if(FadeBGMCoroutine != null)
+		{
+			StopCoroutine(FadeBGMCoroutine);
+			FadeBGMCoroutine = null;
+		}
+
 		if(FadeOut == false)
 		{
 			if(AS_BGM != null)
@@ -594,7 +601,7 @@ public class Mng_Audios : MonoBehaviour
 		}
 		else
 		{
-			StartCoroutine( StopBGMInCoroutine() );
+			FadeBGMCoroutine = StartCoroutine( StopBGMInCoroutine() );
 		}
 	}
 
