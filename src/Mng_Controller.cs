@@ -1871,7 +1871,7 @@ public class Mng_Controller : MonoBehaviour
 			// Quarter sine wave: fast start, ease-in at the target. The rate is clamped at 1 to
 			// end the loop.
 			float SinRate = Mathf.Sin( TmpRate * 0.5f * Mathf.PI );
-			if( SinRate > 1f ){
+			if( TmpRate >= 1f ){
 				SinRate = 1f;
 			}
 			Tf_CameraMainParent.position = Vector3.Lerp( PosOrigin, PosTarget, SinRate );
