@@ -74,7 +74,7 @@ public class Mng_MessageBox : MonoBehaviour
 		{
 			// UI -> Foward
 			// 컴포넌트 요소 - 자식 - 손자 까지 찾기.
-			GameObject[] GOs = UI_Forward.GetComponentsInChildren<GameObject>();
+			GameObject[] GOs = System.Array.ConvertAll(UI_Forward.GetComponentsInChildren<Transform>(), t => t.gameObject);
 			// 컴포넌트 요소가 있으면.
 			if (GOs != null)
 			{
@@ -100,7 +100,7 @@ public class Mng_MessageBox : MonoBehaviour
 
 			// UI -> Default
 			// 컴포넌트 요소 - 자식 - 손자 까지 찾기.
-			GOs = UI_Default.GetComponentsInChildren<GameObject>();
+			GOs = System.Array.ConvertAll(UI_Default.GetComponentsInChildren<Transform>(), t => t.gameObject);
 			// 컴포넌트 요소가 있으면.
 			if (GOs != null)
 			{
