@@ -48,7 +48,7 @@ public class LevelDesignData : MonoBehaviour
                 hashSoldier["F"] = soldierSheet.FightIndex;                 //일반 스폰과는 추가로 전투개시 후 Ai 인덱스
                 hashSoldier["H"] = soldierSheet.HideIndex;                  //숨기 웨이브 인덱스
                 hashSoldier["C"] = soldierSheet.WaveCutIndex;               //컷신 인덱스
-                hashSoldier["D"] = soldierSheet.DelayTimeSpawn.ToString("0.#");               //딜레이 
+                hashSoldier["D"] = soldierSheet.DelayTimeSpawn.ToString("0.#", System.Globalization.CultureInfo.InvariantCulture);               //딜레이 
 
                 array.Add(hashSoldier);
             }
@@ -123,9 +123,12 @@ public class LevelDesignData : MonoBehaviour
     public void LoadSheet()
     {
         // This replaces the whole sheet, including any unsaved edits; if the file is missing or
-        // fails to parse, GetStageSheet returns null and stageSheet becomes null.
+        // fails to parse, GetStageSheet returns null and the current sheet is kept.
         StageSheet newSheet = GetStageSheet(stageSheet.EpisodeIndex, stageSheet.StageIndex);
-        stageSheet = newSheet;
+        if (newSheet != null)
+        {
+            stageSheet = newSheet;
+        }
     }
 
     //Assets/8_Assetbundle/Sheet/LevelDesign/
@@ -290,7 +293,7 @@ public class LevelDesignData : MonoBehaviour
                                 }
 
                                 // A missing delay is read as 0.
-                                newSheet.DelayTimeSpawn = (float)Convert.ToDouble(hashSoldier["D"]);
+                                newSheet.DelayTimeSpawn = (float)Convert.ToDouble(hashSoldier["D"], System.Globalization.CultureInfo.InvariantCulture);
                                 LoadStageSheet.listMySoldierSheet.Add(newSheet);
                             }
                         }
