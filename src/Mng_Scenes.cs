@@ -3,6 +3,7 @@ using UnityEngine.SceneManagement;
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using Random = UnityEngine.Random;
 
 /// <summary>
@@ -953,12 +954,12 @@ public class UserPlayData
 		Ht_Parent["SC"] = StarCount;
 		Ht_Parent["LV"] = Level;
 		Ht_Parent["RS"] = RuneSlot;
-		Ht_Parent["HR"] = AI_HitRate.ToString("0.##");
-		Ht_Parent["SR_HD"] = AI_SpecialShotRate_Head.ToString("0.##");
-		Ht_Parent["SR_AR"] = AI_SpecialShotRate_Arm.ToString("0.##");
-		Ht_Parent["SR_HN"] = AI_SpecialShotRate_Hand.ToString("0.##");
-		Ht_Parent["SR_TH"] = AI_SpecialShotRate_Thigh.ToString("0.##");
-		Ht_Parent["SR_LG"] = AI_SpecialShotRate_Leg.ToString("0.##");
+		Ht_Parent["HR"] = AI_HitRate.ToString("0.##", CultureInfo.InvariantCulture);
+		Ht_Parent["SR_HD"] = AI_SpecialShotRate_Head.ToString("0.##", CultureInfo.InvariantCulture);
+		Ht_Parent["SR_AR"] = AI_SpecialShotRate_Arm.ToString("0.##", CultureInfo.InvariantCulture);
+		Ht_Parent["SR_HN"] = AI_SpecialShotRate_Hand.ToString("0.##", CultureInfo.InvariantCulture);
+		Ht_Parent["SR_TH"] = AI_SpecialShotRate_Thigh.ToString("0.##", CultureInfo.InvariantCulture);
+		Ht_Parent["SR_LG"] = AI_SpecialShotRate_Leg.ToString("0.##", CultureInfo.InvariantCulture);
 		
 		Ht_Parent["C"] = character.GetHashtable();
 		Ht_Parent["W"] = weapon.GetHashtable(true);
@@ -1005,12 +1006,12 @@ public class UserPlayData
 		Level = Convert.ToInt32(Ht_Parent["LV"]);
 		RuneSlot = Convert.ToInt32(Ht_Parent["RS"]);
 
-		AI_HitRate = (float)Convert.ToDouble(Ht_Parent["HR"]);
-		AI_SpecialShotRate_Head = (float)Convert.ToDouble(Ht_Parent["SR_HD"]);
-		AI_SpecialShotRate_Arm = (float)Convert.ToDouble(Ht_Parent["SR_AR"]);
-		AI_SpecialShotRate_Hand = (float)Convert.ToDouble(Ht_Parent["SR_HN"]);
-		AI_SpecialShotRate_Thigh = (float)Convert.ToDouble(Ht_Parent["SR_TH"]);
-		AI_SpecialShotRate_Leg = (float)Convert.ToDouble(Ht_Parent["SR_LG"]);
+		AI_HitRate = (float)Convert.ToDouble(Ht_Parent["HR"], CultureInfo.InvariantCulture);
+		AI_SpecialShotRate_Head = (float)Convert.ToDouble(Ht_Parent["SR_HD"], CultureInfo.InvariantCulture);
+		AI_SpecialShotRate_Arm = (float)Convert.ToDouble(Ht_Parent["SR_AR"], CultureInfo.InvariantCulture);
+		AI_SpecialShotRate_Hand = (float)Convert.ToDouble(Ht_Parent["SR_HN"], CultureInfo.InvariantCulture);
+		AI_SpecialShotRate_Thigh = (float)Convert.ToDouble(Ht_Parent["SR_TH"], CultureInfo.InvariantCulture);
+		AI_SpecialShotRate_Leg = (float)Convert.ToDouble(Ht_Parent["SR_LG"], CultureInfo.InvariantCulture);
 
 		character = new Character((Hashtable)Ht_Parent["C"]);
 		weapon = new Weapon((Hashtable)Ht_Parent["W"]);
