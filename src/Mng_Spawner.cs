@@ -773,7 +773,8 @@ public class Mng_Spawner : MonoBehaviour
             {
                 case EnemyCategory.Boss:
                 case EnemyCategory.MiddleBoss:
-                    CurrentCountOfBoss--;
+                    if (enemyCategory == EnemyCategory.Boss)
+                        CurrentCountOfBoss--;
                     RemainCountOfBoss--;
                     // With FinalBossStage set, the stage ends as soon as every boss and middle
                     // boss counted from the sheet is gone, even if other enemies remain queued.
