@@ -541,7 +541,8 @@ public class Popup_LeagueLobby : Popup_Parent
 				break;
 			}
 
-			CVLeaderBoard.SetMyRankClass(SeasonRankSection);
+			if (SelectedLeaderBoardType.get() <= (int)LeaderboardType.LeagueLocal)
+				CVLeaderBoard.SetMyRankClass(SeasonRankSection);
 		}
 	}
 
