@@ -486,8 +486,15 @@ public class Popup_WeaponUpgradeSpecial : Popup_Parent
                         int EquipingExp = GetTotalExpEquiped();
 
                         int TotalPiecesExp = PriceData.GetExpForUpgradeWeaponAbility(EquipedWeapon.GetClass(), 2);
-                        // Only experience already settled in listPieceEquipData counts here. Parts
-                        // still flying in are not included.
+                        // Experience settled in listPieceEquipData and parts still flying in both
+                        // count here.
+                        for (int k = 0; k < listAnimWeaponPart.Count; ++k)
+                        {
+                            if (listAnimWeaponPart[k].IsEquip.get() == 1)
+                            {
+                                EquipingExp += PriceData.GetEXPOfWeaponPart(listAnimWeaponPart[k].Class.get()) * listAnimWeaponPart[k].Count.get();
+                            }
+                        }
                         if ((OriginExp + EquipingExp) < TotalPiecesExp)
                         {
                             AnimWeaponPart Instance = (AnimWeaponPart)Instantiate(Prefab_AnimWeaponPart, UIItem.transform.position, Quaternion.identity);
