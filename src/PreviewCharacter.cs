@@ -91,6 +91,7 @@ public class PreviewCharacter : PreviewParent
 			if(CharacterAnim != null)
 			{
 				CharacterAnim.Off();
+				CharacterAnim = null;
 			}
 			
 			if(DownloadAssetBundle != null)
@@ -135,10 +136,9 @@ public class PreviewCharacter : PreviewParent
 			{	
 				if(DownloadAssetBundle.gameObject.activeInHierarchy == false)
 				{
-					Renew();
-					// This runs after Renew, so it clears the flag even when Renew has just
-					// started another download.
+					// This runs before Renew, so a download that Renew starts keeps the flag set.
 					OnDownload = false;
+					Renew();
 				}
 			}
 		}
