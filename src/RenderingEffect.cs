@@ -804,10 +804,11 @@ public class RenderingEffect : MonoBehaviour
 
 		int trycount = 0;
 		string error = string.Empty;
-		// Up to 5 attempts, each one a frame apart. After a failure the error is never reset, so
-		// once one attempt fails the loop keeps failing until the retries run out.
+		// Up to 5 attempts, each one a frame apart. The error is reset at the start of each
+		// attempt, so every attempt requests the picture again.
 		do
 		{
+			error = string.Empty;
 			try
 			{
 				www = new WWW(url);
@@ -903,6 +904,7 @@ public class RenderingEffect : MonoBehaviour
 		string error = string.Empty;
 		do
 		{
+			error = string.Empty;
 			try
 			{
 				www = new WWW(url);
