@@ -26,7 +26,7 @@ public class SplineUtil
     {
         // A negative idx is counted back from the end. For example, -1 with len 5 gives 4.
         if (idx < 0)
-            idx = len + (idx % len);
+            idx = (len + (idx % len)) % len;
         else if (idx >= (len - 1))
             idx %= len;
 
