@@ -62,12 +62,19 @@ public class Supporter : MonoBehaviour
 	public static void CopyLayerMask(LayerMask from, GameObject to)
 	{
 		Transform[] childtransforms = to.GetComponentsInChildren<Transform>();
-		// LayerMask converts implicitly to its int value, which is then used as the layer number.
+		// The layer number is the index of the highest bit set in the LayerMask value.
+		int layerIndex = 0;
+		uint maskValue = (uint) from.value;
+		while(maskValue > 1)
+		{
+			maskValue >>= 1;
+			layerIndex++;
+		}
 		if(childtransforms != null)
 		{
 			for(int i = 0; i < childtransforms.Length; i++)
 			{
-				childtransforms[i].gameObject.layer = from;
+				childtransforms[i].gameObject.layer = layerIndex;
 			}
 		}
 	}
@@ -76,7 +83,7 @@ public class Supporter : MonoBehaviour
 	{	
 		// The small epsilon keeps values such as 2.9999999 from truncating to 2. Negatives
 		// truncate toward zero.
-		int IntTmpValue = (int) (System.Math.Truncate(TmpValue + 0.00001f));
+		int IntTmpValue = (int) (System.Math.Truncate(TmpValue + (TmpValue < 0 ? -0.00001f : 0.00001f)));
 		return IntTmpValue;
 	}
 
