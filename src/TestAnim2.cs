@@ -17,7 +17,7 @@ public class TestAnim2 : MonoBehaviour {
 	
 	}
 
-	void FixedUpdate(){
+	void Update(){
 	
 		if(Input.GetKeyDown(KeyCode.A)){
 		
