@@ -30,7 +30,7 @@ public class TestAnim3 : MonoBehaviour {
 				AnimationController[AC1.name].wrapMode = wrapMode1;
 
 			if(AC2 != null)
-				AnimationController[AC2.name].wrapMode = wrapMode1;
+				AnimationController[AC2.name].wrapMode = wrapMode2;
 		}
 
 		SetAnimationTime(AC1, LoopTime);
