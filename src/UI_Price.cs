@@ -54,6 +54,8 @@ public class UI_Price : MonoBehaviour
 		if (UT_Price == null) return;
 		if (UT_Price.unityText == null) return;
 
+		if (PS_Icon == null) { UT_Price.Text = strPrice; return; }
+
 		// Default gap is a third of the icon height; a non-zero Interval overrides it. Icon height
 		// 30 gives a gap of 9.9.
 		float TmpInterval = PS_Icon.height * 0.33f;
