@@ -110,8 +110,9 @@ public class WeaponUpgradeSlot : MonoBehaviour
         PS_Icon.Color = tmpColor;
         PS_BG.Color = tmpColor;
         PS_Selected.Color = tmpColor;
-        // UT_Ability is not null-checked here, unlike in Renew.
-        UT_Ability.Color = tmpColor;
+        // UT_Ability is null-checked here, as in Renew.
+        if (UT_Ability != null)
+            UT_Ability.Color = tmpColor;
     }
 
     /// <summary>
