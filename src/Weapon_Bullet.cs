@@ -151,7 +151,7 @@ public class Weapon_Bullet : PoolingObject {
         float MinTotalDistance = MaxDistanceTurningPoint;
         float DistanceRatio = (TotalDistance - MinTotalDistance) / (MaxTotalDistance - MinTotalDistance);
 
-        DistanceTurningPoint = Mathf.Lerp(MinDistanceTurningPoint, MaxDistanceTurningPoint, MinTotalDistance);
+        DistanceTurningPoint = Mathf.Lerp(MinDistanceTurningPoint, MaxDistanceTurningPoint, DistanceRatio);
 
         Tf_BulletParent.LookAt(HitPos);
 
