@@ -37,7 +37,7 @@ public class EnemyAbilitiesData : MonoBehaviour
                 Ht_enemy["RI"] = enemySheet.RunAwayIndex;
                 // Floats are stored as strings with at most two decimals, so 1.256 is written as
                 // "1.26".
-                Ht_enemy["D"] = enemySheet.DelayTimeSpawn.ToString("0.##");
+                Ht_enemy["D"] = enemySheet.DelayTimeSpawn.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture);
                 Ht_enemy["O0"] = enemySheet.OptionValue0;
                 Ht_enemy["T"] = enemySheet.TargetOrder;
                 Ht_enemy["P"] = enemySheet.Puase;
@@ -49,11 +49,11 @@ public class EnemyAbilitiesData : MonoBehaviour
                 }
                 if (enemySheet.RateHealthOfRunAway > 0)
                 {
-                    Ht_enemy["R"] = enemySheet.RateHealthOfRunAway.ToString("0.##");
+                    Ht_enemy["R"] = enemySheet.RateHealthOfRunAway.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture);
                 }
                 if (enemySheet.TimeOfRunAway > 0)
                 {
-                    Ht_enemy["TR"] = enemySheet.TimeOfRunAway.ToString("0.##");
+                    Ht_enemy["TR"] = enemySheet.TimeOfRunAway.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture);
                 }
                 Ht_enemy["WT"] = (int)enemySheet.WeaponType;
 				
@@ -185,7 +185,7 @@ public class EnemyAbilitiesData : MonoBehaviour
                         }
                         // A missing D converts to 0; EC, SP, MP, MEC and WT are converted the same
                         // way and read as 0 when missing.
-                        enemySheet.DelayTimeSpawn = (float)System.Convert.ToDouble(Ht["D"]);
+                        enemySheet.DelayTimeSpawn = (float)System.Convert.ToDouble(Ht["D"], System.Globalization.CultureInfo.InvariantCulture);
                         if (Ht["O0"] != null)
                         {
                             enemySheet.OptionValue0 = System.Convert.ToInt32(Ht["O0"]);
@@ -214,7 +214,7 @@ public class EnemyAbilitiesData : MonoBehaviour
                         }
                         if (Ht["R"] != null)
                         {
-                            enemySheet.RateHealthOfRunAway = (float)System.Convert.ToDouble(Ht["R"]);
+                            enemySheet.RateHealthOfRunAway = (float)System.Convert.ToDouble(Ht["R"], System.Globalization.CultureInfo.InvariantCulture);
                         }
                         else
                         {
@@ -222,7 +222,7 @@ public class EnemyAbilitiesData : MonoBehaviour
                         }
                         if (Ht["TR"] != null)
                         {
-                            enemySheet.TimeOfRunAway = (float)System.Convert.ToDouble(Ht["TR"]);
+                            enemySheet.TimeOfRunAway = (float)System.Convert.ToDouble(Ht["TR"], System.Globalization.CultureInfo.InvariantCulture);
                         }
                         else
                         {
