@@ -52,6 +52,25 @@ public class GameServerTests
 	}
 
 	[Fact]
+	public void ALoadThatNeverReachesTheServerReleasesTheScreenAfterItsTries()
+	{
+		using (GameRun run = new GameRun())
+		{
+			run.Start();
+			run.Frames(2);
+			GameServerManager.Instance.CheckServer();
+			GameRun.Check(run.RunUntil(() => GameData.user.UserID.get() != string.Empty, 300), "the login answer");
+
+			// Nothing listens at the address now, so every try of the load fails.
+			System.Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:" + GameRun.FreePort() + "/game");
+			GameServerManager.Instance.LoadData(GameData.user.UserID.get(), string.Empty, 0);
+			Assert.True(GameServerManager.Instance.UI_Block.activeSelf);
+			GameRun.Check(run.RunUntil(() => GameServerManager.Instance.BlockCount == 0, 3000), "the screen released");
+			Assert.False(GameServerManager.Instance.UI_Block.activeSelf);
+		}
+	}
+
+	[Fact]
 	public void ADamagedSaveDecodesToError()
 	{
 		EngineLoop.Reset();

@@ -231,7 +231,7 @@ public sealed class GameRun : IDisposable
 		}
 	}
 
-	private static int FreePort()
+	public static int FreePort()
 	{
 		TcpListener l = new TcpListener(IPAddress.Loopback, 0);
 		l.Start();
