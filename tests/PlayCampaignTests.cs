@@ -108,6 +108,12 @@ public class PlayCampaignTests
 
 				// A shot along the aim (the drags turned it onto an enemy) hits that enemy.
 				GameRun.Check(run.RunUntil(() => NearestEnemy() != null, 600), "an enemy in the field");
+
+				// The close-up that an arriving boss asks for holds the match, then gives the controls back.
+				AIBase enemy = NearestEnemy().aiBase;
+				Controls.CloseUpCamera(enemy.gameObject, enemy.transform.position, CloseUpType.Enemy);
+				Assert.True(GameManager.OnStopAll);
+				GameRun.Check(run.RunUntil(() => !GameManager.OnStopAll && !Controls.OnSpecialMoveCamera, 600), "the close-up's end");
 				Vector3 view = Controls.Tf_CameraMainParent.eulerAngles;
 				Shoot(run);
 				Assert.NotEqual(view, Controls.Tf_CameraMainParent.eulerAngles);
