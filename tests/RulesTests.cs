@@ -1,6 +1,6 @@
 using Xunit;
 
-// The price tables that the shop and upgrade jobs (J21, J26) rest on.
+// The price tables that the shop and upgrade jobs (J21, J26) rest on, and the stage's experience that a won stage (J3) gives.
 public class RulesTests
 {
 	[Fact]
@@ -24,6 +24,17 @@ public class RulesTests
 		gold = cash = -1;
 		PriceData.SetPriceOfPurchaseWeapon(30, ref gold, ref cash);
 		Assert.Equal(-1, gold);
+	}
+
+	[Fact]
+	public void TheLatestEpisodesStageGivesItsWholeExpAndOneEpisodeBehindGivesHalf()
+	{
+		GameData.user = new User();
+		GameData.user.NextEpisode.set(2);
+		int third = CVUserLevel.GetExpStage(2);
+		GameData.user.NextEpisode.set(4);
+		Assert.Equal(third, CVUserLevel.GetExpStage(4));
+		Assert.Equal(third / 2, CVUserLevel.GetExpStage(3));
 	}
 
 	[Fact]
