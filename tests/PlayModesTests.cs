@@ -4,8 +4,8 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// J5, J7, J8, J9 (issue #11, part B): the training range, the hall-of-fame episode, the new-weapon trial and a league
-// match, and the hall-of-fame and flag popups (issue #12) through their jobs. Each runs from the program's start on a
+// J5, J7, J8, J9: the training range, the hall-of-fame episode, the new-weapon trial and a league
+// match, and the hall-of-fame and flag popups through their jobs. Each runs from the program's start on a
 // save whose training is cleared (2_MainMenu), by the taps a player makes, through the play scene to its result.
 public class PlayModesTests
 {
@@ -634,7 +634,7 @@ public class PlayModesTests
 		}
 	}
 
-	// Issue #16: the stage list's centre sensor selects the stage a tap scrolls to; a stage not reached shows the locked
+	// The stage list's centre sensor selects the stage a tap scrolls to; a stage not reached shows the locked
 	// view, whose play button scrolls back to the next stage.
 	[Fact]
 	public void StageIsChosenFromTheStageListThroughItsSensor()
@@ -671,7 +671,7 @@ public class PlayModesTests
 		}
 	}
 
-	// Issue #16: the league's stage list selects the stage a tap scrolls to through its sensor; its fee is then asked.
+	// The league's stage list selects the stage a tap scrolls to through its sensor; its fee is then asked.
 	[Fact]
 	public void LeagueStageIsChosenThroughItsSensor()
 	{
