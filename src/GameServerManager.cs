@@ -81,21 +81,13 @@ public class GameServerManager : MonoBehaviour {
 	public int RetryCount;
 	
 	private List<SendDataInfo> senddataInfos = new List<SendDataInfo>();
-	private Dictionary<string, int> sendFailCounts = new Dictionary<string, int>();
 
 	private bool IsLastSendFailure(DataPack dataPack)
 	{
-		if( IsExistSendDataInfo(dataPack.Key, dataPack.iTime) == false ) return false;
-		string id = dataPack.Key + dataPack.iTime;
-		int count;
-		sendFailCounts.TryGetValue(id, out count);
-		count++;
-		if( count < RetryCount )
-		{
-			sendFailCounts[id] = count;
-			return false;
-		}
-		sendFailCounts.Remove(id);
+		SendDataInfo info = senddataInfos.Find(x => string.Equals(x.Key, dataPack.Key) && string.Equals(x.iTime, dataPack.iTime));
+		if( info == null ) return false;
+		info.FailCount++;
+		if( info.FailCount < RetryCount ) return false;
 		RemoveSendDataInfo(dataPack.Key, dataPack.iTime);
 		return true;
 	}

@@ -5,6 +5,8 @@ public class SendDataInfo
 {
 	public string Key;
 	public string iTime;
+	// Tries of this request that came back with a network error.
+	public int FailCount;
 
 	public SendDataInfo(string key, string itime)
 	{
