@@ -391,7 +391,7 @@ public static class CVReward
 
     /// <summary>
     /// Training gold grows linearly with ClearCount over 100 steps, from the first stage's gold to
-    /// the last stage's gold, then is cut to 80 percent and rate-scaled.
+    /// the last stage's gold (both rate-scaled), then is cut to 80 percent.
     /// </summary>
     public static int GetGoldTraining(int EpisodeIndex, int ClearCount)
     {
@@ -401,8 +401,8 @@ public static class CVReward
         // GetGoldStage.
         int StageMaxCount = CV.GetCountOfStage(EpisodeIndex) - 1;
 
-        // Both end values come out of GetGoldStage already rate-scaled, and GetGoldWithGettingRate
-        // is applied again below, so any active rates are compounded in training gold.
+        // Both end values come out of GetGoldStage already rate-scaled, so the rates are not
+        // applied again below.
         int FirstValue = GetGoldStage(EpisodeIndex, 0, false);
         int EndValue = GetGoldStage(EpisodeIndex, StageMaxCount, false);
         int Count = 100;
@@ -416,7 +416,6 @@ public static class CVReward
 
 
         GoldAmount = (int)((float)GoldAmount * 0.8f);
-        GoldAmount = GetGoldWithGettingRate(EpisodeIndex, GoldAmount);
 
         return GoldAmount;
     }

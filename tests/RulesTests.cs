@@ -1,6 +1,7 @@
 using Xunit;
 
-// The price tables that the shop and upgrade jobs (J21, J26) rest on, and the stage's experience that a won stage (J3) gives.
+// The price tables that the shop and upgrade jobs (J21, J26) rest on, the stage's experience that a won stage (J3) gives,
+// and the gold of a training run (J5).
 public class RulesTests
 {
 	[Fact]
@@ -35,6 +36,20 @@ public class RulesTests
 		GameData.user.NextEpisode.set(4);
 		Assert.Equal(third, CVUserLevel.GetExpStage(4));
 		Assert.Equal(third / 2, CVUserLevel.GetExpStage(3));
+	}
+
+	[Fact]
+	public void TrainingGoldTakesTheServersGoldRateOnce()
+	{
+		GameData.game.GettingRate_Gold.set(0.5f);
+		try
+		{
+			Assert.Equal((int)(CVReward.GetGoldStage(0, 0) * 0.8f), CVReward.GetGoldTraining(0, 0));
+		}
+		finally
+		{
+			GameData.game.GettingRate_Gold.set(0f);
+		}
 	}
 
 	[Fact]
