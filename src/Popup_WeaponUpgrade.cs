@@ -219,8 +219,8 @@ public class Popup_WeaponUpgrade : Popup_Parent
 		// is hidden again at the end.
 		Prefab_WeaponUpgradeSlot.gameObject.SetActive( true );
 		
-		// Slots are built only on the first show and reused afterwards. Their stat text therefore
-		// reflects the weapon that was selected at that time.
+		// Slots are built only on the first show and reused afterwards; their stat text is set on
+		// every show, for the weapon selected now.
 		if( listSlots.Count <= 0 )
 		{
 			Rect tmpRect = Supporter.GetClipplingRect(scrollList);
@@ -245,7 +245,10 @@ public class Popup_WeaponUpgrade : Popup_Parent
 			}
 			
 			scrollList.UpdateCamera();
+		}
 
+		if( listSlots.Count > 0 )
+		{
 			int weaponIndex = PlayerPrefData.GetWeaponIndex( SelectedWeaponType.get() );
 			if( weaponIndex >= 0 )
 			{

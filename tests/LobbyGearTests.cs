@@ -199,6 +199,26 @@ public class LobbyGearTests : IClassFixture<LobbyGearTests.Lobby>
 		}
 	}
 
+	[Fact]
+	public void J21_TheLevelRowsShowTheGainsOfTheWeaponChosenEachTime()
+	{
+		OwnOnly(0);
+		GameData.PurchaseWeapon(2);
+		Popup_WeaponUpgrade popup = GameRun.Find<Popup_WeaponUpgrade>();
+		string[] shown = new string[2];
+		for (int i = 0; i < 2; i++)
+		{
+			run.Tap("Mng_PopupInLobby.Click_BtnPopupWeapons");
+			Assert.True(run.Tap("Popup_Weapons.Click_ScrollListItem", (i * 2).ToString()));
+			run.Tap("Popup_Weapons.Click_BtnUpgrade");
+			run.Frames(2);
+			shown[i] = popup.listSlots[2].UT_Ability.Text;
+			Mng_PopupInLobby.instance.HideAllPopup();
+			run.Frames(2);
+		}
+		Assert.NotEqual(shown[0], shown[1]);
+	}
+
 	// ---------------------------------------------------------------------------------------------------------------
 	// J22 weapon parts
 
