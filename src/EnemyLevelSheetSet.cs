@@ -25,6 +25,9 @@ public class EnemyLevelSheetSet
         if (foundEnemySheet != null)
         {
             EnemySheet es = new EnemySheet();
+            // The copy runs before the overwrites below, so the boss appearance, category,
+            // weapon, level and the scaled stats replace what came from the base row.
+            es.CopyEnemySheet(foundEnemySheet, CopyPlayData);
 
             float healthRate = 1.0f;
             float damageRate = 1.0f;
@@ -97,9 +100,6 @@ public class EnemyLevelSheetSet
                 damageRate = EnemyAbilitiesData.GetDamageRateOfEnemy(enemySheet.WeaponType);
             }
             
-            // The copy runs before the overwrites below, so category, weapon, level and the scaled
-            // stats replace what came from the base row.
-            es.CopyEnemySheet(foundEnemySheet, CopyPlayData);
             es.enemyCategory = enemySheet.enemyCategory;
             es.WeaponType = enemySheet.WeaponType;
             es.enemyLevel = enemySheet.enemyLevel;
