@@ -395,9 +395,9 @@ public class Manager_AssetBundle : MonoBehaviour {
 				www.Dispose();
 			}
 			else {
-				www.Dispose();
 				DebugMan.Log (" >> 에셋번들 다운로드 오류 : " + ABDL.URL + ", Version : " + ABDL.Version + ", TotalFileSize : " + ABDL.TotalFileSize);
 				DebugMan.Log (" >> 에셋번들 다운로드 오류 : " + www.error);
+				www.Dispose();
 				// Failure time that RedownloadInCoroutine measures the ReDownloadTime delay from.
 				ABDL.TimeFailDownload = Time.time;
 				listAssetBundleDownLoadingErrors.Add(ABDL);
