@@ -34,8 +34,9 @@ public class PreviewBoss : PreviewParent
         {
             if(DownloadAssetBundle != null && !DownloadAssetBundle.gameObject.activeInHierarchy)
             {
-                Renew();
+                // This runs before Renew, so a download that Renew starts keeps the flag set.
                 OnDownload = false;
+                Renew();
             }
         }
         else

@@ -141,8 +141,9 @@ public class PreviewWeapon : PreviewParent
 		{
 			if(DownloadAssetBundle.gameObject.activeInHierarchy == false)
 			{
-				Renew();
+				// This runs before Renew, so a download that Renew starts keeps the flag set.
 				OnDownload = false;
+				Renew();
 			}
 		}
 	}
